@@ -1,6 +1,5 @@
 using Ixvatec.Core;
 using Ixvatec.Core.Db;
-using Ixvatec.Core.Classes;
 
 namespace Ixvatec.Core
 {

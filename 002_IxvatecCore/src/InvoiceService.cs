@@ -734,7 +734,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                         invoice.TRANS_END_ADDRESS = tempStartAddress;
                     }
 
-                    Log.Debug("Ixvatec Wabill Settings", config["DefaultVehicleNumber"]);
+                    Android.Util.Log.Debug("Ixvatec Wabill Settings", config["DefaultVehicleNumber"]);
                     invoice.TRANS_CAR_NO = config["DefaultVehicleNumber"];
                     invoice.TRANS_CAR_MODEL = config["DefaultVehicleModel"];
                     invoice.TRANS_DRIVER_NAME = config["DefaultDriverName"];
@@ -884,7 +884,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                         retval.Address_End = tempStartAddress;
                     }
 
-                    Log.Debug("Ixvatec Wabill Settings", config["DefaultVehicleNumber"]);
+                    Android.Util.Log.Debug("Ixvatec Wabill Settings", config["DefaultVehicleNumber"]);
                     retval.CarNumber = config["DefaultVehicleNumber"];
                     retval.DriverName = config["DefaultDriverName"];
                     retval.DriverPersonalId = config["DefaultDriverPersonalId"];

@@ -195,7 +195,7 @@ namespace Ixvatec.Core
             InitializeConfigItem(new Ixvatec.Core.Db.Config
             {
                 ConfigId = 0,
-                Code = "LastWaybillType",
+                Code = "LastRSInvoiceType",
                 DataType = "Int32",
                 Description = "ბოლოს შენახული საგადასახადო დოკუმენტის ტიპი",
                 Value = "",

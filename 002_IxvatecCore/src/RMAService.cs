@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using Ixvatec.Core.Db;
 using Ixvatec.Core.Models.DTOs;
-using Ixvatec.Core.Models.Responses;
 
 namespace Ixvatec.Core
 {
@@ -351,7 +350,7 @@ Comment: StockUnitsId was damaged while saving.";
 			}
 			catch (Exception ex)
 			{
-				Log.Debug("Save Exception", ex.ToString());
+				Android.Util.Log.Debug("Save Exception", ex.ToString());
 				return -1;
 			}
 		}

@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using System.ServiceModel;
-using Ixvatec.Core.Classes;
 using Ixvatec.Core.ge.rs.services;
 
 namespace Ixvatec.Core
