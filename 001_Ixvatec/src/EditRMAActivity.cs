@@ -7,6 +7,7 @@ using Android.Support.V4.View;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
+using Android.Runtime;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -729,9 +730,9 @@ namespace Ixvatec
 
             // Fragment views are inflated lazily. The fields they assign stay null until each page
             // is created, which is why other methods null-check some views.
-            _editRMAPagerAdapter.AddFragmentView((i, v, b) =>
+            _editRMAPagerAdapter.AddFragmentView((inflater, v, b) =>
             {
-                var view = i.Inflate(Resource.Layout.client_creation, v, false);
+                var view = inflater.Inflate(Resource.Layout.client_creation, v, false);
 
                 _txtDate = view.FindViewById<TextView>(Resource.Id.txtDate);
 

@@ -12,7 +12,6 @@ using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
 using Ixvatec.Core;
-using IxvatecReport;
 
 namespace Ixvatec
 {

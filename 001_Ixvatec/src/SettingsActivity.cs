@@ -224,20 +224,20 @@ namespace Ixvatec
                 chkWaybill.Checked = _viewModel.Model.FirstOrDefault(x => x.Code == "ShouldUploadWaybill").Value.ToBool();
                 var saveInvoceJson = _viewModel.Model.FirstOrDefault(x => x.Code == "SaveInvoiceJson").Value.ToBool();
                 chkSaveInvoiceJson.Checked = saveInvoceJson;
-                chkSaveInvoiceJson.Visibility = rsDocumentTypeSelector.CheckedRadioButtonId == Resource.Id.rsDocumentTypeInvoice ? ViewStates.Gone : ViewStates.Visible;
+                chkSaveInvoiceJson.Visibility = rsDocumentTypeSelector.CheckedRadioButtonId == Resource.Id.rsDocumentTypeWaybill ? ViewStates.Gone : ViewStates.Visible;
 
 
 
                 var documentType = _viewModel.Model.FirstOrDefault(x => x.Code == "RSUploadType").Value;
-                rsDocumentTypeSelector.Check(documentType == "0" ? Resource.Id.rsDocumentTypeInvoice : Resource.Id.rsDocumentTypeWaybill);
+                rsDocumentTypeSelector.Check(documentType == "0" ? Resource.Id.rsDocumentTypeWaybill : Resource.Id.rsDocumentTypeInvoice);
                 chkSaveInvoiceJson.Visibility = documentType == "0" ? ViewStates.Gone : ViewStates.Visible;
                 rsDocumentTypeSelector.CheckedChange += (s, args) => 
                 {
                     var model = _viewModel.Model.FirstOrDefault(x => x.Code == "RSUploadType");
-                    model.Value = args.CheckedId == Resource.Id.rsDocumentTypeInvoice ? "0" : "1";
+                    model.Value = args.CheckedId == Resource.Id.rsDocumentTypeWaybill ? "0" : "1";
                     _configService.Update(model);
 
-                    chkSaveInvoiceJson.Visibility = args.CheckedId == Resource.Id.rsDocumentTypeInvoice ? 
+                    chkSaveInvoiceJson.Visibility = args.CheckedId == Resource.Id.rsDocumentTypeWaybill ? 
                         ViewStates.Gone : ViewStates.Visible;
                 };
 
