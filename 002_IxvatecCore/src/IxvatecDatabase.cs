@@ -397,6 +397,38 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
+            // Addresses of the e-invoice service and of Google's token and API hosts; runs against
+            // the replacement servers point them at 127.0.0.1.
+            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            {
+                ConfigId = 0,
+                Code = "InvoiceServiceEndPointAddress",
+                DataType = "String",
+                Description = "საგადასახადო დოკუმენტების სერვისის მისამართი",
+                Value = "https://eapi.rs.ge//",
+                IsUserEditable = false
+            });
+
+            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            {
+                ConfigId = 0,
+                Code = "GoogleTokenEndPointAddress",
+                DataType = "String",
+                Description = "Google-ის ტოკენის მისამართი",
+                Value = "https://oauth2.googleapis.com/token",
+                IsUserEditable = false
+            });
+
+            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            {
+                ConfigId = 0,
+                Code = "GoogleApisEndPointAddress",
+                DataType = "String",
+                Description = "Google API-ების მისამართი",
+                Value = "https://www.googleapis.com/",
+                IsUserEditable = false
+            });
+
             InitializeConfigItem(new Ixvatec.Core.Db.Config
             {
                 ConfigId = 0,

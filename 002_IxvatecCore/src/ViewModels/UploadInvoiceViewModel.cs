@@ -58,7 +58,7 @@ namespace Ixvatec.Core.ViewModels
 
                 var stringPayload = JsonConvert.SerializeObject(AuthInfo);
 
-                var result = api.Post<AuthenticationResponse>("https://eapi.rs.ge//Users/Authenticate", stringPayload);
+                var result = api.Post<AuthenticationResponse>(config.Get("InvoiceServiceEndPointAddress").Value + "Users/Authenticate", stringPayload);
 
                 if (result.Success)
                 {
@@ -97,7 +97,7 @@ namespace Ixvatec.Core.ViewModels
 
             var stringPayload = CreateInvoiceRequest(invoice);
 
-            var response = api.Post<SaveInvoiceResponse>("https://eapi.rs.ge//Invoice/SaveInvoice", stringPayload);
+            var response = api.Post<SaveInvoiceResponse>(config.Get("InvoiceServiceEndPointAddress").Value + "Invoice/SaveInvoice", stringPayload);
 
 
 
@@ -133,7 +133,7 @@ namespace Ixvatec.Core.ViewModels
                 // server's copy rather than on local fields.
                 var request = CreateInvoiceRequest(new Invoice { ID = invoice.ID });
 
-                response = api.Post<SaveInvoiceResponse>("https://eapi.rs.ge//Invoice/ActivateInvoice", request);
+                response = api.Post<SaveInvoiceResponse>(config.Get("InvoiceServiceEndPointAddress").Value + "Invoice/ActivateInvoice", request);
                 return GetInvoice(response, invoice);
             }
 
@@ -147,7 +147,7 @@ namespace Ixvatec.Core.ViewModels
 
             var stringPayload = CreateInvoiceRequest(invoice);
 
-            response = api.Post<SaveInvoiceResponse>("https://eapi.rs.ge//Invoice/ActivateInvoice", stringPayload);
+            response = api.Post<SaveInvoiceResponse>(config.Get("InvoiceServiceEndPointAddress").Value + "Invoice/ActivateInvoice", stringPayload);
 
             return GetInvoice(response, invoice);
         }
@@ -166,7 +166,7 @@ namespace Ixvatec.Core.ViewModels
 
             var json = JsonConvert.SerializeObject(new GetInvoiceRequest() { InvoiceId = response.Data.InvoiceId, ParentInvoiceId = invoice.PARENT_ID.GetValueOrDefault() });
 
-            var invoiceDetailsResponse = api.Post<GetInvoiceResponse>("https://eapi.rs.ge//Invoice/GetInvoice", json);
+            var invoiceDetailsResponse = api.Post<GetInvoiceResponse>(config.Get("InvoiceServiceEndPointAddress").Value + "Invoice/GetInvoice", json);
 
             if (invoiceDetailsResponse.Success && invoiceDetailsResponse.Data != null)
             {

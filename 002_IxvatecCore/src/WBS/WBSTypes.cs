@@ -26,4 +26,39 @@ namespace Ixvatec.Core.WBS
         Transporter = 7,
         Moped = 8
     }
+
+    /// <summary>
+    /// Which operation's waybill to write and how: Id is the PPC_Operation id, WaybillStatusId is
+    /// the STATUS sent ("0" saved, "1" active).
+    /// </summary>
+    public class WBIdentifier
+    {
+        public int Id { get; set; }
+        public WayBillType Type { get; set; }
+        public string ParentWaybillId { get; set; }
+        public string WaybillStatusId { get; set; }
+    }
+
+    /// <summary>
+    /// One unit of the waybill service's get_waybill_units list.
+    /// </summary>
+    public class RSUnitTypeModel
+    {
+        public string ID { get; set; }
+        public string Name { get; set; }
+    }
+
+    /// <summary>
+    /// The waybill service user; su and sp travel with each call, the seller's un_id (from
+    /// chek_service_user) goes into the waybill as SELER_UN_ID.
+    /// </summary>
+    public class WBSCredentials
+    {
+        public string SellerUnId { get; }
+
+        public WBSCredentials(string su, string sp, string sellerUnId)
+        {
+            SellerUnId = sellerUnId;
+        }
+    }
 }
