@@ -265,7 +265,7 @@ namespace Ixvatec
                         intent.PutExtra("client_id", ViewModel.Client.ClientId);
                         intent.PutExtra("client_name", ViewModel.Client.ClientName);
                         intent.PutExtra("client_ident_no", ViewModel.Client.IdentificationNumber);
-                        intent.PutExtra("clien t_short_name", ViewModel.Client.ClientShortName);
+                        intent.PutExtra("client_short_name", ViewModel.Client.ClientShortName);
                         intent.PutExtra("client_legal_address", ViewModel.Client.ClientLegalAddress);
                         intent.PutExtra("client_real_address", ViewModel.Client.ClientRealAddress);
                         // The amount offered for payment is the sum of the line totals, rounded to
@@ -548,7 +548,7 @@ namespace Ixvatec
                     }
                 }
                 _summaryPriceOfSelectedProducts.Text = string.Format("თანხა: {0} GEL", Math.Round(ViewModel.SelectedProducts.Sum(x => x.TotalPrice), ConfigValues.AmountRoundGrade));
-                _selectedProductListAdapter = new SelectedProductListAdapter(this, ViewModel.SelectedProducts.ToList(), canEdit: false);
+                _selectedProductListAdapter = new SelectedProductListAdapter(this, ViewModel.SelectedProducts.ToList(), restrictedQuantity: false);
                 _selectedProductList.Adapter = _selectedProductListAdapter;
                 Utility.SetListViewHeightBasedOnChildren(_selectedProductList);
             });

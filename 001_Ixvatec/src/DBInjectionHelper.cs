@@ -25,6 +25,15 @@ namespace Ixvatec
             // line.
             IxvatecDatabase.DirectoryPath = App.Directory;
             Injection.Database = new IxvatecDatabase(IxvatecDatabase.DatabaseFilePath);
+            // The rest of MainActivity's set-up the screens read, for a process that restarts on
+            // another screen.
+            var config = ConfigAdapter.GetConfigAdapter().Config;
+            App.ExportFileDirectory = Directory.CreateDirectory(Path.Combine(App.Directory, "output")).FullName;
+            App.WaybillFileDirectory = Directory.CreateDirectory(Path.Combine(App.Directory, "waybill")).FullName;
+            App.ImportFileDirectory = ((string)config["ImportFilePath"]).ReplaceIfNull(Path.Combine(App.Directory, "input"));
+            App.SecondaryExportFileDirectory = config["SecondaryExportFilePath"];
+            ConfigValues.AmountRoundGrade = config["AmountRoundGrade"];
+            ConfigValues.PriceRoundGrade = config["PriceRoundGrade"];
         }
         
     }

@@ -270,6 +270,15 @@ namespace Ixvatec
             base.OnPause();
         }
 
+        /// <summary>
+        /// The title follows the distributor after an import done in XMLActivity.
+        /// </summary>
+        protected override void OnResume()
+        {
+            base.OnResume();
+            ViewModel?.PopulateDistributorName();
+        }
+
         private void SetActionBarTitle(string title)
         {
             SpannableString ss = new SpannableString(title);

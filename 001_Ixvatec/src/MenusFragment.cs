@@ -51,6 +51,7 @@ namespace Ixvatec
         public ImportViewModel ImportViewModel { get; set; }
         public ProgressBar _progressBar { get; set; }
         private MenuViewModel ViewModel;
+        private bool? _dataButtonsEnabled;
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             _importExportService = Injection.GetImportExportService();
@@ -94,6 +95,15 @@ namespace Ixvatec
             ShowVersion(txtVersion);
 
             return view;
+        }
+
+        /// <summary>
+        /// An import done in XMLActivity changes the data, so the buttons follow it on return.
+        /// </summary>
+        public override void OnResume()
+        {
+            base.OnResume();
+            CheckInvoices();
         }
 
 
@@ -401,6 +411,9 @@ namespace Ixvatec
         private void CheckInvoices()
         {
             bool dataExists = ViewModel.DataIsImported();
+            // Handlers change only with the state, so a repeated check never attaches them twice.
+            if (dataExists == _dataButtonsEnabled) return;
+            _dataButtonsEnabled = dataExists;
             if (dataExists)
             {
                 _btnInvoices.Enabled = true;
@@ -529,9 +542,9 @@ namespace Ixvatec
                     _mediaScanner.ScanFile(Path.Combine(App.ExportFileDirectory, _exportFileName), null);
 
                     var exportServiceLog = Path.Combine(App.ExportFileDirectory, "ExportService_log.txt");
-                    var invoiceServiceLog = Path.Combine(App.ExportFileDirectory, "InvoiceService_log.txt");
-                    var orderServiceLog = Path.Combine(App.ExportFileDirectory, "OrderService_log.txt");
-                    var rmaServiceLog = Path.Combine(App.ExportFileDirectory, "RMAService_log.txt");
+                    var invoiceServiceLog = Path.Combine(App.Directory, "InvoiceOperation_log.txt");
+                    var orderServiceLog = Path.Combine(App.Directory, "OrderService_log.txt");
+                    var rmaServiceLog = Path.Combine(App.Directory, "RMAService_log.txt");
 
                     // Each log is scanned only if it exists, because not every service writes a
                     // log on every export.
@@ -569,7 +582,8 @@ namespace Ixvatec
 
         public void OnMediaScannerConnected()
         {
-
+            // A scan asked for while reconnecting after an earlier export runs now.
+            if (_exportFileName != null) ScanFolders();
         }
 
         public void OnScanCompleted(string path, Android.Net.Uri uri)

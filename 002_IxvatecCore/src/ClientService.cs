@@ -250,6 +250,7 @@ namespace Ixvatec.Core
 			};
 			
 			_db.Insert(visit);
+			model.VisitId = visit.VisitId;
 		}
 		
 		/// <summary>

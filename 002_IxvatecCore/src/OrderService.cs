@@ -195,7 +195,7 @@ namespace Ixvatec.Core
                     operationData.Final_price = (double)(product.SelectedQuantity * product.ItemPrice);
                     operationData.Quantity = (double)product.SelectedQuantity;
                     operationData.GJ_CommodityID = product.ProductId;
-                    operationData.QuantityInDefaultUnit = (double)product.SelectedQuantity;
+                    operationData.QuantityInDefaultUnit = (double)(product.SelectedQuantity * (product.SelectedStockUnitMeasure > 0 ? product.SelectedStockUnitMeasure : 1));
                     // Falls back to the entered price when no price without client discount is
                     // supplied.
                     operationData.RealPrice = (double)(product.ItemPriceWithoutClientDiscount == 0 ? product.ItemPrice : product.ItemPriceWithoutClientDiscount);

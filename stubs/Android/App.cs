@@ -127,6 +127,7 @@ namespace Android.App
             {
                 resumed = true;
                 OnResume();
+                FragmentManager.Added.ForEach(f => f.OnResume());
             }
         }
 
@@ -135,6 +136,7 @@ namespace Android.App
             if (resumed)
             {
                 resumed = false;
+                FragmentManager.Added.ForEach(f => f.OnPause());
                 OnPause();
             }
         }
@@ -147,6 +149,7 @@ namespace Android.App
             var wasTop = Phone.Top == this;
             Pause();
             Phone.Activities.Remove(this);
+            Phone.Dialogs.RemoveAll(d => (d as Dialog)?.Context == this || (d as Fragment)?.Activity == this);
             if (caller != null && requestCode >= 0 && Phone.Activities.Contains(caller))
                 caller.OnActivityResult(requestCode, resultCode, resultData);
             if (wasTop)
@@ -474,6 +477,8 @@ namespace Android.App
         internal FragmentManager(Activity activity) { Activity = activity; }
 
         internal Activity Activity { get; }
+        /// <summary>The fragments transactions added; they resume and pause with the activity.</summary>
+        internal List<Fragment> Added { get; } = new List<Fragment>();
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(Activity);
     }
@@ -501,7 +506,10 @@ namespace Android.App
             Phone.Post(() =>
             {
                 foreach (var (container, fragment) in added)
+                {
+                    activity.FragmentManager.Added.Add(fragment);
                     fragment.Attach(activity, activity.FindViewById<ViewGroup>(container));
+                }
             });
             return 0;
         }

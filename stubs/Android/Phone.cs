@@ -93,23 +93,30 @@ namespace Android.StandIn
         /// </summary>
         public static void Do(Action action)
         {
+            var othersBusy = PoolBusy();
             Post(action);
-            WaitForIdle();
+            WaitForIdle(othersBusy);
+        }
+
+        static int PoolBusy()
+        {
+            ThreadPool.GetMaxThreads(out var maxWorkers, out _);
+            ThreadPool.GetAvailableThreads(out var freeWorkers, out _);
+            return maxWorkers - freeWorkers;
         }
 
         /// <summary>
         /// Waits until the UI queue is empty, no async handler is pending and the work the app
-        /// started on the thread pool has ended (or nothing has moved for a while).
+        /// started on the thread pool has ended (or nothing has moved for a while); othersBusy is
+        /// how many pool threads the caller's own host kept busy before.
         /// </summary>
-        public static void WaitForIdle(int timeoutMs = 60000)
+        public static void WaitForIdle(int othersBusy = 0, int timeoutMs = 60000)
         {
-            ThreadPool.GetMaxThreads(out var maxWorkers, out _);
             var started = DateTime.UtcNow;
             var quietSince = DateTime.MaxValue;
             while ((DateTime.UtcNow - started).TotalMilliseconds < timeoutMs)
             {
-                ThreadPool.GetAvailableThreads(out var freeWorkers, out _);
-                var poolBusy = maxWorkers - freeWorkers - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+                var poolBusy = PoolBusy() - othersBusy;
                 var uiQuiet = Volatile.Read(ref busy) == 0 && Volatile.Read(ref PendingOperations) == 0;
                 if (uiQuiet)
                 {

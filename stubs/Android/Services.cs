@@ -109,14 +109,15 @@ namespace Android.Gms.Location
             {
                 listeners.Add(listener);
                 var until = DateTime.UtcNow.AddMilliseconds(Math.Min(request.ExpirationDuration, int.MaxValue));
-                Task.Run(async () =>
+                // A sleeping worker, so the Device waits for the fixes as a user waits for them.
+                Task.Run(() =>
                 {
                     while (listeners.Contains(listener) && DateTime.UtcNow < until)
                     {
                         var location = Phone.Location;
                         if (location != null && Phone.GpsEnabled)
                             Phone.Post(() => { if (listeners.Contains(listener)) listener.OnLocationChanged(location); });
-                        await Task.Delay((int)Math.Max(request.Interval, 10));
+                        System.Threading.Thread.Sleep((int)Math.Max(request.Interval, 10));
                     }
                 });
                 return null;

@@ -246,8 +246,21 @@ namespace Android.Widget
     {
         protected AdapterView(Context context) : base(context) { }
 
-        public View EmptyView { get; set; }
+        View emptyView;
+        public View EmptyView { get => emptyView; set { emptyView = value; UpdateEmptyStatus(); } }
         public int SelectedItemPosition { get; protected set; } = -1;
+
+        /// <summary>
+        /// As Android: while the adapter has no rows the empty view shows instead of the list.
+        /// </summary>
+        protected void UpdateEmptyStatus()
+        {
+            if (emptyView == null)
+                return;
+            var empty = (RawAdapter?.Count ?? 0) == 0;
+            emptyView.Visibility = empty ? ViewStates.Visible : ViewStates.Gone;
+            Visibility = empty ? ViewStates.Gone : ViewStates.Visible;
+        }
         public abstract IAdapter RawAdapter { get; }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
@@ -295,7 +308,22 @@ namespace Android.Widget
     {
         public ListView(Context context) : base(context) { }
 
-        public IListAdapter Adapter { get; set; }
+        IListAdapter adapter;
+
+        public IListAdapter Adapter
+        {
+            get => adapter;
+            set
+            {
+                if (adapter is BaseAdapter old)
+                    old.DataSetChanged -= UpdateEmptyStatus;
+                adapter = value;
+                if (adapter is BaseAdapter current)
+                    current.DataSetChanged += UpdateEmptyStatus;
+                UpdateEmptyStatus();
+            }
+        }
+
         public override IAdapter RawAdapter => Adapter;
     }
 

@@ -134,7 +134,7 @@ namespace Device
             if (view.Id == 0 && label.Length == 0)
                 return null;
             var name = view.Id == 0 ? "" : Name(view) + " ";
-            return $"{name}({view.GetType().Name}) {label}{(state.Count > 0 ? " [" + string.Join(", ", state) + "]" : "")}".TrimEnd();
+            return string.Join(" ", new[] { $"{name}({view.GetType().Name})", label, state.Count > 0 ? "[" + string.Join(", ", state) + "]" : "" }.Where(p => p.Length > 0));
         }
 
         static string Row(AdapterView list, int position)

@@ -27,7 +27,7 @@ namespace Ixvatec.Helpers
     {
         private Google.Apis.Drive.v3.Data.Drive mDriveService;
         private	static HttpClient _httpClient = new HttpClient();
-        private static readonly String baseUrl = "https://www.googleapis.com/";
+        private static String baseUrl => Injection.GetConfigService().Get("GoogleApisEndPointAddress").Value;
 
 	
         /// <summary>
@@ -41,7 +41,7 @@ namespace Ixvatec.Helpers
                 // The body is built by string concatenation, so the client ID and refresh token
                 // are inserted without JSON escaping.
                 String body = "{\"client_id\": \"" + GoogleAuthenticator.ClientID + "\", \"refresh_token\": \"" + GoogleAuthenticator.RefreshToken + "\", \"grant_type\": \"refresh_token\"}";
-                String url = "https://oauth2.googleapis.com/token";
+                String url = Injection.GetConfigService().Get("GoogleTokenEndPointAddress").Value;
                 var sessionRequest = new HttpRequestMessage(HttpMethod.Post, url);
                 sessionRequest.Content = new StringContent(body);
                 sessionRequest.Content.Headers.ContentType = new MediaTypeHeaderValue("application/json");

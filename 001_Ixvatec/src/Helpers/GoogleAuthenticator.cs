@@ -14,8 +14,8 @@ namespace Ixvatec.Helpers
     /// </summary>
     public class GoogleAuthenticator : OAuth2Authenticator
     {
-        public static readonly string ClientID = "YOUR_CLIENT_ID.apps.googleusercontent.com";
-        private static readonly string ReversedClientID = "com.googleusercontent.apps.YOUR_CLIENT_ID";
+        public static readonly string ClientID = "YOUR-CLIENT-ID.apps.googleusercontent.com";
+        private static readonly string ReversedClientID = "com.googleusercontent.apps.YOUR-CLIENT-ID";
         private static readonly string DriveScope = DriveService.Scope.Drive;
         private static readonly Uri AuthURI = new Uri("https://accounts.google.com/o/oauth2/v2/auth");
         /// <summary>
@@ -23,7 +23,7 @@ namespace Ixvatec.Helpers
         /// browser cannot hand the result back to the app.
         /// </summary>
         private static readonly Uri RedirectURI = new Uri($"{ReversedClientID}:/oauth2redirect");
-        private static readonly Uri AccessTokenURI = new Uri("https://www.googleapis.com/oauth2/v4/token");
+        private static Uri AccessTokenURI => new Uri(Injection.GetConfigService().Get("GoogleApisEndPointAddress").Value + "oauth2/v4/token");
 
         public static GoogleAuthenticator Instance;
         public static DriveService DriveService;
@@ -93,7 +93,7 @@ namespace Ixvatec.Helpers
     [Activity(Label = "GoogleAuthInterceptor")]
     [IntentFilter(new[] { Intent.ActionView },
        Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable },
-       DataSchemes = new[] { "com.googleusercontent.apps.YOUR_CLIENT_ID" },
+       DataSchemes = new[] { "com.googleusercontent.apps.YOUR-CLIENT-ID" },
        DataPaths = new[] { "/oauth2redirect" })]
     public class GoogleAuthInterceptorActivity : Activity
     {

@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using Ixvatec.Core;
+using Xunit;
+
+namespace Ixvatec.Tests
+{
+    /// <summary>
+    /// Each test gets a new storage folder for the phone; screens are driven through the Device.
+    /// </summary>
+    public abstract class DeviceTest : IDisposable
+    {
+        protected readonly string Storage = Path.Combine(Path.GetTempPath(), "ixvatec-phone-" + Guid.NewGuid().ToString("N"));
+        protected Device.Phone Phone;
+
+        protected static string SamplePath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "To_Distr_sample.XML");
+
+        protected string Screen => Phone.Screen();
+
+        /// <summary>
+        /// Sets up the app's storage and database as the app does, with the sample data imported.
+        /// </summary>
+        protected void ImportSample()
+        {
+            Directory.CreateDirectory(Storage);
+            Android.StandIn.Phone.StorageRoot = Storage;
+            DBInjectionHelper.CreateDB();
+            var result = Injection.GetImportExportService().ImportXML(SamplePath, false);
+            Assert.True(result.Imported, result.ErrorMessage);
+        }
+
+        protected Device.Phone Start(string activity = null)
+        {
+            Phone = Device.Phone.Start(Storage, activity);
+            return Phone;
+        }
+
+        protected static string Config(string code) => Injection.GetConfigService().Get(code).Value;
+
+        public void Dispose()
+        {
+            Android.StandIn.Phone.Do(() => Android.StandIn.Phone.Reset());
+            Injection.Database?.Close();
+            Directory.Delete(Storage, true);
+        }
+    }
+}
