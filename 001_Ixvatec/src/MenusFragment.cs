@@ -575,14 +575,14 @@ namespace Ixvatec
             }
             else
             {
+                // The scan runs once connected, in OnMediaScannerConnected.
                 InitMediaScanner();
-                ScanFolders();
             }
         }
 
         public void OnMediaScannerConnected()
         {
-            // A scan asked for while reconnecting after an earlier export runs now.
+            // After an earlier export the scanner reconnects for this one; its scan runs now.
             if (_exportFileName != null) ScanFolders();
         }
 

@@ -56,13 +56,13 @@ namespace Ixvatec.Core
         /// id, quantity, unit id, unit name, unit measure, price, price type id (blank for none),
         /// default price, code, name ('-' written as '^'), short name, stock, service, price
         /// before the client's discount. Numbers use the current culture, as the editors parse
-        /// them.
+        /// them; a stock below zero (a sale past it) goes as 0, since '-' separates the fields.
         /// </summary>
         public override string ToString()
         {
             return string.Join("-", ProductId, SelectedQuantity, SelectedUnitsID ?? StockUnitsID ?? 0, SelectedUnitsName,
                 SelectedStockUnitMeasure, ItemPrice, SalesPriceTypeId, DefaultItemPrice, Code, Name?.Replace('-', '^'),
-                ShortName, Quantity, Service.GetValueOrDefault(), ItemPriceWithoutClientDiscount);
+                ShortName, Math.Max(Quantity, 0), Service.GetValueOrDefault(), ItemPriceWithoutClientDiscount);
         }
 
         public static ProductListItemModel FromString(string value)

@@ -47,6 +47,12 @@ namespace Device
         public Activity Top => Android.StandIn.Phone.Top;
 
         /// <summary>
+        /// The replacement servers' base URL (http://127.0.0.1:PORT); once the app has its database,
+        /// the addresses a user cannot set in Settings point there.
+        /// </summary>
+        public string Servers { get; set; }
+
+        /// <summary>
         /// Runs a user's action on the UI thread and waits for the app to settle. A mistake in the
         /// action itself (no such view, say) is thrown back to the caller.
         /// </summary>
@@ -60,6 +66,14 @@ namespace Device
             });
             if (failure != null)
                 throw failure;
+            if (Servers != null && Ixvatec.Injection.Database != null)
+            {
+                var config = Ixvatec.Injection.GetConfigService();
+                config.Update("InvoiceServiceEndPointAddress", Servers + "//");
+                config.Update("GoogleTokenEndPointAddress", Servers + "/token");
+                config.Update("GoogleApisEndPointAddress", Servers + "/");
+                Servers = null;
+            }
         }
 
         public void Tap(string id) => Run(() =>

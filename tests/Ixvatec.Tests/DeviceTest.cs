@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Ixvatec.Core;
+using Ixvatec.Servers;
 using Xunit;
 
 namespace Ixvatec.Tests
@@ -37,9 +38,30 @@ namespace Ixvatec.Tests
 
         protected static string Config(string code) => Injection.GetConfigService().Get(code).Value;
 
+        ReplacementServers servers;
+
+        /// <summary>
+        /// Starts the replacement servers on a free loopback port, with their data in the given
+        /// folder, and points the app's service addresses at them.
+        /// </summary>
+        protected void StartServers(string data)
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            servers = new ReplacementServers(data).Start(port);
+            var config = Injection.GetConfigService();
+            config.Update("WaybillServiceEndPointAddress", $"http://127.0.0.1:{port}/WayBillService/WayBillService.asmx");
+            config.Update("InvoiceServiceEndPointAddress", $"http://127.0.0.1:{port}//");
+            config.Update("GoogleTokenEndPointAddress", $"http://127.0.0.1:{port}/token");
+            config.Update("GoogleApisEndPointAddress", $"http://127.0.0.1:{port}/");
+        }
+
         public void Dispose()
         {
             Android.StandIn.Phone.Do(() => Android.StandIn.Phone.Reset());
+            servers?.Stop();
             Injection.Database?.Close();
             Directory.Delete(Storage, true);
         }

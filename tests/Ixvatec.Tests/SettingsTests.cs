@@ -55,5 +55,26 @@ namespace Ixvatec.Tests
             Assert.Equal(chosen, Config("ImportFilePath"));
             Assert.Equal(chosen, App.ImportFileDirectory);
         }
+
+        [Fact]
+        public void TheGoogleDriveChoiceSignsInAndKeepsTheChosenFolder()
+        {
+            ImportSample();
+            var data = Path.Combine(Storage, "servers");
+            Directory.CreateDirectory(Path.Combine(data, "drive", "Exports", "2026"));
+            StartServers(data);
+            Start("SettingsActivity");
+
+            Phone.Tap("btnSelectExportPath");
+            Phone.Dialog("1");
+            Assert.Contains("0: Exports", Screen);
+            Phone.Item("listView", 0);
+            Assert.Contains("0: 2026", Screen);
+            Phone.Tap("btnSelectFolder");
+
+            Assert.Contains("txtExportPath (EditText) \"Google Drive/Exports\"", Screen);
+            Assert.Matches(@"^Google Drive/Exports \[1[0-9a-f]{32}\]$", Config("SecondaryExportFilePath"));
+            Assert.False(string.IsNullOrEmpty(new SharedPreferencesProvider().RefreshToken));
+        }
     }
 }
