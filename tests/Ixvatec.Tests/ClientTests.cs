@@ -43,12 +43,7 @@ namespace Ixvatec.Tests
         public void AddingAClientRefusesBlanksWarnsOfAHeldNumberFillsTheNameFromRSAndListsIt()
         {
             var data = Directory.CreateDirectory(Path.Combine(Storage, "servers")).FullName;
-            File.WriteAllText(Path.Combine(data, "users.txt"), "agent\tsecret\t731\t12\n");
-            File.WriteAllText(Path.Combine(data, "taxpayers.txt"), "404000009\tშპს ახალი ხედვა\n");
-            StartServers(data);
-            var config = Injection.GetConfigService();
-            config.Update("WaybillServiceUser", "agent");
-            config.Update("WaybillServicePassword", "secret");
+            StartServers(data, "404000009\tშპს ახალი ხედვა");
             Start("ClientListActivity");
             Phone.Tap("AddCustomer");
 

@@ -41,22 +41,9 @@ namespace Ixvatec.Tests
         ReplacementServers servers;
 
         /// <summary>
-        /// Starts the replacement servers on a free loopback port, with their data in the given
-        /// folder, and points the app's service addresses at them.
+        /// The replacement servers for this test (CoreTest.StartServers), stopped at its end.
         /// </summary>
-        protected void StartServers(string data)
-        {
-            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            servers = new ReplacementServers(data).Start(port);
-            var config = Injection.GetConfigService();
-            config.Update("WaybillServiceEndPointAddress", $"http://127.0.0.1:{port}/WayBillService/WayBillService.asmx");
-            config.Update("InvoiceServiceEndPointAddress", $"http://127.0.0.1:{port}//");
-            config.Update("GoogleTokenEndPointAddress", $"http://127.0.0.1:{port}/token");
-            config.Update("GoogleApisEndPointAddress", $"http://127.0.0.1:{port}/");
-        }
+        protected void StartServers(string data, string taxpayer = "") => servers = CoreTest.StartServers(data, taxpayer);
 
         public void Dispose()
         {

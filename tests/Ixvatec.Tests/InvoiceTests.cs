@@ -78,12 +78,7 @@ namespace Ixvatec.Tests
         void Servers()
         {
             var data = Directory.CreateDirectory(Path.Combine(Storage, "servers")).FullName;
-            File.WriteAllText(Path.Combine(data, "users.txt"), "agent\tsecret\t731\t12\n");
-            File.WriteAllText(Path.Combine(data, "taxpayers.txt"), "404000003\tშპს ფრესკო\n");
-            StartServers(data);
-            Set("WaybillServiceUser", "agent");
-            Set("WaybillServicePassword", "secret");
-            Set("SellerCode", "205000100");
+            StartServers(data, "404000003\tშპს ფრესკო");
         }
 
         void OpenFromInvoice(string button)

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Ixvatec.Core;
@@ -29,21 +27,7 @@ namespace Ixvatec.Tests
         {
             ImportSample();
             data = Path.Combine(Folder, "servers");
-            Directory.CreateDirectory(data);
-            File.WriteAllText(Path.Combine(data, "users.txt"), "agent\tsecret\t731\t12\n");
-            File.WriteAllText(Path.Combine(data, "taxpayers.txt"), "404000001\tშპს ნიკორა\n");
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            servers = new ReplacementServers(data).Start(port);
-
-            var config = Injection.GetConfigService();
-            config.Update("WaybillServiceEndPointAddress", $"http://127.0.0.1:{port}/WayBillService/WayBillService.asmx");
-            config.Update("InvoiceServiceEndPointAddress", $"http://127.0.0.1:{port}//");
-            config.Update("WaybillServiceUser", "agent");
-            config.Update("WaybillServicePassword", "secret");
-            config.Update("SellerCode", "205000100");
+            servers = StartServers(data, "404000001\tშპს ნიკორა");
             App.WaybillFileDirectory = Directory.CreateDirectory(Path.Combine(Folder, "waybills")).FullName;
             operationId = Injection.GetInvoiceService().SaveInvoice(NewInvoice(1), new[] { Line(1, 2, 18m, unitId: 2, measure: 12), Line(2, 5, 2.4m) }.ToList());
         }
