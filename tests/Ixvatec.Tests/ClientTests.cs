@@ -10,7 +10,6 @@ namespace Ixvatec.Tests
     {
         public ClientTests() => ImportSample();
 
-        int Selected => Phone.Find<Android.Widget.ListView>("customerListView").SelectedItemPosition;
         static OMPClient Client(string code) => Injection.Database.Table<OMPClient>().Where(c => c.UCode == code).FirstOrDefault();
 
         [Fact]
@@ -19,7 +18,7 @@ namespace Ixvatec.Tests
             Start("ClientListActivity");
             Assert.Contains("0: შპს ნიკორა | საიდ: 404000001 | თბილისი, აღმაშენებლის 12 | დავალიანება: 120.5 | დისტრიბუტორის დავალიანება: 80", Screen);
             Phone.Search("searchview", "ფრესკო");
-            Assert.Equal(2, Selected);
+            Assert.Equal(2, Selected("customerListView"));
 
             Phone.Tap("ActionBarFilter");
             Phone.Type("txtCode_CL2", "4040");
@@ -109,7 +108,7 @@ namespace Ixvatec.Tests
             Phone.Tap("btnAdd");
             Assert.Contains("2: შპს ფრესკო", Screen);
             Phone.Search("searchview", "ფრესკო");
-            Assert.Equal(2, Selected);
+            Assert.Equal(2, Selected("customerListView"));
             Phone.Item("customerListView", 2);
             Phone.Grant();
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Ixvatec.Core.Db;
 using Ixvatec.Core;
 using Ixvatec.Servers;
 using Xunit;
@@ -34,6 +36,32 @@ namespace Ixvatec.Tests
         {
             Phone = Device.Phone.Start(Storage, activity);
             return Phone;
+        }
+
+        protected static readonly string Today = DateTime.Today.ToString("dd/MM/yyyy");
+        protected static IxvatecDatabase Db => Injection.Database;
+        protected static double?[] Stock => Db.Table<PPC_Balances>().OrderBy(b => b.GJ_CommodityID).Select(b => b.Balance).ToArray();
+        protected static PPC_Operation Op(string number) => Db.Table<PPC_Operation>().FirstOrDefault(o => o.DocumentNumber == number);
+        protected int Selected(string list) => Phone.Find<Android.Widget.ListView>(list).SelectedItemPosition;
+
+        /// <summary>
+        /// Taps a product (in the selector) or holds a chosen one and takes "change quantity" (in
+        /// an editor's list), then enters the quantity in the calculator.
+        /// </summary>
+        protected void Quantity(string list, int row, string keys)
+        {
+            if (list == "productsListView")
+                Phone.Item(list, row);
+            else
+            {
+                Phone.Hold(list, row);
+                Phone.Dialog("0");
+            }
+            foreach (var _ in Phone.Find<Android.Widget.TextView>("text").Text)
+                Phone.Tap("btnBackSpace");
+            foreach (var key in keys)
+                Phone.Tap("btn" + key);
+            Phone.Tap("btnOK");
         }
 
         protected static string Config(string code) => Injection.GetConfigService().Get(code).Value;

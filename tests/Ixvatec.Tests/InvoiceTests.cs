@@ -15,15 +15,9 @@ namespace Ixvatec.Tests
     /// </summary>
     public class InvoiceTests : DeviceTest
     {
-        static readonly string Today = DateTime.Today.ToString("dd/MM/yyyy");
-
         public InvoiceTests() => ImportSample();
 
-        static IxvatecDatabase Db => Injection.Database;
         static void Set(string code, string value) => Injection.GetConfigService().Update(code, value);
-        static double?[] Stock => Db.Table<PPC_Balances>().OrderBy(b => b.GJ_CommodityID).Select(b => b.Balance).ToArray();
-        static PPC_Operation Op(string number) => Db.Table<PPC_Operation>().FirstOrDefault(o => o.DocumentNumber == number);
-        int Selected(string list) => Phone.Find<Android.Widget.ListView>(list).SelectedItemPosition;
 
         /// <summary>
         /// A delivery stored as the app stores one: 12 of 1001 at 1.5 and 5 of 1002 at 2.4, 30 GEL.
@@ -50,26 +44,6 @@ namespace Ixvatec.Tests
                 Phone.Item("customerListView", client);
             }
             Phone.Tab(1);
-        }
-
-        /// <summary>
-        /// Taps a product (in the selector) or holds a chosen one and takes "change quantity" (in
-        /// an editor's list), then enters the quantity in the calculator.
-        /// </summary>
-        void Quantity(string list, int row, string keys)
-        {
-            if (list == "productsListView")
-                Phone.Item(list, row);
-            else
-            {
-                Phone.Hold(list, row);
-                Phone.Dialog("0");
-            }
-            foreach (var _ in Phone.Find<Android.Widget.TextView>("text").Text)
-                Phone.Tap("btnBackSpace");
-            foreach (var key in keys)
-                Phone.Tap("btn" + key);
-            Phone.Tap("btnOK");
         }
 
         /// <summary>

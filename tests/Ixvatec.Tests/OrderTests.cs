@@ -13,15 +13,9 @@ namespace Ixvatec.Tests
     /// </summary>
     public class OrderTests : DeviceTest
     {
-        static readonly string Today = DateTime.Today.ToString("dd/MM/yyyy");
-
         public OrderTests() => ImportSample();
 
-        static IxvatecDatabase Db => Injection.Database;
-        static double?[] Stock => Db.Table<PPC_Balances>().OrderBy(b => b.GJ_CommodityID).Select(b => b.Balance).ToArray();
-        static PPC_Operation Op(string number) => Db.Table<PPC_Operation>().FirstOrDefault(o => o.DocumentNumber == number);
         static PPC_OperationData[] Lines(int id) => Db.Table<PPC_OperationData>().Where(d => d.PPC_OperationID == id).OrderBy(d => d.GJ_CommodityID).ToArray();
-        int Selected(string list) => Phone.Find<Android.Widget.ListView>(list).SelectedItemPosition;
 
         /// <summary>
         /// An order or return as the app stores one: 12 of 1001 at 1.5 and 5 of 1002 at 2.4, 30 GEL.
@@ -34,26 +28,6 @@ namespace Ixvatec.Tests
                 Injection.GetRMAService().SaveRMA(new RMAClientModel { ClientId = client, ClientName = c.UName, IdentificationNumber = c.UCode, DocumentNumber = number, Date = date, SalesPriceTypeId = 1 }, lines);
             else
                 Injection.GetOrderService().SaveOrder(new OrderClientModel { ClientId = client, ClientName = c.UName, IdentificationNumber = c.UCode, DocumentNumber = number, Date = date, DeliveryDate = date.AddDays(1), SalesPriceTypeId = 1 }, lines);
-        }
-
-        /// <summary>
-        /// Taps a product in the selector, or holds a chosen one and takes "change quantity", then
-        /// enters the quantity in the calculator.
-        /// </summary>
-        void Quantity(string list, int row, string keys)
-        {
-            if (list == "productsListView")
-                Phone.Item(list, row);
-            else
-            {
-                Phone.Hold(list, row);
-                Phone.Dialog("0");
-            }
-            foreach (var _ in Phone.Find<Android.Widget.TextView>("text").Text)
-                Phone.Tap("btnBackSpace");
-            foreach (var key in keys)
-                Phone.Tap("btn" + key);
-            Phone.Tap("btnOK");
         }
 
         void Refused(string message)
