@@ -35,6 +35,9 @@ namespace Android.StandIn
         public static List<Android.Content.Intent> OtherIntents { get; } = new List<Android.Content.Intent>();
 
         public static Android.App.Activity Top => Activities.LastOrDefault();
+
+        /// <summary>The permissions the user granted, kept as a phone keeps them.</summary>
+        internal static string PermissionsFile => Path.Combine(Android.Content.Context.DataDirectory, "permissions.txt");
         public static bool OnUiThread => Thread.CurrentThread == uiThread;
 
         /// <summary>
@@ -46,6 +49,8 @@ namespace Android.StandIn
             Resources = new Resources(app);
             StorageRoot = storageRoot;
             Android.Content.Context.DataDirectory = Path.Combine(storageRoot, ".data");
+            if (File.Exists(PermissionsFile))
+                GrantedPermissions.UnionWith(File.ReadAllLines(PermissionsFile));
             if (uiThread == null)
             {
                 uiThread = new Thread(Loop) { IsBackground = true, Name = "main" };

@@ -59,7 +59,11 @@ namespace Android.Support.V4.App
                 return;
             Phone.PendingPermissions = null;
             if (grant)
+            {
                 Phone.GrantedPermissions.UnionWith(request.Permissions);
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Phone.PermissionsFile));
+                System.IO.File.WriteAllLines(Phone.PermissionsFile, Phone.GrantedPermissions);
+            }
             var results = request.Permissions.Select(p => grant ? Permission.Granted : Permission.Denied).ToArray();
             if (request.Activity is IOnRequestPermissionsResultCallback callback)
                 callback.OnRequestPermissionsResult(request.RequestCode, request.Permissions, results);
