@@ -560,13 +560,13 @@ namespace Ixvatec
 
                         decimal defaultItemPrice = decimal.Parse(productValues[7]);
 
-                        string productCode = productValues[8];
+                        string productCode = productValues[8].Replace('^', '-');
 
                         // A dash inside the product name would break the split, so the name
                         // arrives with '^' in place of '-' and is restored here.
                         var productName = productValues[9].Replace('^', '-');
 
-                        var productShortName = productValues[10];
+                        var productShortName = productValues[10].Replace('^', '-');
 
                         var productQuantity = decimal.Parse(productValues[11]);
 

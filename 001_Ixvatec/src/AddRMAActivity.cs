@@ -550,9 +550,9 @@ namespace Ixvatec
                         decimal selectedStockUnitMeasure = decimal.Parse(productsSplitted[4]);
                         decimal itemPrice = decimal.Parse(productsSplitted[5]);
                         decimal defaultItemPrice = decimal.Parse(productsSplitted[7]);
-                        string productCode = productsSplitted[8];
+                        string productCode = productsSplitted[8].Replace('^', '-');
                         string productName = productsSplitted[9].Replace('^', '-');
-                        string productShortName = productsSplitted[10];
+                        string productShortName = productsSplitted[10].Replace('^', '-');
                         decimal quantity = decimal.Parse(productsSplitted[11]);
                         bool service = bool.Parse(productsSplitted[12]);
                         int? salePriceTypeId = null;

@@ -54,15 +54,15 @@ namespace Ixvatec.Core
         /// <summary>
         /// The '-'-separated record the product selector hands back to the document editors:
         /// id, quantity, unit id, unit name, unit measure, price, price type id (blank for none),
-        /// default price, code, name ('-' written as '^'), short name, stock, service, price
+        /// default price, code, name, short name ('-' written as '^' in these three), stock, service, price
         /// before the client's discount. Numbers use the current culture, as the editors parse
         /// them; a stock below zero (a sale past it) goes as 0, since '-' separates the fields.
         /// </summary>
         public override string ToString()
         {
             return string.Join("-", ProductId, SelectedQuantity, SelectedUnitsID ?? StockUnitsID ?? 0, SelectedUnitsName,
-                SelectedStockUnitMeasure, ItemPrice, SalesPriceTypeId, DefaultItemPrice, Code, Name?.Replace('-', '^'),
-                ShortName, Math.Max(Quantity, 0), Service.GetValueOrDefault(), ItemPriceWithoutClientDiscount);
+                SelectedStockUnitMeasure, ItemPrice, SalesPriceTypeId, DefaultItemPrice, Code?.Replace('-', '^'), Name?.Replace('-', '^'),
+                ShortName?.Replace('-', '^'), Math.Max(Quantity, 0), Service.GetValueOrDefault(), ItemPriceWithoutClientDiscount);
         }
 
         public static ProductListItemModel FromString(string value)
@@ -77,10 +77,11 @@ namespace Ixvatec.Core
                 SelectedStockUnitMeasure = decimal.Parse(fields[4]),
                 ItemPrice = decimal.Parse(fields[5]),
                 SalesPriceTypeId = string.IsNullOrWhiteSpace(fields[6]) ? (int?)null : int.Parse(fields[6]),
+                PrioritySalesPriceTypeId = string.IsNullOrWhiteSpace(fields[6]) ? (int?)null : int.Parse(fields[6]),
                 DefaultItemPrice = decimal.Parse(fields[7]),
-                Code = fields[8],
+                Code = fields[8].Replace('^', '-'),
                 Name = fields[9].Replace('^', '-'),
-                ShortName = fields[10],
+                ShortName = fields[10].Replace('^', '-'),
                 Quantity = decimal.Parse(fields[11]),
                 Service = bool.Parse(fields[12]),
                 ItemPriceWithoutClientDiscount = fields.Length > 13 ? decimal.Parse(fields[13]) : 0

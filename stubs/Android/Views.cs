@@ -31,7 +31,6 @@ namespace Android.Views
     public static class WindowManagerLayoutParams
     {
         public const int WrapContent = -2;
-        public const int MatchParent = -1;
     }
 
     public class Window : Java.Lang.Object
@@ -52,16 +51,14 @@ namespace Android.Views
         public ViewGroup Parent { get; internal set; }
         public virtual ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
+        public bool Focusable { get; set; } = true;
         public bool Clickable { get; set; } = true;
         public Java.Lang.Object Tag { get; set; }
-        public Android.Graphics.Color? BackgroundColor { get; private set; }
         /// <summary>The layout_gravity the layout gives the view (a drawer's side).</summary>
         public string LayoutGravity { get; set; }
 
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
-
-        public bool HasClickHandlers => Click != null;
 
         public virtual bool PerformClick()
         {
@@ -71,13 +68,7 @@ namespace Android.Views
 
         public bool CallOnClick() => PerformClick();
 
-        public bool PerformLongClick()
-        {
-            LongClick?.Invoke(this, new LongClickEventArgs(true));
-            return LongClick != null;
-        }
-
-        public void SetBackgroundColor(Android.Graphics.Color color) => BackgroundColor = color;
+        public void SetBackgroundColor(Android.Graphics.Color color) { }
         public void RefreshDrawableState() { }
 
         public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
@@ -91,8 +82,6 @@ namespace Android.Views
 
         public class LongClickEventArgs : EventArgs
         {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
         }
     }
 
@@ -140,7 +129,7 @@ namespace Android.Views
     /// <summary>
     /// Builds a fresh view tree from a layout each call: element names are the framework's view
     /// classes (or the support library's full names); android:id, text, hint, visibility,
-    /// checked, enabled and layout_gravity are read.
+    /// checked, enabled, focusable and layout_gravity are read.
     /// </summary>
     public class LayoutInflater : Java.Lang.Object
     {
@@ -207,6 +196,9 @@ namespace Android.Views
                     break;
                 case "enabled":
                     view.Enabled = value != "false";
+                    break;
+                case "focusable":
+                    view.Focusable = value != "false";
                     break;
                 case "layout_gravity":
                     view.LayoutGravity = value;

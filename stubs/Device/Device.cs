@@ -84,7 +84,13 @@ namespace Device
             view.PerformClick();
         });
 
-        public void Type(string id, string text) => Run(() => Find<TextView>(id).Text = text);
+        public void Type(string id, string text) => Run(() =>
+        {
+            var view = Find<TextView>(id);
+            if (view is EditText && !view.Focusable)
+                throw new InvalidOperationException(id + " takes no typing");
+            view.Text = text;
+        });
         public void Select(string id, int position) => Run(() => Find<Spinner>(id).SetSelection(position));
         public void Item(string id, int position) => Run(() => Find<AdapterView>(id).PerformItemClick(position));
         public void Hold(string id, int position) => Run(() => Find<AdapterView>(id).PerformItemLongClick(position));
