@@ -334,7 +334,15 @@ namespace Ixvatec
                 // adapter exists and shows the products loaded from the order, even if the user
                 // has not opened the tab yet.
                 HandleTabIndexChanged(this, 1); // this is needed to show selected products from invoice. activating 2nd tab here to get _selectedProductListAdapter
-                if (!_setSingleCommodityPriceMode) UpdatePricesDependingOnPriceType(); else UpdatePricesDependingOnClientDiscount(); // the client may have loaded first
+                // The client may have loaded first.
+                if (!_setSingleCommodityPriceMode)
+                {
+                    UpdatePricesDependingOnPriceType();
+                }
+                else
+                {
+                    UpdatePricesDependingOnClientDiscount();
+                }
                 _selectedProductList.ItemLongClick += (ls, se) =>
                 {
                     Utility.SelectedProductLongClickActions(se.Position, _selectedProductListAdapter, ViewModel.SelectedProducts, _selectedProductList, this, _setSingleCommodityPriceMode, () => { UpdatePricesDependingOnPriceType(); }, _priceTypesAdapter, _priceType, () =>

@@ -347,7 +347,15 @@ namespace Ixvatec
                 UpdateSelectedProducts();
                 // Fills the product tab at once, without waiting for the user to switch to it.
                 HandleTabIndexChanged(this, 1);
-                if (!_setSingleCommodityPriceMode) UpdatePricesDependingOnPriceType(); else UpdatePricesDependingOnClientDiscount(); // the client may have loaded first
+                // The client may have loaded first.
+                if (!_setSingleCommodityPriceMode)
+                {
+                    UpdatePricesDependingOnPriceType();
+                }
+                else
+                {
+                    UpdatePricesDependingOnClientDiscount();
+                }
                 _selectedProductList.ItemLongClick += delegate (object ls, AdapterView.ItemLongClickEventArgs se)
                 {
                     // The long-click actions receive callbacks to recompute prices and to refresh

@@ -33,7 +33,17 @@ namespace Ixvatec.Core
 
         public void Save()
         {
-            if (Async) Task.Run(SaveSync); else SaveSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveSync();
+                });
+            }
+            else
+            {
+                SaveSync();
+            }
         }
 
         private void SaveSync()
@@ -43,7 +53,17 @@ namespace Ixvatec.Core
 
         public void RSCheck()
         {
-            if (Async) Task.Run(RSCheckSync); else RSCheckSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    RSCheckSync();
+                });
+            }
+            else
+            {
+                RSCheckSync();
+            }
         }
 
         private void RSCheckSync()

@@ -34,7 +34,17 @@ namespace Ixvatec.Core
 
         public void PopulateSalePriceTypes()
         {
-            if (Async) Task.Run(PopulateSalePriceTypesSync); else PopulateSalePriceTypesSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateSalePriceTypesSync();
+                });
+            }
+            else
+            {
+                PopulateSalePriceTypesSync();
+            }
         }
 
         private void PopulateSalePriceTypesSync()
@@ -45,7 +55,17 @@ namespace Ixvatec.Core
 
         public void SaveInvoice()
         {
-            if (Async) Task.Run(SaveInvoiceSync); else SaveInvoiceSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveInvoiceSync();
+                });
+            }
+            else
+            {
+                SaveInvoiceSync();
+            }
         }
 
         private void SaveInvoiceSync()

@@ -30,7 +30,17 @@ namespace Ixvatec.Core
 
         public void PopulateSalePriceTypes()
         {
-            if (Async) Task.Run(PopulateSalePriceTypesSync); else PopulateSalePriceTypesSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateSalePriceTypesSync();
+                });
+            }
+            else
+            {
+                PopulateSalePriceTypesSync();
+            }
         }
 
         private void PopulateSalePriceTypesSync()
@@ -41,7 +51,17 @@ namespace Ixvatec.Core
 
         public void SaveRMA()
         {
-            if (Async) Task.Run(SaveRMASync); else SaveRMASync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveRMASync();
+                });
+            }
+            else
+            {
+                SaveRMASync();
+            }
         }
 
         private void SaveRMASync()

@@ -24,7 +24,17 @@ namespace Ixvatec.Core
 
         public void PopulateClients()
         {
-            if (Async) Task.Run(PopulateClientsSync); else PopulateClientsSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateClientsSync();
+                });
+            }
+            else
+            {
+                PopulateClientsSync();
+            }
         }
 
         private void PopulateClientsSync()
@@ -35,7 +45,17 @@ namespace Ixvatec.Core
 
         public void DeleteItem(int index, int clientId)
         {
-            if (Async) Task.Run(() => DeleteItemSync(index, clientId)); else DeleteItemSync(index, clientId);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    DeleteItemSync(index, clientId);
+                });
+            }
+            else
+            {
+                DeleteItemSync(index, clientId);
+            }
         }
 
         private void DeleteItemSync(int index, int clientId)

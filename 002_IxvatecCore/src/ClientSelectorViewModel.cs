@@ -24,7 +24,17 @@ namespace Ixvatec.Core
 
         public void PopulateClients()
         {
-            if (Async) Task.Run(PopulateClientsSync); else PopulateClientsSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateClientsSync();
+                });
+            }
+            else
+            {
+                PopulateClientsSync();
+            }
         }
 
         private void PopulateClientsSync()

@@ -27,7 +27,17 @@ namespace Ixvatec.Core
 
         public void PopulateData()
         {
-            if (Async) Task.Run(PopulateDataSync); else PopulateDataSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateDataSync();
+                });
+            }
+            else
+            {
+                PopulateDataSync();
+            }
         }
 
         private void PopulateDataSync()
@@ -44,7 +54,17 @@ namespace Ixvatec.Core
 
         public void Save()
         {
-            if (Async) Task.Run(SaveSync); else SaveSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveSync();
+                });
+            }
+            else
+            {
+                SaveSync();
+            }
         }
 
         private void SaveSync()
@@ -55,7 +75,17 @@ namespace Ixvatec.Core
 
         public void RSCheck()
         {
-            if (Async) Task.Run(RSCheckSync); else RSCheckSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    RSCheckSync();
+                });
+            }
+            else
+            {
+                RSCheckSync();
+            }
         }
 
         private void RSCheckSync()

@@ -36,7 +36,17 @@ namespace Ixvatec.Core
 
         public void PopulateClientData(bool updateDataChangedFlag)
         {
-            if (Async) Task.Run(() => PopulateClientDataSync(updateDataChangedFlag)); else PopulateClientDataSync(updateDataChangedFlag);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateClientDataSync(updateDataChangedFlag);
+                });
+            }
+            else
+            {
+                PopulateClientDataSync(updateDataChangedFlag);
+            }
         }
 
         private void PopulateClientDataSync(bool updateDataChangedFlag)
@@ -47,7 +57,17 @@ namespace Ixvatec.Core
 
         public void PopulateProducts(bool updateDataChangedFlag)
         {
-            if (Async) Task.Run(() => PopulateProductsSync(updateDataChangedFlag)); else PopulateProductsSync(updateDataChangedFlag);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateProductsSync(updateDataChangedFlag);
+                });
+            }
+            else
+            {
+                PopulateProductsSync(updateDataChangedFlag);
+            }
         }
 
         private void PopulateProductsSync(bool updateDataChangedFlag)
@@ -58,7 +78,17 @@ namespace Ixvatec.Core
 
         public void PopulateSalePriceTypes(bool updateDataChangedFlag)
         {
-            if (Async) Task.Run(() => PopulateSalePriceTypesSync(updateDataChangedFlag)); else PopulateSalePriceTypesSync(updateDataChangedFlag);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateSalePriceTypesSync(updateDataChangedFlag);
+                });
+            }
+            else
+            {
+                PopulateSalePriceTypesSync(updateDataChangedFlag);
+            }
         }
 
         private void PopulateSalePriceTypesSync(bool updateDataChangedFlag)
@@ -72,7 +102,17 @@ namespace Ixvatec.Core
         /// </summary>
         public void SaveInvoice()
         {
-            if (Async) Task.Run(SaveInvoiceSync); else SaveInvoiceSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveInvoiceSync();
+                });
+            }
+            else
+            {
+                SaveInvoiceSync();
+            }
         }
 
         private void SaveInvoiceSync()

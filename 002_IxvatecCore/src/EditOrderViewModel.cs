@@ -32,7 +32,17 @@ namespace Ixvatec.Core
 
         public void PopulateClientData()
         {
-            if (Async) Task.Run(PopulateClientDataSync); else PopulateClientDataSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateClientDataSync();
+                });
+            }
+            else
+            {
+                PopulateClientDataSync();
+            }
         }
 
         private void PopulateClientDataSync()
@@ -43,7 +53,17 @@ namespace Ixvatec.Core
 
         public void PopulateProducts()
         {
-            if (Async) Task.Run(PopulateProductsSync); else PopulateProductsSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateProductsSync();
+                });
+            }
+            else
+            {
+                PopulateProductsSync();
+            }
         }
 
         private void PopulateProductsSync()
@@ -54,7 +74,17 @@ namespace Ixvatec.Core
 
         public void PopulateSalePriceTypes()
         {
-            if (Async) Task.Run(PopulateSalePriceTypesSync); else PopulateSalePriceTypesSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateSalePriceTypesSync();
+                });
+            }
+            else
+            {
+                PopulateSalePriceTypesSync();
+            }
         }
 
         private void PopulateSalePriceTypesSync()
@@ -65,7 +95,17 @@ namespace Ixvatec.Core
 
         public void SaveOrder()
         {
-            if (Async) Task.Run(SaveOrderSync); else SaveOrderSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveOrderSync();
+                });
+            }
+            else
+            {
+                SaveOrderSync();
+            }
         }
 
         private void SaveOrderSync()

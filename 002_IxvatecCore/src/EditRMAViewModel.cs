@@ -33,7 +33,17 @@ namespace Ixvatec.Core
 
         public void PopulateClientData(bool updateDataChangedFlag)
         {
-            if (Async) Task.Run(() => PopulateClientDataSync(updateDataChangedFlag)); else PopulateClientDataSync(updateDataChangedFlag);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateClientDataSync(updateDataChangedFlag);
+                });
+            }
+            else
+            {
+                PopulateClientDataSync(updateDataChangedFlag);
+            }
         }
 
         private void PopulateClientDataSync(bool updateDataChangedFlag)
@@ -44,7 +54,17 @@ namespace Ixvatec.Core
 
         public void PopulateProducts(bool updateDataChangedFlag)
         {
-            if (Async) Task.Run(() => PopulateProductsSync(updateDataChangedFlag)); else PopulateProductsSync(updateDataChangedFlag);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateProductsSync(updateDataChangedFlag);
+                });
+            }
+            else
+            {
+                PopulateProductsSync(updateDataChangedFlag);
+            }
         }
 
         private void PopulateProductsSync(bool updateDataChangedFlag)
@@ -55,7 +75,17 @@ namespace Ixvatec.Core
 
         public void PopulateSalePriceTypes(bool updateDataChangedFlag)
         {
-            if (Async) Task.Run(() => PopulateSalePriceTypesSync(updateDataChangedFlag)); else PopulateSalePriceTypesSync(updateDataChangedFlag);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateSalePriceTypesSync(updateDataChangedFlag);
+                });
+            }
+            else
+            {
+                PopulateSalePriceTypesSync(updateDataChangedFlag);
+            }
         }
 
         private void PopulateSalePriceTypesSync(bool updateDataChangedFlag)
@@ -66,7 +96,17 @@ namespace Ixvatec.Core
 
         public void SaveRMA()
         {
-            if (Async) Task.Run(SaveRMASync); else SaveRMASync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    SaveRMASync();
+                });
+            }
+            else
+            {
+                SaveRMASync();
+            }
         }
 
         private void SaveRMASync()

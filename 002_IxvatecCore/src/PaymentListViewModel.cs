@@ -25,7 +25,17 @@ namespace Ixvatec.Core
 
         public void PopulateData()
         {
-            if (Async) Task.Run(PopulateDataSync); else PopulateDataSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateDataSync();
+                });
+            }
+            else
+            {
+                PopulateDataSync();
+            }
         }
 
         private void PopulateDataSync()
@@ -36,7 +46,17 @@ namespace Ixvatec.Core
 
         public void DeleteItem(int index, int paymentId)
         {
-            if (Async) Task.Run(() => DeleteItemSync(index, paymentId)); else DeleteItemSync(index, paymentId);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    DeleteItemSync(index, paymentId);
+                });
+            }
+            else
+            {
+                DeleteItemSync(index, paymentId);
+            }
         }
 
         private void DeleteItemSync(int index, int paymentId)

@@ -32,7 +32,17 @@ namespace Ixvatec.Core
 
         public void PopulateProducts(IList<string> selectedProducts)
         {
-            if (Async) Task.Run(() => PopulateProductsSync(selectedProducts)); else PopulateProductsSync(selectedProducts);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateProductsSync(selectedProducts);
+                });
+            }
+            else
+            {
+                PopulateProductsSync(selectedProducts);
+            }
         }
 
         private void PopulateProductsSync(IList<string> selectedProducts)

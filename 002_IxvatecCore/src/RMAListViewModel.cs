@@ -26,7 +26,17 @@ namespace Ixvatec.Core
         /// </summary>
         public void DeleteItem(int index, int rmaId)
         {
-            if (Async) Task.Run(() => DeleteItemSync(index, rmaId)); else DeleteItemSync(index, rmaId);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    DeleteItemSync(index, rmaId);
+                });
+            }
+            else
+            {
+                DeleteItemSync(index, rmaId);
+            }
         }
 
         private void DeleteItemSync(int index, int rmaId)
@@ -37,7 +47,17 @@ namespace Ixvatec.Core
 
         public void PopulateData()
         {
-            if (Async) Task.Run(PopulateDataSync); else PopulateDataSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateDataSync();
+                });
+            }
+            else
+            {
+                PopulateDataSync();
+            }
         }
 
         private void PopulateDataSync()

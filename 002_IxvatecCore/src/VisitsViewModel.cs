@@ -26,7 +26,17 @@ namespace Ixvatec.Core
 
         public void PopulateData()
         {
-            if (Async) Task.Run(PopulateDataSync); else PopulateDataSync();
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    PopulateDataSync();
+                });
+            }
+            else
+            {
+                PopulateDataSync();
+            }
         }
 
         private void PopulateDataSync()
@@ -37,7 +47,17 @@ namespace Ixvatec.Core
 
         public void AddItem(ClientVisitModel visit)
         {
-            if (Async) Task.Run(() => AddItemSync(visit)); else AddItemSync(visit);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    AddItemSync(visit);
+                });
+            }
+            else
+            {
+                AddItemSync(visit);
+            }
         }
 
         private void AddItemSync(ClientVisitModel visit)
@@ -48,7 +68,17 @@ namespace Ixvatec.Core
 
         public void DeleteItem(int index, int visitId)
         {
-            if (Async) Task.Run(() => DeleteItemSync(index, visitId)); else DeleteItemSync(index, visitId);
+            if (Async)
+            {
+                Task.Run(() =>
+                {
+                    DeleteItemSync(index, visitId);
+                });
+            }
+            else
+            {
+                DeleteItemSync(index, visitId);
+            }
         }
 
         private void DeleteItemSync(int index, int visitId)
