@@ -58,20 +58,15 @@ namespace Ixvatec
     public class FileListRowViewHolder : Java.Lang.Object
     {
         public TextView TextView { get; }
-        public ImageView ImageView { get; }
 
         public FileListRowViewHolder(TextView textView, ImageView imageView)
         {
             TextView = textView;
-            ImageView = imageView;
         }
-
-        public int ColorResourceId { get; private set; }
 
         public void Update(string fileName, int colorResId)
         {
             TextView.Text = fileName;
-            ColorResourceId = colorResId;
         }
     }
 }

@@ -21,10 +21,7 @@ namespace Ixvatec.Core
         bool DocumentNumberExists(int? ppc_operationId, string number, int operationType);
         InvoiceClientModel GetInvoiceClient(int invoiceOperationId);
         List<ProductListItemModel> GetInvoiceProducts(int invoiceId);
-        List<Good> GetGoodsForInvoice(int ppc_operationId, int invoiceId, int invoiceCategory, InvoiceType invoiceType);
-        VatTypes CalculateVatType(InvoiceClientModel client, OMPClient seller, ProductListItemModel product);
         Invoice GetInvoiceTemplate(int ppc_operationId);
-        decimal CalculateVatAmount(InvoiceClientModel client, OMPClient seller, ProductListItemModel product);
         WaybillModel GetWaybillModelTemplate(int invoiceId);
         void UpdateWaybillRSStatus(int invoiceId, int waybillStatusId, string waybillNumber = "");
         string GetTextForWaybillStatusId(int waybillStatusId);
@@ -38,7 +35,6 @@ namespace Ixvatec.Core
     {
         void Delete(int orderId);
         List<OrderListItemModel> GetAll(OrderListFilterModel filter);
-        List<ProductListItemModel> GetProducts(ProductSelectorFilterModel filter, int orderId = 0);
         int SaveOrder(OrderClientModel client, List<ProductListItemModel> products);
         OrderClientModel GetOrderClient(int orderId);
         List<ProductListItemModel> GetOrderProducts(int orderId);
@@ -48,7 +44,6 @@ namespace Ixvatec.Core
     {
         void Delete(int rmaId);
         List<RMAListItemModel> GetAll(RMAListFilterModel filter);
-        List<ProductListItemModel> GetProducts(ProductSelectorFilterModel filter, int rmaId = 0);
         int SaveRMA(RMAClientModel client, List<ProductListItemModel> products);
         RMAClientModel GetRMAClient(int rmaId);
         List<ProductListItemModel> GetRMAProducts(int rmaId);

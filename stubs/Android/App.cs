@@ -167,10 +167,7 @@ namespace Android.App
         {
             var type = intent.Component ?? Resolve(intent);
             if (type == null)
-            {
-                Phone.OtherIntents.Add(intent);
                 return;
-            }
 
             var mode = type.GetCustomAttribute<ActivityAttribute>()?.LaunchMode ?? LaunchMode.Multiple;
             var singleTop = mode != LaunchMode.Multiple || intent.Flags.HasFlag(ActivityFlags.SingleTop);

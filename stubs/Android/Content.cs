@@ -48,7 +48,7 @@ namespace Android.Content
 
         /// <summary>
         /// Starts the activity the intent names, after the current handler returns; an intent
-        /// for another app (an action only) is kept in Phone.OtherIntents.
+        /// for another app (an action only) is dropped, as no other app is installed.
         /// </summary>
         public virtual void StartActivity(Intent intent)
         {
@@ -98,7 +98,6 @@ namespace Android.Content
         public string Action { get; set; }
         public Android.Net.Uri Data { get; set; }
         public ActivityFlags Flags { get; set; }
-        public IReadOnlyDictionary<string, object> Extras => extras;
 
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }

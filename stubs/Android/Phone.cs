@@ -1,6 +1,6 @@
 // The phone behind the Android stand-in: one UI thread with its message queue, the app's
 // resources, the activity stack, what is shown (dialogs, toasts, permission requests) and the
-// settings a user changes (permissions, GPS, location, network). The Device drives it.
+// settings a user changes (permissions, GPS, location). The Device drives it.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -30,9 +30,7 @@ namespace Android.StandIn
         public static HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
         public static PermissionRequest PendingPermissions { get; set; }
         public static bool GpsEnabled { get; set; } = true;
-        public static bool NetworkConnected { get; set; } = true;
         public static Android.Locations.Location Location { get; set; }
-        public static List<Android.Content.Intent> OtherIntents { get; } = new List<Android.Content.Intent>();
 
         public static Android.App.Activity Top => Activities.LastOrDefault();
 
@@ -150,9 +148,7 @@ namespace Android.StandIn
             Errors.Clear();
             GrantedPermissions.Clear();
             PendingPermissions = null;
-            OtherIntents.Clear();
             GpsEnabled = true;
-            NetworkConnected = true;
             Location = null;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the smaller Mono.Android namespaces the app names: Android (Manifest, Resource),
 // Android.OS, Android.Graphics, Android.Text, Android.Net, Android.Media, Android.Locations and
-// Android.Provider. Storage, GPS, location and network come from the Phone's settings.
+// Android.Provider. Storage, GPS and location come from the Phone's settings; the network is
+// always up.
 using System;
 using System.Collections.Generic;
 using Android.StandIn;
@@ -83,19 +84,13 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        public Color(int r, int g, int b) { R = (byte)r; G = (byte)g; B = (byte)b; A = 255; }
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-        public byte A { get; private set; }
-
-        public static Color Transparent => new Color { A = 0 };
-        public static Color Black => new Color(0, 0, 0);
-        public static Color White => new Color(255, 255, 255);
-        public static Color Red => new Color(255, 0, 0);
-        public static Color Green => new Color(0, 128, 0);
-        public static Color Yellow => new Color(255, 255, 0);
-        public static Color LightGray => new Color(211, 211, 211);
+        public static Color Transparent => new Color();
+        public static Color Black => new Color();
+        public static Color White => new Color();
+        public static Color Red => new Color();
+        public static Color Green => new Color();
+        public static Color Yellow => new Color();
+        public static Color LightGray => new Color();
     }
 }
 
@@ -150,13 +145,13 @@ namespace Android.Net
 
     public class NetworkInfo : Java.Lang.Object
     {
-        public bool IsConnected => Phone.NetworkConnected;
+        public bool IsConnected => true;
         public ConnectivityType Type => ConnectivityType.Wifi;
     }
 
     public class ConnectivityManager : Java.Lang.Object
     {
-        public NetworkInfo ActiveNetworkInfo => Phone.NetworkConnected ? new NetworkInfo() : null;
+        public NetworkInfo ActiveNetworkInfo => new NetworkInfo();
     }
 }
 
@@ -178,7 +173,6 @@ namespace Android.Media
         public MediaScannerConnection(Android.Content.Context context, IMediaScannerConnectionClient client) { this.client = client; }
 
         public bool IsConnected { get; private set; }
-        public static List<string> ScannedFiles { get; } = new List<string>();
 
         public void Connect()
         {
@@ -193,7 +187,6 @@ namespace Android.Media
 
         public void ScanFile(string path, string mimeType)
         {
-            ScannedFiles.Add(path);
             Phone.Post(() => client.OnScanCompleted(path, Android.Net.Uri.Parse("file://" + path)));
         }
 

@@ -1,6 +1,6 @@
 // Stand-ins for the Google Play services location API, Firebase, App Center and Xamarin.Auth as
 // the app uses them. Location updates come from the Phone's location, which the user sets;
-// crash and analytics calls are only recorded; sign-in completes with tokens this stand-in makes.
+// crash and analytics calls do nothing; sign-in completes with tokens this stand-in makes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -144,8 +144,7 @@ namespace Firebase.Crash
 {
     public static class FirebaseCrash
     {
-        public static List<Exception> Reports { get; } = new List<Exception>();
-        public static void Report(Exception e) => Reports.Add(e);
+        public static void Report(Exception e) { }
     }
 }
 
@@ -153,8 +152,7 @@ namespace Microsoft.AppCenter
 {
     public static class AppCenter
     {
-        public static bool Started { get; private set; }
-        public static void Start(string appSecret, params Type[] services) => Started = true;
+        public static void Start(string appSecret, params Type[] services) { }
     }
 }
 
@@ -167,8 +165,7 @@ namespace Microsoft.AppCenter.Crashes
 {
     public class Crashes
     {
-        public static List<Exception> Errors { get; } = new List<Exception>();
-        public static void TrackError(Exception exception, IDictionary<string, string> properties = null) => Errors.Add(exception);
+        public static void TrackError(Exception exception, IDictionary<string, string> properties = null) { }
     }
 }
 

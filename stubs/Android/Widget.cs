@@ -29,14 +29,12 @@ namespace Android.Widget
         }
 
         public string Hint { get; set; }
-        public Android.Graphics.Color? TextColor { get; private set; }
-        public Android.Text.IInputFilter[] Filters { get; private set; }
 
         public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
 
         public void SetText(int resId) => Text = Phone.Resources.GetString(resId);
-        public void SetTextColor(Android.Graphics.Color color) => TextColor = color;
-        public void SetFilters(Android.Text.IInputFilter[] filters) => Filters = filters;
+        public void SetTextColor(Android.Graphics.Color color) { }
+        public void SetFilters(Android.Text.IInputFilter[] filters) { }
     }
 
     public class EditText : TextView

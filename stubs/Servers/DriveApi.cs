@@ -1,5 +1,5 @@
 // Stand-in for Google's OAuth token endpoint and the Drive v3 REST calls the app makes (files list,
-// resumable upload, download, delete), over a folder tree.
+// resumable upload, download), over a folder tree.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -96,18 +96,8 @@ namespace Ixvatec.Servers
             var item = path.StartsWith("/drive/v3/files/") ? Find(path.Substring("/drive/v3/files/".Length)) : null;
             if (item == null)
                 Error(c, 404, "File not found: " + path.Substring(path.LastIndexOf('/') + 1) + ".");
-            else if (request.HttpMethod == "DELETE")
-            {
-                if (Directory.Exists(item))
-                    Directory.Delete(item, true);
-                else
-                    File.Delete(item);
-                ReplacementServers.Reply(c, 204, "text/plain", new byte[0]);
-            }
-            else if (request.HttpMethod != "GET")
+            else if (request.HttpMethod != "GET" || request.QueryString["alt"] != "media")
                 Error(c, 405, "Method not allowed.");
-            else if (request.QueryString["alt"] != "media")
-                Json(c, 200, Describe(item));
             else if (Directory.Exists(item))
                 Error(c, 403, "Only files with binary content can be downloaded.");
             else
@@ -115,8 +105,7 @@ namespace Ixvatec.Servers
         }
 
         /// <summary>
-        /// Without q every item; with "parents = 'ID'" (or "'ID' in parents") the folder's children.
-        /// Pages of pageSize (100 unless given), pageToken being the offset.
+        /// Without q every item; with "parents = 'ID'" the folder's children.
         /// </summary>
         private void List(HttpListenerContext c)
         {
@@ -126,27 +115,21 @@ namespace Ixvatec.Servers
                 items = Directory.EnumerateFileSystemEntries(_root, "*", SearchOption.AllDirectories);
             else
             {
-                var match = Regex.Match(q, @"^\s*(parents\s*=\s*'([^']*)'|'([^']*)'\s+in\s+parents)\s*$");
+                var match = Regex.Match(q, @"^\s*parents\s*=\s*'([^']*)'\s*$");
                 if (!match.Success)
                 {
                     Error(c, 400, "Invalid Value");
                     return;
                 }
-                var folder = Find(match.Groups[2].Success ? match.Groups[2].Value : match.Groups[3].Value);
+                var folder = Find(match.Groups[1].Value);
                 if (folder == null || !Directory.Exists(folder))
                 {
-                    Error(c, 404, "File not found: " + match.Groups[2].Value + match.Groups[3].Value + ".");
+                    Error(c, 404, "File not found: " + match.Groups[1].Value + ".");
                     return;
                 }
                 items = Directory.EnumerateFileSystemEntries(folder);
             }
-            int.TryParse(c.Request.QueryString["pageToken"], out int skip);
-            int size = int.TryParse(c.Request.QueryString["pageSize"], out size) && size > 0 ? Math.Min(size, 1000) : 100;
-            var all = items.OrderBy(p => p, StringComparer.Ordinal).ToList();
-            var list = new JObject { ["kind"] = "drive#fileList", ["files"] = new JArray(all.Skip(skip).Take(size).Select(Describe)) };
-            if (skip + size < all.Count)
-                list["nextPageToken"] = (skip + size).ToString();
-            Json(c, 200, list);
+            Json(c, 200, new JObject { ["kind"] = "drive#fileList", ["files"] = new JArray(items.OrderBy(p => p, StringComparer.Ordinal).Select(Describe)) });
         }
 
         private JObject Describe(string item)

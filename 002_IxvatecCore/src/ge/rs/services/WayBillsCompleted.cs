@@ -11,18 +11,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class what_is_my_ipCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal what_is_my_ipCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
         
     }
@@ -35,18 +25,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_server_timeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_server_timeCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
         
     }
@@ -59,18 +39,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class create_service_userCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal create_service_userCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
         }
         
     }
@@ -83,18 +53,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class update_service_userCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal update_service_userCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
         }
         
     }
@@ -107,18 +67,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_service_usersCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_service_usersCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -131,32 +81,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class chek_service_userCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal chek_service_userCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
-        }
-        
-        public int un_id {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[1]));
-            }
-        }
-        
-        public int s_user_id {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[2]));
-            }
         }
         
     }
@@ -169,18 +95,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_akciz_codesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_akciz_codesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -193,18 +109,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybill_typesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybill_typesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -217,18 +123,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybill_unitsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybill_unitsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -241,18 +137,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_trans_typesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_trans_typesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -265,18 +151,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class save_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal save_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -289,18 +165,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -313,18 +179,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybill_by_numberCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybill_by_numberCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -337,18 +193,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybillsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybillsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -361,18 +207,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_buyer_waybillsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_buyer_waybillsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -385,18 +221,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybills_exCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybills_exCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -409,18 +235,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_buyer_waybills_exCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_buyer_waybills_exCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -433,18 +249,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_transporter_waybillsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_transporter_waybillsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -457,18 +263,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class send_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal send_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
         
     }
@@ -481,18 +277,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class send_waybil_vdCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal send_waybil_vdCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
         
     }
@@ -505,18 +291,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class close_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal close_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -529,18 +305,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class close_waybill_vdCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal close_waybill_vdCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -553,18 +319,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class ref_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal ref_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -577,18 +333,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class ref_waybill_vdCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal ref_waybill_vdCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -601,18 +347,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class del_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal del_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -625,18 +361,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class confirm_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal confirm_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
         }
         
     }
@@ -649,18 +375,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class reject_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal reject_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
         }
         
     }
@@ -673,18 +389,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class save_waybill_transporterCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal save_waybill_transporterCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -697,25 +403,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class send_waybill_transporterCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal send_waybill_transporterCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public string waybill_number {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
         }
         
     }
@@ -728,18 +417,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class close_waybill_transporterCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal close_waybill_transporterCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -752,25 +431,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class save_invoiceCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal save_invoiceCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public int out_inv_id {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[1]));
-            }
         }
         
     }
@@ -783,18 +445,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class save_waybill_tamplateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal save_waybill_tamplateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -807,25 +459,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybill_tamplatesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybill_tamplatesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public System.Xml.XmlNode waybill_tamplates {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[1]));
-            }
         }
         
     }
@@ -838,25 +473,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_c_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_c_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public System.Xml.XmlNode waybill_tamplates {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[1]));
-            }
         }
         
     }
@@ -869,25 +487,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybill_tamplateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybill_tamplateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public System.Xml.XmlNode waybill_tamplate {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[1]));
-            }
         }
         
     }
@@ -900,18 +501,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class delete_waybill_tamplateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal delete_waybill_tamplateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -924,18 +515,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class save_bar_codeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal save_bar_codeCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -948,18 +529,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class delete_bar_codeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal delete_bar_codeCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -972,25 +543,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_bar_codesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_bar_codesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public System.Xml.XmlNode bar_codes {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[1]));
-            }
         }
         
     }
@@ -1003,18 +557,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class save_car_numbersCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal save_car_numbersCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -1027,18 +571,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class delete_car_numbersCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal delete_car_numbersCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -1051,25 +585,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_car_numbersCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_car_numbersCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
-        }
-        
-        public System.Xml.XmlNode car_numbers {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[1]));
-            }
         }
         
     }
@@ -1082,18 +599,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_name_from_tinCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_name_from_tinCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
         }
         
     }
@@ -1106,18 +613,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_error_codesCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_error_codesCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -1130,25 +627,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_tin_from_un_idCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_tin_from_un_idCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public string Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[0]));
-            }
-        }
-        
-        public string name {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((string)(this.results[1]));
-            }
         }
         
     }
@@ -1161,18 +641,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_payer_type_from_un_idCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_payer_type_from_un_idCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public int Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((int)(this.results[0]));
-            }
         }
         
     }
@@ -1185,18 +655,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class is_vat_payerCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal is_vat_payerCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
         }
         
     }
@@ -1209,18 +669,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class is_vat_payer_tinCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal is_vat_payer_tinCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public bool Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((bool)(this.results[0]));
-            }
         }
         
     }
@@ -1233,18 +683,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_adjusted_waybillsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_adjusted_waybillsCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -1257,18 +697,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_adjusted_waybillCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_adjusted_waybillCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -1281,18 +711,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_print_pdfCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_print_pdfCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public byte[] Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((byte[])(this.results[0]));
-            }
         }
         
     }
@@ -1305,18 +725,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_waybill_goods_listCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_waybill_goods_listCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
@@ -1329,18 +739,8 @@ namespace Ixvatec.Core.ge.rs.services {
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class get_buyer_waybilll_goods_listCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
         
-        private object[] results;
-        
         internal get_buyer_waybilll_goods_listCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
                 base(exception, cancelled, userState) {
-            this.results = results;
-        }
-        
-        public System.Xml.XmlNode Result {
-            get {
-                this.RaiseExceptionIfNecessary();
-                return ((System.Xml.XmlNode)(this.results[0]));
-            }
         }
         
     }
