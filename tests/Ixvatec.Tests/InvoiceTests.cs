@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Ixvatec.Core;
 using Ixvatec.Core.Db;
 using Ixvatec.Core.Models.DTOs;
@@ -54,6 +55,8 @@ namespace Ixvatec.Tests
             var data = Directory.CreateDirectory(Path.Combine(Storage, "servers")).FullName;
             StartServers(data, "404000003\tშპს ფრესკო");
         }
+
+        static PPC_OperationData[] Lines(PPC_Operation op) => Db.Table<PPC_OperationData>().Where(d => d.PPC_OperationID == op.PPC_OperationID).ToArray();
 
         void OpenFromInvoice(string button)
         {
@@ -187,6 +190,50 @@ namespace Ixvatec.Tests
         }
 
         [Fact]
+        public void ProductsCodedWithADashGetTheirLinesOnAnInvoiceAndAnOrder()
+        {
+            Db.Execute("UPDATE GJ_Commodity SET UCode = ?, UShort_name = ? WHERE GJ_CommodityID = 1", "A-310", "წყალი-მინი");
+            Db.Execute("UPDATE GJ_Commodity SET UCode = ? WHERE GJ_CommodityID = 2", "B-100");
+            Set("ShouldAddPayment", "False");
+            AddInvoice(0);
+            Quantity("productsListView", 1, "12");
+            Quantity("productsListView", 2, "5");
+            Phone.Tap("btnSave");
+            var s = Screen;
+            Assert.Contains("0: A-310 - წყალი-მინი - მინერალური წყალი 0.5ლ | ნაშთი: 132 | 1.425 | 12", s);
+            Assert.Contains("1: B-100 - ლიმონათი", s);
+            Phone.Tap("saveInvoiceButton");
+            Assert.Equal(2, Lines(Op("1/PD7")).Length);
+
+            Start("OrderListActivity");
+            Phone.Tap("btnAddOrder");
+            Phone.Tap("OrderClientSelectBtn");
+            Phone.Item("customerListView", 0);
+            Phone.Tab(1);
+            Quantity("productsListView", 1, "3");
+            Phone.Tap("btnSave");
+            Assert.Contains("0: A-310 - წყალი-მინი", Screen);
+            Phone.Tap("btnSave");
+            Assert.Equal(3, Lines(Db.Table<PPC_Operation>().Single(o => o.Operation_type == 1)).Single().Quantity);
+        }
+
+        [Fact]
+        public void APriceTypeChosenInTheCalculatorKeepsItsPriceOnTheSavedInvoice()
+        {
+            Set("ShouldAddPayment", "False");
+            AddInvoice(0);
+            Phone.Item("productsListView", 0);
+            Phone.Select("spinnerPriceType", 2);
+            Phone.Tap("btn4");
+            Phone.Tap("btnOK");
+            Phone.Tap("btnSave");
+            Assert.Contains("0: 1001 - წყალი - მინერალური წყალი 0.5ლ | ნაშთი: 124 | 1.71 | 4 | Piece | 6.84", Screen);
+            Phone.Tap("saveInvoiceButton");
+            var line = Lines(Op("1/PD7")).Single();
+            Assert.Equal((1.71, 3), (line.Price.Value, line.SAP_SalePriceTypesID.Value));
+        }
+
+        [Fact]
         public void EditingChangesAQuantityAndTheDocumentButtonsOpenTheirScreens()
         {
             Seed(3, "20/PD7", DateTime.Now);
@@ -295,6 +342,7 @@ namespace Ixvatec.Tests
             var op = Op("20/PD7");
             Assert.Equal(2, op.RS_STATUS_CODE);
             Assert.Equal("0000000001", op.RS_WAYBILL_NUMBER);
+            Assert.Equal(op.RS_WAYBILL_ID.ToString(), (string)XElement.Load(Path.Combine(Storage, "ORIS", "waybill", "Waybill.XML")).Element("ID"));
             Phone.Up();
             Assert.Contains("btnWaybill (Button) \"ზედნადები 1, N:0000000001\"", Screen);
         }

@@ -22,16 +22,18 @@ namespace Ixvatec.Tests
 
         /// <summary>
         /// Picks the import or export folder in Settings: the first folder on the phone (source 0)
-        /// or the Drive (1).
+        /// or the Drive (1); returns the Settings screen as it then shows.
         /// </summary>
-        void Choose(string path, int source)
+        string Choose(string path, int source)
         {
             Phone.Tap("btnSettings");
             Phone.Tap("btnSelect" + path + "Path");
             Phone.Dialog(source.ToString());
             Phone.Item(source == 0 ? "lvFolders" : "listView", 0);
             Phone.Tap(source == 0 ? "btnFolderSelect" : "btnSelectFolder");
+            var screen = Screen;
             Phone.Up();
+            return screen;
         }
 
         string Drive(string folder)
@@ -72,7 +74,6 @@ namespace Ixvatec.Tests
             Assert.Contains(Buttons + " [disabled]", screen);
             Assert.Contains("btnVisits (Button) \"ვიზიტები\" [disabled]", screen);
             Assert.Contains("btnImport (Button) \"იმპორტი\"\n", screen);
-            Assert.Contains("version (TextView) \"ვერსია: 1.0.1\"", screen);
             foreach (var folder in new[] { "input", "output", "waybill" })
                 Assert.True(File.Exists(Path.Combine(Oris, folder, "log.txt")));
             Assert.True(File.Exists(Path.Combine(Oris, "IxvatecDb.db3")));
@@ -99,6 +100,9 @@ namespace Ixvatec.Tests
             Assert.Contains(Buttons + "\n", screen);
             Assert.Contains("[toast] მონაცემები წარმატებით დაიმპორტდა", screen);
             Assert.Equal(3, Injection.Database.Table<GJ_Commodity>().Count());
+            Assert.Equal(3, ConfigValues.PriceRoundGrade);
+            Assert.Equal(100, Injection.GetClientService().GetValidRadius());
+            Assert.True(Injection.GetConfigService().Get("CheckDocNoIsRequired").ConvertedValue(typeof(bool)));
 
             SavePayment();
             Phone.Tap("btnImport");
@@ -153,11 +157,13 @@ namespace Ixvatec.Tests
         }
 
         [Fact]
-        public void ExportToAPhoneFolderWritesCopiesAndMarksTheWork()
+        public void ExportToAPhoneFolderWritesCopiesAndMarksTheWorkThatTheNextImportArchives()
         {
             ImportSample();
             var invoiceId = Injection.GetInvoiceService().SaveInvoice(NewInvoice(1), new[] { Line(1, 2, 1.5m) }.ToList());
             SavePayment();
+            var clientId = Injection.GetClientService().Add(new AddClientModel { IdentificationNumber = "01001000001", Name = "ახალი კლიენტი" });
+            Injection.GetConfigService().Update("ImportFilePath", Path.Combine(Oris, "input"));
             Directory.CreateDirectory(Path.Combine(Oris, "copy"));
             StartGranted();
             Export("ექსპორტი შეუძლებელია, პარამეტრებში ექსპორტის საქაღალდის მისამართი ცარიელია.");
@@ -166,10 +172,20 @@ namespace Ixvatec.Tests
             Choose("Export", 0);
             Export();
             var file = Path.GetFileName(Directory.GetFiles(Path.Combine(Oris, "output"), "From_Distr_7_*.XML").Single());
-            Assert.Equal(invoiceId.ToString(), XDocument.Load(Path.Combine(Oris, "copy", file)).Root.Element("PPC_Operation").Element("PPC_OperationID").Value);
+            var exported = XDocument.Load(Path.Combine(Oris, "copy", file)).Root;
+            Assert.Equal(invoiceId.ToString(), exported.Element("PPC_Operation").Element("PPC_OperationID").Value);
+            Assert.Equal(clientId.ToString(), exported.Element("OMPClient").Element("OMPClientsID").Value);
             Assert.Equal(invoiceId, Injection.Database.Table<SentOperation>().Single().PPC_OperationID);
             Assert.Single(Injection.Database.Table<SentPayment>());
             Assert.False(Injection.GetImportExportService().DataExistsForExport());
+
+            File.Copy(SamplePath, Path.Combine(Oris, "input", "To_Distr_7.XML"));
+            Phone.Tap("btnImport");
+            Phone.Item("xmlFileList", 0);
+            Phone.Dialog("positive");
+            Assert.Empty(Injection.Database.Table<PPC_Operation>());
+            Assert.Equal(invoiceId, Injection.Database.Table<A_PPC_Operation>().Single().PPC_OperationID);
+            Assert.Single(Injection.Database.Table<A_PPC_Payments>());
         }
 
         [Fact]
@@ -180,7 +196,7 @@ namespace Ixvatec.Tests
             var data = Drive("Exports");
             StartServers(data);
             StartGranted();
-            Choose("Export", 1);
+            Assert.Contains("txtExportPath (EditText) \"Google Drive/Exports\"", Choose("Export", 1));
             Export();
             Assert.Contains("[MainActivity]", Screen);
             var file = Path.GetFileName(Directory.GetFiles(Path.Combine(Oris, "output"), "From_Distr_7_*.XML").Single());

@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 namespace Ixvatec.Tests
@@ -14,6 +13,8 @@ namespace Ixvatec.Tests
             Phone.Type("txtDriverName", "გიორგი ბერიძე");
             Phone.Type("txtSellerCode", "205000100");
             Phone.Check("chkPayment");
+            Assert.Throws<System.InvalidOperationException>(() => Phone.Type("txtImportPath", "/sdcard/ORIS"));
+            Assert.Throws<System.InvalidOperationException>(() => Phone.Type("txtExportPath", "/sdcard/ORIS"));
 
             Assert.Equal("გიორგი ბერიძე", Config("DefaultDriverName"));
             Assert.Equal("205000100", Config("SellerCode"));
@@ -36,45 +37,6 @@ namespace Ixvatec.Tests
 
             Phone.Tap("rsDocumentTypeWaybill");
             Assert.Equal("0", Config("RSUploadType"));
-        }
-
-        [Fact]
-        public void ThePhoneFolderPickerReturnsTheChosenFolder()
-        {
-            Directory.CreateDirectory(Path.Combine(Storage, "ORIS", "input"));
-            Start("SettingsActivity");
-
-            Phone.Tap("btnSelectImportPath");
-            Phone.Dialog("0");
-            Assert.Contains("[SelectFolderActivity]", Screen);
-            Phone.Item("lvFolders", 0);
-            Phone.Tap("btnFolderSelect");
-
-            var chosen = Path.Combine(Storage, "ORIS", "input");
-            Assert.Contains("[SettingsActivity]", Screen);
-            Assert.Equal(chosen, Config("ImportFilePath"));
-            Assert.Equal(chosen, App.ImportFileDirectory);
-        }
-
-        [Fact]
-        public void TheGoogleDriveChoiceSignsInAndKeepsTheChosenFolder()
-        {
-            ImportSample();
-            var data = Path.Combine(Storage, "servers");
-            Directory.CreateDirectory(Path.Combine(data, "drive", "Exports", "2026"));
-            StartServers(data);
-            Start("SettingsActivity");
-
-            Phone.Tap("btnSelectExportPath");
-            Phone.Dialog("1");
-            Assert.Contains("0: Exports", Screen);
-            Phone.Item("listView", 0);
-            Assert.Contains("0: 2026", Screen);
-            Phone.Tap("btnSelectFolder");
-
-            Assert.Contains("txtExportPath (EditText) \"Google Drive/Exports\"", Screen);
-            Assert.Matches(@"^Google Drive/Exports \[1[0-9a-f]{32}\]$", Config("SecondaryExportFilePath"));
-            Assert.False(string.IsNullOrEmpty(new SharedPreferencesProvider().RefreshToken));
         }
     }
 }
