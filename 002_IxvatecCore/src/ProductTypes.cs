@@ -77,7 +77,6 @@ namespace Ixvatec.Core
                 SelectedStockUnitMeasure = decimal.Parse(fields[4]),
                 ItemPrice = decimal.Parse(fields[5]),
                 SalesPriceTypeId = string.IsNullOrWhiteSpace(fields[6]) ? (int?)null : int.Parse(fields[6]),
-                PrioritySalesPriceTypeId = string.IsNullOrWhiteSpace(fields[6]) ? (int?)null : int.Parse(fields[6]),
                 DefaultItemPrice = decimal.Parse(fields[7]),
                 Code = fields[8].Replace('^', '-'),
                 Name = fields[9].Replace('^', '-'),
@@ -86,6 +85,7 @@ namespace Ixvatec.Core
                 Service = bool.Parse(fields[12]),
                 ItemPriceWithoutClientDiscount = fields.Length > 13 ? decimal.Parse(fields[13]) : 0
             };
+            model.PrioritySalesPriceTypeId = model.SalesPriceTypeId;
             model.TotalPrice = model.SelectedQuantity * model.ItemPrice;
             return model;
         }

@@ -42,6 +42,7 @@ namespace Ixvatec.Tests
         protected static IxvatecDatabase Db => Injection.Database;
         protected static double?[] Stock => Db.Table<PPC_Balances>().OrderBy(b => b.GJ_CommodityID).Select(b => b.Balance).ToArray();
         protected static PPC_Operation Op(string number) => Db.Table<PPC_Operation>().FirstOrDefault(o => o.DocumentNumber == number);
+        protected static PPC_OperationData[] Lines(int id) => Db.Table<PPC_OperationData>().Where(d => d.PPC_OperationID == id).OrderBy(d => d.GJ_CommodityID).ToArray();
         protected int Selected(string list) => Phone.Find<Android.Widget.ListView>(list).SelectedItemPosition;
 
         /// <summary>

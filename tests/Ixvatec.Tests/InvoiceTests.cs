@@ -56,8 +56,6 @@ namespace Ixvatec.Tests
             StartServers(data, "404000003\tშპს ფრესკო");
         }
 
-        static PPC_OperationData[] Lines(PPC_Operation op) => Db.Table<PPC_OperationData>().Where(d => d.PPC_OperationID == op.PPC_OperationID).ToArray();
-
         void OpenFromInvoice(string button)
         {
             Start("InvoiceListActivity");
@@ -203,7 +201,7 @@ namespace Ixvatec.Tests
             Assert.Contains("0: A-310 - წყალი-მინი - მინერალური წყალი 0.5ლ | ნაშთი: 132 | 1.425 | 12", s);
             Assert.Contains("1: B-100 - ლიმონათი", s);
             Phone.Tap("saveInvoiceButton");
-            Assert.Equal(2, Lines(Op("1/PD7")).Length);
+            Assert.Equal(2, Lines(Op("1/PD7").PPC_OperationID).Length);
 
             Start("OrderListActivity");
             Phone.Tap("btnAddOrder");
@@ -214,7 +212,7 @@ namespace Ixvatec.Tests
             Phone.Tap("btnSave");
             Assert.Contains("0: A-310 - წყალი-მინი", Screen);
             Phone.Tap("btnSave");
-            Assert.Equal(3, Lines(Db.Table<PPC_Operation>().Single(o => o.Operation_type == 1)).Single().Quantity);
+            Assert.Equal(3, Lines(Db.Table<PPC_Operation>().Single(o => o.Operation_type == 1).PPC_OperationID).Single().Quantity);
         }
 
         [Fact]
@@ -229,7 +227,7 @@ namespace Ixvatec.Tests
             Phone.Tap("btnSave");
             Assert.Contains("0: 1001 - წყალი - მინერალური წყალი 0.5ლ | ნაშთი: 124 | 1.71 | 4 | Piece | 6.84", Screen);
             Phone.Tap("saveInvoiceButton");
-            var line = Lines(Op("1/PD7")).Single();
+            var line = Lines(Op("1/PD7").PPC_OperationID).Single();
             Assert.Equal((1.71, 3), (line.Price.Value, line.SAP_SalePriceTypesID.Value));
         }
 

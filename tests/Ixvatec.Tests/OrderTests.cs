@@ -15,8 +15,6 @@ namespace Ixvatec.Tests
     {
         public OrderTests() => ImportSample();
 
-        static PPC_OperationData[] Lines(int id) => Db.Table<PPC_OperationData>().Where(d => d.PPC_OperationID == id).OrderBy(d => d.GJ_CommodityID).ToArray();
-
         /// <summary>
         /// An order or return as the app stores one: 12 of 1001 at 1.5 and 5 of 1002 at 2.4, 30 GEL.
         /// </summary>
