@@ -68,6 +68,12 @@ namespace Android.Views
 
         public bool CallOnClick() => PerformClick();
 
+        public bool PerformLongClick()
+        {
+            LongClick?.Invoke(this, new LongClickEventArgs());
+            return LongClick != null;
+        }
+
         public void SetBackgroundColor(Android.Graphics.Color color) { }
         public void RefreshDrawableState() { }
 

@@ -76,13 +76,7 @@ namespace Device
             }
         }
 
-        public void Tap(string id) => Run(() =>
-        {
-            var view = Find(id);
-            if (!view.Enabled)
-                throw new InvalidOperationException(id + " is disabled");
-            view.PerformClick();
-        });
+        public void Tap(string id) => Run(() => Enabled(id).PerformClick());
 
         public void Type(string id, string text) => Run(() =>
         {
@@ -94,6 +88,7 @@ namespace Device
         public void Select(string id, int position) => Run(() => Find<Spinner>(id).SetSelection(position));
         public void Item(string id, int position) => Run(() => Find<AdapterView>(id).PerformItemClick(position));
         public void Hold(string id, int position) => Run(() => Find<AdapterView>(id).PerformItemLongClick(position));
+        public void Hold(string id) => Run(() => Enabled(id).PerformLongClick());
         public void Check(string id) => Run(() => Find<CompoundButton>(id).PerformClick());
         public void Search(string id, string text) => Run(() => Find<SearchView>(id).Submit(text));
         public void Tab(int position) => Run(() => Top.ActionBar.SetSelectedNavigationItem(position));
@@ -135,6 +130,8 @@ namespace Device
             else
                 Top?.OnKeyUp(Keycode.Back, new KeyEvent(Keycode.Back));
         });
+
+        View Enabled(string id) => Find(id) is var view && view.Enabled ? view : throw new InvalidOperationException(id + " is disabled");
 
         public T Find<T>(string id) where T : View => Find(id) as T ?? throw new InvalidOperationException(id + " is not a " + typeof(T).Name);
 
