@@ -514,7 +514,7 @@ namespace Ixvatec
 
 
         /// <summary>
-        /// The int argument is the saved client's id. The list receives it as "id" so it can scroll
+        /// The int argument is the saved client's id, or -1 when the save failed. The list receives it as "id" so it can scroll
         /// to the new row. The selector instead gets the identification number through SetResult,
         /// which only reaches a caller that started this screen for a result.
         /// </summary>
@@ -523,7 +523,11 @@ namespace Ixvatec
             RunOnUiThread(() =>
             {
                 _progressDialog.Dismiss();
-                    if (!source_is_client_selector)
+                    if (e < 0)
+                    {
+                        ShowValidationErrorMessage("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.");
+                    }
+                    else if (!source_is_client_selector)
                     {
                         var intent = new Intent(BaseContext, typeof(ClientListActivity));
                         intent.AddFlags(ActivityFlags.ClearTop);

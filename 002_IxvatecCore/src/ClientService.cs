@@ -208,15 +208,14 @@ namespace Ixvatec.Core
             client.URealAddress = model.RealAddress;
             client.GUID = g.ToString();
             client.UComment = model.Comment;
-            // Insert failures are swallowed, and the chosen id is returned even if no row was
-            // written.
+            // A failed insert returns -1, as the other services' saves do.
             try
             {
                 _db.Insert(client);
             }
             catch (Exception e)
             {
-
+                return -1;
             }
 
             return client.OMPClientsID;

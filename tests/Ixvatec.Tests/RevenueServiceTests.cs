@@ -72,11 +72,14 @@ namespace Ixvatec.Tests
         [Fact]
         public void ANewTaxInvoiceTakesItsTypeAndSellerFromTheSettings()
         {
+            Injection.GetConfigService().Update("SellerName", "შპს დისტრიბუტორი");
             var invoice = Injection.GetInvoiceService().GetInvoiceTemplate(operationId);
 
             Assert.Equal(InvoiceType.Shipping, invoice.InvoiceType);
             Assert.Equal("205000100", invoice.TIN_SELLER);
             Assert.Equal("404000001", invoice.TIN_BUYER);
+            Assert.Equal("205000100", invoice.TRANS_COMPANY_TIN);
+            Assert.Equal("შპს დისტრიბუტორი", invoice.TRANS_COMPANY_NAME);
             Assert.Equal(45.60m, invoice.AMOUNT_FULL);
         }
 

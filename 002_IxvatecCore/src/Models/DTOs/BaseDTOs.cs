@@ -347,13 +347,13 @@ namespace Ixvatec.Core.Models.DTOs
         [Ignore]
         public string TRANS_COMPANY_NAME
         {
-            // Same rules as TRANS_COMPANY_TIN, but returns the buyer's TIN, not a name.
+            // Same rules as TRANS_COMPANY_TIN, but returns the seller's name.
             get
             {
                 if (InvoiceType != InvoiceType.WithoutShipping && TransportationType != InvoiceTransportationType.Other)
                 {
                     if ((InvoiceType != InvoiceType.InternalTransfer && InvoiceType != InvoiceType.RMA) || TransportationType != InvoiceTransportationType.Car)
-                        return TIN_BUYER;
+                        return NAME_SELLER;
                     return string.Empty;
                 }
                 return string.Empty;

@@ -58,6 +58,10 @@ namespace BusTracker.Core.Services
 				{
 					var result = default(HttpResponseMessage);
 
+					// The headers are reset on every call, so each request carries the AccessToken
+					// value current at the time of the call and only this call's own headers.
+					_httpClient.DefaultRequestHeaders.Clear();
+
 					if (headers?.Count > 0)
 					{
 						foreach (var header in headers)
@@ -66,9 +70,6 @@ namespace BusTracker.Core.Services
 						}
 					}
 
-					// The headers are reset on every call, so each request carries the AccessToken
-					// value current at the time of the call.
-					_httpClient.DefaultRequestHeaders.Clear();
 					_httpClient.DefaultRequestHeaders.Add("ContentType", "application/json");
 					_httpClient.DefaultRequestHeaders.Add("Authorization", "bearer " + AccessToken);
 
@@ -140,10 +141,11 @@ namespace BusTracker.Core.Services
 					Formatting = Formatting.Indented
 				};
 
-				response = JsonConvert.DeserializeObject<BaseApiResponse<T>>(content, settings);
+				response = JsonConvert.DeserializeObject<BaseApiResponse<T>>(content, settings) ?? response;
 
 				response.Success = response.Status?.Id == 0;
-				response.Status.Text = response.Status.Id == -2 ? incorrectRequestMessage : response.Status.Text;
+				if (response.Status != null)
+					response.Status.Text = response.Status.Id == -2 ? incorrectRequestMessage : response.Status.Text;
 
 				return response;
 			}
