@@ -184,8 +184,7 @@ namespace Ixvatec
             
         }
         /// <summary>
-        /// On a duplicate identification number this saves the whole form after confirmation
-        /// instead of running the lookup; only a unique number reaches RSCheck.
+        /// On a duplicate identification number the lookup runs only after the user confirms.
         /// </summary>
         private void RSCheckClicked(object sender, System.EventArgs e)
         {
@@ -205,8 +204,8 @@ namespace Ixvatec
                         "მაინც დავამატოთ ორგანიზაცია?");
                     builder.SetPositiveButton("დიახ", (alert, args) =>
                     {
-                        this.UpdateModelFromUI();
-                        this.ViewModel.Save();
+                        this.ViewModel.Client.IdentificationNumber = this._txtIdentificationNumber.Text;
+                        this.ViewModel.RSCheck();
                     });
                     builder.SetNegativeButton("არა", delegate { });
                     builder.Show();

@@ -95,14 +95,14 @@ namespace Ixvatec
             
             search.QueryTextSubmit += (object sender, SearchView.QueryTextSubmitEventArgs e) =>
             {
-                _invoicesListView.SmoothScrollToPosition(_adapter.Search(e.Query));
+                _invoicesListView.SmoothScrollToPosition(_adapter?.Search(e.Query) ?? 0);
                 e.Handled = true;
             };
 
      
             search.Close += (object sender, SearchView.CloseEventArgs e) =>
             {
-                _invoicesListView.SmoothScrollToPosition(_adapter.Search(""));
+                _invoicesListView.SmoothScrollToPosition(_adapter?.Search("") ?? 0);
                 e.Handled = true;
             };
             
@@ -120,6 +120,8 @@ namespace Ixvatec
                 // itemIndex is the list position captured at long-click time, and removal here
                 // shifts every later row up by one.
                 _adapter.RemoveView(itemIndex);
+                txtInvoiceCount.Text = String.Format("მიწოდების ოპერაციების რაოდენობა: {0}", _viewModel.Model.Count);
+                txtTotalInvoiceCost.Text = String.Format("ჯამური თანხა: {0} ლარი", _viewModel.Model.Sum(x => x.SumAmount));
             });
 
         }
@@ -406,7 +408,7 @@ namespace Ixvatec
             // SearchView close handler passes an empty string to get this reset.
             if (string.IsNullOrWhiteSpace(search))
             {
-                this.LastSearch = search.ToLower();
+                this.LastSearch = "";
                 this.SameSearchClick = 0;
                 this.SearchPositions = new List<int>();
 
@@ -482,6 +484,8 @@ namespace Ixvatec
         public void RemoveView(int index)
         {
             this._model.RemoveAt(index);
+            // Later rows shift up, so the highlight is dropped and the next search finds its matches anew.
+            this.LastSearch = "";
             this.NotifyDataSetChanged();
         }
 

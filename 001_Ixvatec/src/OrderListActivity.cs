@@ -112,15 +112,15 @@ namespace Ixvatec
             searchView.QueryTextSubmit += (object sender, SearchView.QueryTextSubmitEventArgs e) =>
             {
                 // _adapter is created only after the first DataPopulated, so a submit before data
-                // arrives would dereference null.
-                _orderListView.SmoothScrollToPosition(_adapter.Search(e.Query));
+                // arrives scrolls to the top.
+                _orderListView.SmoothScrollToPosition(_adapter?.Search(e.Query) ?? 0);
 
                 e.Handled = true;
             };
             searchView.Close += (object sender, SearchView.CloseEventArgs e) =>
             {
                 // Closing the search clears the highlight and scrolls back to the top.
-                _orderListView.SmoothScrollToPosition(_adapter.Search(""));
+                _orderListView.SmoothScrollToPosition(_adapter?.Search("") ?? 0);
 
                 e.Handled = true;
             };

@@ -27,8 +27,7 @@ namespace Ixvatec
             int pos = 0;
             if (string.IsNullOrWhiteSpace(search))
             {
-                // IsNullOrWhiteSpace also admits null, in which case ToLower would throw.
-                LastSearch = search.ToLower();
+                LastSearch = "";
                 SameSearchClick = 0;
                 SearchPositions = new List<int>();
 
@@ -163,6 +162,8 @@ namespace Ixvatec
         public void RemoveView(int index)
         {
             _model.RemoveAt(index);
+            // Later rows shift up, so the highlight is dropped and the next search finds its matches anew.
+            LastSearch = "";
             NotifyDataSetChanged();
         }
     }

@@ -29,11 +29,10 @@ namespace Ixvatec
         public int Search(string search)
         {
             int searchResult = 0;
-            // For a blank search this clears the state and returns 0; a null search throws on
-            // ToLower.
+            // For a blank or null search this clears the state and returns 0.
             if (string.IsNullOrWhiteSpace(search))
             {
-                LastSearch = search.ToLower();
+                LastSearch = "";
                 SameSearchClick = 0;
                 SearchPositions = new List<int>();
                 NotifyDataSetChanged();
@@ -93,6 +92,8 @@ namespace Ixvatec
         public void RemoveView(int index)
         {
             _model.RemoveAt(index);
+            // Later rows shift up, so the highlight is dropped and the next search finds its matches anew.
+            LastSearch = "";
             NotifyDataSetChanged();
         }
 

@@ -35,7 +35,7 @@ namespace Ixvatec
 
             if (string.IsNullOrWhiteSpace(search))
             {
-                LastSearch = search.ToLower();
+                LastSearch = "";
                 SameSearchClick = 0;
                 SearchPositions = new List<int>();
                 NotifyDataSetChanged();

@@ -228,9 +228,9 @@ namespace Ixvatec
             // Entry is capped at 12 characters, which also limits how large a parsed quantity can
             // get.
             text.SetFilters(new IInputFilter[] { new InputFilterLengthFilter(12) });
-            // A zero or negative saved quantity shows an empty field, and "0.##" shows at most two
-            // decimals of the saved value.
-            text.Text = _model != null && _model.SelectedQuantity > 0 ? String.Format("{0:0.##}", _model.SelectedQuantity) : "";
+            // A zero or negative saved quantity shows an empty field; otherwise the saved value is
+            // shown in full, with "." as the decimal separator.
+            text.Text = _model != null && _model.SelectedQuantity > 0 ? _model.SelectedQuantity.ToString(_numberFormatInfo) : "";
             text.TextChanged += text_TextChanged;
 
             totalPrice = view.FindViewById<TextView>(Resource.Id.totalPrice);
@@ -306,9 +306,7 @@ namespace Ixvatec
                         _productlistAdapter2.NotifyDataSetChangedByPosition(_elementIndex, selectedQuantity, _checkQuantity);
                     }
                 }
-                // Closed is raised here and again in OnDestroy, so subscribers can see it twice
-                // for one dialog.
-                if (Closed != null) Closed(this, null);
+                // Closed is raised once, from OnDestroy after Dismiss.
                 if (_callerListView != null)
                     _callerListView.Enabled = true;
 
@@ -354,8 +352,10 @@ namespace Ixvatec
                     quantity = quantity + "0";
                 }
                 // Total is quantity times unit price, rounded to AmountRoundGrade, e.g. 3 at 30.00
-                // gives 90.00.
-                _model.TotalPrice = Math.Round((decimal.Parse(quantity, _numberFormatInfo) * _model.ItemPrice), ConfigValues.AmountRoundGrade);
+                // gives 90.00; text that is no number counts as 0, as in SaveProduct.
+                decimal parsedQuantity;
+                Decimal.TryParse(quantity, NumberStyles.Any, _numberFormatInfo, out parsedQuantity);
+                _model.TotalPrice = Math.Round((parsedQuantity * _model.ItemPrice), ConfigValues.AmountRoundGrade);
                 totalPrice.Text = _model.TotalPrice.ToString();
             }
             else
@@ -435,11 +435,12 @@ namespace Ixvatec
 
         void btnPlus1_Click(object sender, EventArgs e)
         {
-            // An empty field counts as 0, so +1 gives "1".
+            // An empty field, or text that is no number, counts as 0, so +1 gives "1".
             text.Text = string.IsNullOrEmpty(text.Text) ? "0" : text.Text;
             if (!string.IsNullOrWhiteSpace(text.Text))
             {
-                double number = Convert.ToDouble(text.Text, _numberFormatInfo);
+                double number;
+                Double.TryParse(text.Text, NumberStyles.Any, _numberFormatInfo, out number);
                 text.Text = (number += 1).ToString(_numberFormatInfo);
                 QuantityIsAvailable();
             }
@@ -448,9 +449,10 @@ namespace Ixvatec
         {
             if (!string.IsNullOrEmpty(text.Text) && !string.IsNullOrWhiteSpace(text.Text))
             {
-                double number = Convert.ToDouble(text.Text, _numberFormatInfo);
-                // Minus stops above zero only by this check; 0.5 minus 1 still gives -0.5.
-                if (number > 0)
+                double number;
+                Double.TryParse(text.Text, NumberStyles.Any, _numberFormatInfo, out number);
+                // Minus never goes below zero: a quantity under 1, e.g. 0.5, is left as it is.
+                if (number >= 1)
                 {
                     text.Text = (number -= 1).ToString(_numberFormatInfo);
                     QuantityIsAvailable();

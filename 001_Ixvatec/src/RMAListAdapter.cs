@@ -36,7 +36,7 @@ namespace Ixvatec
             // 0, so the list scrolls to the top.
             if (string.IsNullOrWhiteSpace(search))
             {
-                LastSearch = search.ToLower();
+                LastSearch = "";
                 SameSearchClick = 0;
                 SearchPositions = new List<int>();
                 NotifyDataSetChanged();
@@ -169,6 +169,8 @@ namespace Ixvatec
         public void RemoveView(int index)
         {
             _model.RemoveAt(index);
+            // Later rows shift up, so the highlight is dropped and the next search finds its matches anew.
+            LastSearch = "";
             NotifyDataSetChanged();
         }
     }

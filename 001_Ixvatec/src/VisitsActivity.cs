@@ -451,8 +451,8 @@ namespace Ixvatec
             }
         }
         /// <summary>
-        /// Only request code 0 is handled. A denial closes the activity. A grant does nothing, so
-        /// the user must start the visit again.
+        /// Only request code 0 is handled. A denial closes the activity. A grant, or a request
+        /// interrupted with no results, does nothing, so the user must start the visit again.
         /// </summary>
         public async void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
         {
@@ -460,9 +460,9 @@ namespace Ixvatec
             {
                 case 0:
                     {
-                        // An empty grantResults array, which occurs when the request is
-                        // interrupted, makes this index throw.
-                        if (grantResults[0] == Android.Content.PM.Permission.Granted)
+                        // An empty grantResults array means the request was interrupted, not
+                        // denied.
+                        if (grantResults.Length == 0 || grantResults[0] == Android.Content.PM.Permission.Granted)
                         {
                         }
                         else

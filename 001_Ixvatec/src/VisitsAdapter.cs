@@ -50,9 +50,8 @@ namespace Ixvatec
 
             
             textViewName.Text = visit.ClientName;
-            // "hh" is the 12-hour clock with no AM/PM marker, so morning and evening times look
-            // the same.
-            textViewVisitTime.Text = string.Format("ვიზიტის დრო: {0}", visit.VisitDate.ToString("dd.MM.yyyy hh:mm"));
+            // "HH" is the 24-hour clock, so morning and evening times differ.
+            textViewVisitTime.Text = string.Format("ვიზიტის დრო: {0}", visit.VisitDate.ToString("dd.MM.yyyy HH:mm"));
             textViewSelectionNo.Text = string.Format("საიდ: {0}", visit.IdentificationNumber);
             textViewDetailsTextView.Text = visit.RealAddress;
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Ixvatec.Core;
@@ -77,6 +78,7 @@ namespace Ixvatec.Tests
         [Fact]
         public void OnlyADistributorsOwnClientIsEditedOrDeleted()
         {
+            StartServers(Directory.CreateDirectory(Path.Combine(Storage, "servers")).FullName, "404000001\tშპს ნიკორა");
             Injection.GetClientService().Add(new AddClientModel { IdentificationNumber = "404000009", Name = "შპს ახალი" });
             Start("ClientListActivity");
             Phone.Item("customerListView", 0);
@@ -88,6 +90,14 @@ namespace Ixvatec.Tests
 
             Phone.Item("customerListView", 3);
             Assert.Contains("txtName (EditText) \"შპს ახალი\"", Screen);
+            Phone.Type("txtIdentificationNumber", "404000001");
+            Phone.Type("txtName", "");
+            Phone.Tap("btnRSCheck");
+            Assert.Contains("ორგანიზაცია ამ საიდენტიფიკაციო ნომრით უკვე არსებობს: 'შპს ნიკორა'", Screen);
+            Phone.Dialog("positive");
+            Assert.Contains("txtName (EditText) \"შპს ნიკორა\"", Screen);
+            Assert.Equal("შპს ახალი", Client("404000009").UName);
+            Phone.Type("txtIdentificationNumber", "404000009");
             Phone.Type("txtName", "შპს ძველი");
             Phone.Tap("btnSave");
             Assert.Contains("3: შპს ძველი | საიდ: 404000009", Screen);
@@ -152,9 +162,12 @@ namespace Ixvatec.Tests
             Phone.Dialog("0");
             Phone.Dialog("positive");
             Assert.DoesNotContain("1: ", Screen);
-            Assert.True(Injection.Database.Table<ClientVisit>().Single().IsValid);
+            var visit = Injection.Database.Table<ClientVisit>().Single();
+            Assert.True(visit.IsValid);
+            visit.VisitDate = new DateTime(2026, 3, 5, 15, 30, 0);
+            Injection.Database.Update(visit);
             Start("VisitsActivity");
-            Assert.Contains("0: შპს ნიკორა | ვიზიტის დრო:", Screen);
+            Assert.Contains("0: შპს ნიკორა | ვიზიტის დრო: 05.03.2026 15:30", Screen);
             Phone.Hold("VisitsListView", 0);
             Phone.Dialog("0");
             Phone.Dialog("positive");

@@ -92,7 +92,10 @@ namespace Ixvatec.Tests
             Phone.Hold("invoicesListView", 0);
             Phone.Dialog("0");
             Phone.Dialog("positive");
-            Assert.DoesNotContain("21/PD7", Screen);
+            s = Screen;
+            Assert.DoesNotContain("21/PD7", s);
+            Assert.Contains("მიწოდების ოპერაციების რაოდენობა: 1", s);
+            Assert.Contains("ჯამური თანხა: 30 ლარი", s);
             Assert.Null(Op("21/PD7"));
             Assert.Equal(new double?[] { 96, 20 }, Stock);
         }
@@ -229,6 +232,21 @@ namespace Ixvatec.Tests
             Phone.Tap("saveInvoiceButton");
             var line = Lines(Op("1/PD7").PPC_OperationID).Single();
             Assert.Equal((1.71, 3), (line.Price.Value, line.SAP_SalePriceTypesID.Value));
+        }
+
+        [Fact]
+        public void TheCalculatorsMinusStopsAtZeroAndTextThatIsNoNumberCountsAsNone()
+        {
+            AddInvoice(0);
+            Phone.Item("productsListView", 0);
+            Phone.Tap("btn0");
+            Phone.Tap("btnDot");
+            Phone.Tap("btn5");
+            Phone.Tap("btnMinus1");
+            Assert.Contains("text (EditText) \"0.5\"", Screen);
+            Phone.Type("text", "-");
+            Phone.Tap("btnPlus1");
+            Assert.Contains("text (EditText) \"1\"", Screen);
         }
 
         [Fact]
