@@ -306,7 +306,9 @@ namespace Ixvatec
                         _productlistAdapter2.NotifyDataSetChangedByPosition(_elementIndex, selectedQuantity, _checkQuantity);
                     }
                 }
-                // Closed is raised once, from OnDestroy after Dismiss.
+                // Closed is raised here and again in OnDestroy, so subscribers can see it twice
+                // for one dialog.
+                if (Closed != null) Closed(this, null);
                 if (_callerListView != null)
                     _callerListView.Enabled = true;
 
