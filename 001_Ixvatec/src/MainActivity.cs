@@ -122,8 +122,9 @@ namespace Ixvatec
 
                 case RequestReadWritePermission:
                     // Only the first result is checked; read and write storage are requested
-                    // together, so they are taken to be granted or denied together.
-                    if (grantResults[0] == Permission.Granted)
+                    // together, so they are taken to be granted or denied together. An
+                    // interrupted request brings no results and counts as denied.
+                    if (grantResults.Length > 0 && grantResults[0] == Permission.Granted)
                     {
                         InitApplication();
                     }
@@ -205,21 +206,20 @@ namespace Ixvatec
                 // directories must be set first; CreateDBFolders does this.
                 if (!File.Exists(Path.Combine(App.ExportFileDirectory, "log.txt")))
                 {
-                    // File.Create returns an open stream that is not disposed here, so the new
-                    // file stays open until that stream is finalised.
-                    File.Create(Path.Combine(App.ExportFileDirectory, "log.txt"));
+                    // File.Create returns an open stream, closed at once as only the file is needed.
+                    File.Create(Path.Combine(App.ExportFileDirectory, "log.txt")).Dispose();
                 }
                 _mediaScanner.ScanFile(Path.Combine(App.ExportFileDirectory, "log.txt"), null);
 
                 if (!File.Exists(Path.Combine(App.ImportFileDirectory, "log.txt")))
                 {
-                    File.Create(Path.Combine(App.ImportFileDirectory, "log.txt"));
+                    File.Create(Path.Combine(App.ImportFileDirectory, "log.txt")).Dispose();
                 }
                 _mediaScanner.ScanFile(Path.Combine(App.ImportFileDirectory, "log.txt"), null);
 
                 if (!File.Exists(Path.Combine(App.WaybillFileDirectory, "log.txt")))
                 {
-                    File.Create(Path.Combine(App.WaybillFileDirectory, "log.txt"));
+                    File.Create(Path.Combine(App.WaybillFileDirectory, "log.txt")).Dispose();
                 }
 
                 _mediaScanner.ScanFile(Path.Combine(App.WaybillFileDirectory, "log.txt"), null);
@@ -230,7 +230,7 @@ namespace Ixvatec
                 {
                     if (!File.Exists(Path.Combine(App.SecondaryExportFileDirectory, "log.txt")))
                     {
-                        File.Create(Path.Combine(App.SecondaryExportFileDirectory, "log.txt"));
+                        File.Create(Path.Combine(App.SecondaryExportFileDirectory, "log.txt")).Dispose();
                     }
                     _mediaScanner.ScanFile(Path.Combine(App.SecondaryExportFileDirectory, "log.txt"), null);
                 }

@@ -488,8 +488,8 @@ namespace Ixvatec
         }
 
         /// <summary>
-        /// Reads the whole document as text. Line breaks are dropped because each line is appended
-        /// without a separator.
+        /// Reads the whole document as text; ReadLine strips line terminators, so each line gets a
+        /// newline back.
         /// </summary>
         public string ReadTextFromURI(Android.Net.Uri uri)
         {
@@ -500,7 +500,7 @@ namespace Ixvatec
             string line;
             while ((line = reader.ReadLine()) != null)
             {
-                str_builder.Append(line);
+                str_builder.Append(line).Append('\n');
             }
             reader.Close();
             stream.Close();

@@ -16,19 +16,22 @@ namespace Ixvatec.Servers
     /// <summary>
     /// The drive is the folder given; its folders and files are Drive's folders and files. The root
     /// folder's id is "root", every other id is derived from the item's path under it, so ids stay
-    /// the same between runs. Any non-empty refresh token gets an access token; the Drive calls
+    /// the same between runs. The items named in trashed.txt beside the folder (paths under it, one
+    /// a line) are in the trash. Any non-empty refresh token gets an access token; the Drive calls
     /// need one of those.
     /// </summary>
     internal class DriveApi
     {
         private const string FolderType = "application/vnd.google-apps.folder";
         private readonly string _root;
+        private readonly string _trash;
         private readonly HashSet<string> _tokens = new HashSet<string>();
         private readonly Dictionary<string, string> _uploads = new Dictionary<string, string>();
 
         public DriveApi(string root)
         {
             _root = Directory.CreateDirectory(root).FullName.TrimEnd('/');
+            _trash = Path.Combine(Path.GetDirectoryName(_root), "trashed.txt");
         }
 
         public void Handle(HttpListenerContext c)
@@ -105,7 +108,9 @@ namespace Ixvatec.Servers
         }
 
         /// <summary>
-        /// Without q every item; with "parents = 'ID'" the folder's children.
+        /// Without q every item; with "parents = 'ID'" the folder's children; trashed ones too, as
+        /// Drive lists them, with the trashed field when fields names it. Pages of 100, pageToken
+        /// being the offset.
         /// </summary>
         private void List(HttpListenerContext c)
         {
@@ -129,7 +134,21 @@ namespace Ixvatec.Servers
                 }
                 items = Directory.EnumerateFileSystemEntries(folder);
             }
-            Json(c, 200, new JObject { ["kind"] = "drive#fileList", ["files"] = new JArray(items.OrderBy(p => p, StringComparer.Ordinal).Select(Describe)) });
+            int.TryParse(c.Request.QueryString["pageToken"], out int skip);
+            const int size = 100;
+            var all = items.OrderBy(p => p, StringComparer.Ordinal).ToList();
+            var trashed = File.Exists(_trash) ? File.ReadAllLines(_trash) : new string[0];
+            var withTrashed = (c.Request.QueryString["fields"] ?? "").Contains("trashed");
+            var list = new JObject { ["kind"] = "drive#fileList", ["files"] = new JArray(all.Skip(skip).Take(size).Select(p =>
+            {
+                var file = Describe(p);
+                if (withTrashed)
+                    file["trashed"] = trashed.Contains(p.Substring(_root.Length + 1));
+                return file;
+            })) };
+            if (skip + size < all.Count)
+                list["nextPageToken"] = (skip + size).ToString();
+            Json(c, 200, list);
         }
 
         private JObject Describe(string item)

@@ -154,6 +154,32 @@ namespace Ixvatec.Tests
             Assert.Contains(Buttons + "\n", screen);
             Assert.Contains("[toast] მონაცემები წარმატებით დაიმპორტდა", screen);
             Assert.Single(Directory.GetFiles(Oris, "To_Distr_*.XML"));
+
+            // A folder of more than one page, with a file in the trash; a second import.
+            var imports = Path.Combine(data, "drive", "Imports");
+            for (int i = 0; i < 100; i++)
+                File.WriteAllText(Path.Combine(imports, $"Old_{i:D3}.XML"), "");
+            File.Copy(SamplePath, Path.Combine(imports, "To_Distr_6.XML"));
+            File.WriteAllText(Path.Combine(data, "trashed.txt"), "Imports/To_Distr_6.XML\n");
+            Phone.Tap("btnImport");
+            Assert.DoesNotContain("To_Distr_6.XML", Screen);
+            Assert.Contains("100: To_Distr_7.XML", Screen);
+            Phone.Item("listView", 100);
+            Assert.Contains("[toast] მონაცემები წარმატებით დაიმპორტდა", Screen);
+            Phone.Tap("btnInvoices");
+            Phone.Up();
+            Assert.Contains("[MainActivity]", Screen);
+
+            // The folder is gone from the Drive: the failure is shown, and Back lists the root.
+            Directory.Move(imports, Path.Combine(data, "drive", "Moved"));
+            Phone.Tap("btnImport");
+            screen = Screen;
+            Assert.Contains("404", screen);
+            Assert.DoesNotContain("[app error]", screen);
+            Phone.Dialog("neutral");
+            Phone.Back();
+            Assert.Contains("0: Moved", Screen);
+            Assert.DoesNotContain("[progress]", Screen);
         }
 
         [Fact]

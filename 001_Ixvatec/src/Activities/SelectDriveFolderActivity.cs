@@ -77,6 +77,14 @@ namespace Ixvatec.Activities
 			googleAuthenticator.SignInToDrive(this);
 		}
 
+		protected override void OnDestroy()
+		{
+			// The static authenticator would otherwise keep the closed screen alive through this
+			// handler.
+			googleAuthenticator.AuthenticationCompleted -= AuthCompleted;
+			base.OnDestroy();
+		}
+
 		private void SelectFolderClicked(object sender, EventArgs e)
 		{
 			SaveDriveData();
@@ -94,13 +102,22 @@ namespace Ixvatec.Activities
 			if (!IsFinishing)
 			{
 				var progress = ProgressDialog.Show(this, "Loading...", null);
-				// The drive call runs off the UI thread. The await resumes on the UI thread for
-				// the adapter update.
-				var files = await Task.Run(() => DriveServiceHelper.LoadDirectory(folderId));
+				try
+				{
+					// The drive call runs off the UI thread. The await resumes on the UI thread for
+					// the adapter update.
+					var files = await Task.Run(() => DriveServiceHelper.LoadDirectory(folderId));
 
-				adapter = new DriveAdapter(files, this);
-				listView.Adapter = adapter;
-				adapter.NotifyDataSetChanged();
+					adapter = new DriveAdapter(files, this);
+					listView.Adapter = adapter;
+					adapter.NotifyDataSetChanged();
+				}
+				catch (Exception ex)
+				{
+					// A failed listing, e.g. no network or an expired token, is shown and the screen
+					// stays, so the user can go back to another folder.
+					this.ShowAlert("შეცდომა", ex.Message, "გასაგებია", false);
+				}
 				progress.Dismiss();
 			}
 		}

@@ -90,9 +90,10 @@ namespace Ixvatec.Activities
             }
             catch (Exception)
             {
-                // On an unreadable folder, _directory and the list stay as they were, so the label
-                // may show a path that was not entered.
+                // On an unreadable folder, _directory and the list stay as they were, and so does
+                // the label.
                 Toast.MakeText(this, "Problem retrieving contents of " + directory, ToastLength.Long).Show();
+                txtPath.Text = _directory.FullName;
                 return;
             }
 

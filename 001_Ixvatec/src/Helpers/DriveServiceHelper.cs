@@ -80,7 +80,7 @@ namespace Ixvatec.Helpers
 
             // With a null folderId, the parents field is left out of the metadata.
             var bodyExtension = folderId == null ? "" : ", \"parents\": [\"" + folderId + "\"]";
-            String body = "{\"name\": \"" + fileName + "\"" + bodyExtension + "}";
+            String body = "{\"name\": " + JsonConvert.ToString(fileName) + bodyExtension + "}";
             String sessionURL = baseUrl + "upload/drive/v3/files?uploadType=resumable";
 
             var sessionRequest = new HttpRequestMessage(HttpMethod.Post, sessionURL);
@@ -98,7 +98,7 @@ namespace Ixvatec.Helpers
                     var uploadUrl = sessionResponse.Headers.Location;
                     var uploadRequest = new HttpRequestMessage(HttpMethod.Put, uploadUrl);
                     uploadRequest.Content = new ByteArrayContent(fileArray);
-                    uploadRequest.Content.Headers.ContentType = new MediaTypeHeaderValue("txt/xml");
+                    uploadRequest.Content.Headers.ContentType = new MediaTypeHeaderValue("text/xml");
                     uploadRequest.Content.Headers.ContentLength = fileSize;
                     var uploadResponse = await _httpClient.SendAsync(uploadRequest);
                     return uploadResponse;
@@ -165,25 +165,37 @@ namespace Ixvatec.Helpers
         {
             await RefreshAccessToken();
 
-            String url = baseUrl + "drive/v3/files";
+            // Drive leaves the trashed field out of a listing unless it is asked for.
+            String url = baseUrl + "drive/v3/files?fields=nextPageToken,files(id,name,mimeType,trashed)";
             if (folderId != null) {
                 // URL-encoded query parents = 'folderId'.
-                url = url + "?q=parents%20%3D%20'" + folderId + "'";
+                url = url + "&q=parents%20%3D%20'" + folderId + "'";
             }
 
-            var request = new HttpRequestMessage(HttpMethod.Get, url);
-            request.Headers.Add("Authorization", "Bearer " + GoogleAuthenticator.AccessToken);
-            request.Headers.Add("Accept", "application/json");
-            request.Headers.CacheControl = new CacheControlHeaderValue(){ NoCache = true };
-            
-            using (HttpResponseMessage response = await _httpClient.SendAsync(request))
+            var files = new List<Google.Apis.Drive.v3.Data.File>();
+            String pageToken = null;
+            // Each page names the next one until the last, so every page is read.
+            do
             {
-                var content = await response.Content.ReadAsStringAsync();
-                var fileList = JsonConvert.DeserializeObject<FileList>(content);
-                // Trashed items are dropped, and folders are sorted before files because true
-                // sorts above false in descending order.
-                return fileList.Files.Where(x => x.Trashed != true).OrderByDescending( x => x.IsDirectory()).ToList();
-            }
+                var request = new HttpRequestMessage(HttpMethod.Get, pageToken == null ? url : url + "&pageToken=" + Uri.EscapeDataString(pageToken));
+                request.Headers.Add("Authorization", "Bearer " + GoogleAuthenticator.AccessToken);
+                request.Headers.Add("Accept", "application/json");
+                request.Headers.CacheControl = new CacheControlHeaderValue(){ NoCache = true };
+
+                using (HttpResponseMessage response = await _httpClient.SendAsync(request))
+                {
+                    // An error status, e.g. an expired token or an unknown folder, is thrown to the
+                    // caller.
+                    response.EnsureSuccessStatusCode();
+                    var content = await response.Content.ReadAsStringAsync();
+                    var fileList = JsonConvert.DeserializeObject<FileList>(content);
+                    files.AddRange(fileList.Files);
+                    pageToken = fileList.NextPageToken;
+                }
+            } while (pageToken != null);
+            // Trashed items are dropped, and folders are sorted before files because true sorts
+            // above false in descending order.
+            return files.Where(x => x.Trashed != true).OrderByDescending( x => x.IsDirectory()).ToList();
         }
 
         public DriveServiceHelper(Google.Apis.Drive.v3.Data.Drive driveService)

@@ -30,10 +30,9 @@ namespace Ixvatec.Helpers
 				BufferedReader reader = new BufferedReader( new InputStreamReader( driveContents.InputStream ) );
 				StringBuilder builder = new StringBuilder();
 				string line;
-				// ReadLine strips line terminators and they are not re-added, so the returned text
-				// has all lines joined with no separators.
+				// ReadLine strips line terminators, so each line gets a newline back.
 				while ( ( line = reader.ReadLine() ) != null ) {
-					builder.Append( line );
+					builder.Append( line ).Append( "\n" );
 				}
 				contents = builder.ToString();
 			} catch ( IOException e ) {
@@ -48,7 +47,11 @@ namespace Ixvatec.Helpers
 
 		}
 
-		public static async Task<IDriveApiDriveIdResult> UploadFile( GoogleApiClient client, string path )
+		/// <summary>
+		/// Returns the result of the last step taken: the commit once the file is written, else the
+		/// step that failed.
+		/// </summary>
+		public static async Task<IResult> UploadFile( GoogleApiClient client, string path )
 		{
 			
 			IDriveApiDriveIdResult fileid = await DriveClass.DriveApi.FetchDriveIdAsync( client, App.SecondaryExportFileDirectory.ToDriveId() );
@@ -79,18 +82,20 @@ namespace Ixvatec.Helpers
 						outstream.Write( data, 0, data.Length );
 
 						IResult r = await driveContents.Commit( client, null );
+						return r;
 					}
+					return driveContentsResult;
 				}
+				return result;
 			}
 
-			// The folder lookup result is returned even if creating, opening, writing or
-			// committing the file failed; success here only means the folder was found.
 			return fileid;
 		}
 
 		/// <summary>
 		/// Creates a throwaway file in the given folder and reads back its first parent's id; if
-		/// listing parents fails or returns none, the input id comes back unchanged.
+		/// creating the file or listing parents fails, or there are none, the input id comes back
+		/// unchanged.
 		/// </summary>
 		public static async Task<DriveId> GenerateRealDriveId( GoogleApiClient client, DriveId driveId ) {
 			IDriveApiDriveContentsResult contentResult = await DriveClass.DriveApi.NewDriveContentsAsync( client );
@@ -101,6 +106,9 @@ namespace Ixvatec.Helpers
 			                                             .SetStarred( true )
 			                                             .Build();
 			IDriveFolderDriveFileResult result = await driveFolder.CreateFileAsync( client, changeSet, contentResult.DriveContents );
+			if ( !result.Status.IsSuccess ) {
+				return driveId;
+			}
 			IDriveFile driveFile = result.DriveFile;
 			IDriveApiMetadataBufferResult parentsResult = await driveFile.ListParentsAsync( client );
 
