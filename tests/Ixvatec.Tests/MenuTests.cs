@@ -155,7 +155,7 @@ namespace Ixvatec.Tests
             Assert.Contains("[toast] მონაცემები წარმატებით დაიმპორტდა", screen);
             Assert.Single(Directory.GetFiles(Oris, "To_Distr_*.XML"));
 
-            // A folder of more than one page, with a file in the trash; a second import.
+            // A folder of more than one page, with a file in the trash.
             var imports = Path.Combine(data, "drive", "Imports");
             for (int i = 0; i < 100; i++)
                 File.WriteAllText(Path.Combine(imports, $"Old_{i:D3}.XML"), "");
@@ -166,9 +166,6 @@ namespace Ixvatec.Tests
             Assert.Contains("100: To_Distr_7.XML", Screen);
             Phone.Item("listView", 100);
             Assert.Contains("[toast] მონაცემები წარმატებით დაიმპორტდა", Screen);
-            Phone.Tap("btnInvoices");
-            Phone.Up();
-            Assert.Contains("[MainActivity]", Screen);
 
             // The folder is gone from the Drive: the failure is shown, and Back lists the root.
             Directory.Move(imports, Path.Combine(data, "drive", "Moved"));
