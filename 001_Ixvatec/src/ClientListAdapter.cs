@@ -74,6 +74,8 @@ namespace Ixvatec
         public void RemoveView(int index)
         {
             _model.RemoveAt(index);
+            // Later rows shift up, so the highlight is dropped and the next search finds its matches anew.
+            LastSearch = "";
             NotifyDataSetChanged();
         }
 

@@ -62,12 +62,12 @@ namespace Ixvatec
             search.SubmitButtonEnabled = true;
             search.QueryTextSubmit += (o, e) =>
             {
-                _listView.SmoothScrollToPosition(_adapter.Search(e.Query));
+                _listView.SmoothScrollToPosition(_adapter?.Search(e.Query) ?? 0);
                 e.Handled = true;
             };
             search.Close += (o, e) =>
             {
-                _listView.SmoothScrollToPosition(_adapter.Search(""));
+                _listView.SmoothScrollToPosition(_adapter?.Search("") ?? 0);
                 e.Handled = true;
             };
 
