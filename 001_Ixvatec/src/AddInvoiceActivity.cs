@@ -35,6 +35,7 @@ namespace Ixvatec
 
         private int newInvoiceId = 0;
         private bool dataChanged = false;
+        private bool _priceTypeChangeTracked = false;
 
         private AddInvoiceViewModel ViewModel { get; set; }
         private IxvatecTabPagerAdapter _addInvoicePagerAdapter;
@@ -176,8 +177,9 @@ namespace Ixvatec
                             // This selects the spinner entry matching the client's price type. If
                             // no entry matches, IndexOf returns -1.
                             _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
-                            // Each client selection attaches one more handler, so price updates
-                            // can run several times per spinner change.
+                            // The handler is removed before it is added, so a client selection
+                            // does not attach it twice.
+                            _priceType.ItemSelected -= priceType_ItemSelected;
                             _priceType.ItemSelected += priceType_ItemSelected;
                             UpdatePricesDependingOnPriceType();
                         }
@@ -435,9 +437,13 @@ namespace Ixvatec
             ViewModel.Client.SalesPriceTypeId = selectedItem.ObjectId;
             ViewModel.Client.SalesPriceTypeName = selectedItem.ObjectText;
 
-            // This adds a new handler on every selection. Any later spinner change after the first
-            // one marks the form as changed.
-            _priceType.ItemSelected += (a, b) => { dataChanged = true; };
+            // The first selection adds a handler, once only. Any later spinner change after the
+            // first one marks the form as changed.
+            if (!_priceTypeChangeTracked)
+            {
+                _priceTypeChangeTracked = true;
+                _priceType.ItemSelected += (a, b) => { dataChanged = true; };
+            }
 
             if (ViewModel.PriceTypeConfiguration.CanChangeOperationPriceType)
             {
@@ -589,8 +595,9 @@ namespace Ixvatec
                     {
                         // Back-calculates the pre-discount list price from the discounted price.
                         // Example: a DefaultPrice of 90 with a DiscountPercent of 10 gives 90 /
-                        // 0.9 = 100. A DiscountPercent of 100 makes the divisor zero.
-                        product.DefaultItemPrice = tmp.DefaultPrice / (1 - tmp.DiscountPercent / 100);
+                        // 0.9 = 100. A DiscountPercent of 100 leaves nothing to go back from, so
+                        // the line keeps its undiscounted price.
+                        product.DefaultItemPrice = tmp.DiscountPercent == 100 ? product.DefaultItemPrice : tmp.DefaultPrice / (1 - tmp.DiscountPercent / 100);
                         product.ItemPriceWithoutClientDiscount = tmp.DefaultPrice;
 
                         var preCalculationPrice = tmp.DefaultPrice * product.SelectedStockUnitMeasure;

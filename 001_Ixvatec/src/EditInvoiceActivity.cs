@@ -42,6 +42,7 @@ namespace Ixvatec
         private SpinnerAdapter _priceTypesAdapter;
 
         bool _dataPopulationReasonIsWaybillUpload = false;
+        bool _priceTypeChangeTracked = false;
         //clinet data
         private TextView _txtDate;
         private EditText _documentNumber;
@@ -67,8 +68,7 @@ namespace Ixvatec
         private ProgressDialog _progressBarProducts;
         private ProgressDialog _progressBarClients;
         /// <summary>
-        /// The invoice id comes from the "invoice_id" extra. A negative value after saving means
-        /// the save failed.
+        /// The invoice id comes from the "invoice_id" extra. The save reports its own result.
         /// </summary>
         private int _invoiceId = 0;
 
@@ -175,6 +175,7 @@ namespace Ixvatec
                                 ViewModel.SalePriceTypes.FirstOrDefault(
                                     x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
 
+                            _priceType.ItemSelected -= priceType_ItemSelected;
                             _priceType.ItemSelected += priceType_ItemSelected;
                             UpdatePricesDependingOnPriceType();
                         }
@@ -225,7 +226,7 @@ namespace Ixvatec
             }            
         }
 
-        private void HandleInvoiceSaved(object sender, EventArgs e)
+        private void HandleInvoiceSaved(object sender, int e)
         {
             RunOnUiThread(() => 
             {
@@ -234,9 +235,9 @@ namespace Ixvatec
             {
                 _progressBarProducts.Dismiss();
             }
-            // A negative invoice id is read as a failed save. The save button is made clickable
-            // again so the agent can retry.
-            if (_invoiceId < 0)
+            // A negative id from the save is read as a failed save. The save button is made
+            // clickable again so the agent can retry.
+            if (e < 0)
             {
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetMessage("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.");
@@ -362,6 +363,16 @@ namespace Ixvatec
             {
                 _progressBarProducts.Dismiss();
                 UpdateSelectedProducts();
+                // The products can arrive after the client data has priced an empty list, so
+                // their stored prices are recomputed here as well.
+                if (ViewModel.PriceTypeConfiguration.CanChangeOperationPriceType)
+                {
+                    UpdatePricesDependingOnPriceType();
+                }
+                else if (ViewModel.Client != null)
+                {
+                    UpdatePricesDependingOnClientDiscount();
+                }
                 // Calling the tab handler with index 1 builds the products list once and sets
                 // _productsDataPopulated.
                 HandleTabIndexChanged(this, 1);
@@ -572,17 +583,22 @@ namespace Ixvatec
             // in view model order.
             ViewModel.Client.SalesPriceTypeId = item.ObjectId;
             ViewModel.Client.SalesPriceTypeName = item.ObjectText;
-            _priceType.ItemSelected += delegate
+            // The change tracker is attached on the first selection only.
+            if (!_priceTypeChangeTracked)
             {
-                dataChanged = true;
-                // A selection made during upload repopulation clears the changed flag once and
-                // then resets the marker.
-                if (_dataPopulationReasonIsWaybillUpload)
+                _priceTypeChangeTracked = true;
+                _priceType.ItemSelected += delegate
                 {
-                    dataChanged = false;
-                    _dataPopulationReasonIsWaybillUpload = false;
-                }
-            };
+                    dataChanged = true;
+                    // A selection made during upload repopulation clears the changed flag once and
+                    // then resets the marker.
+                    if (_dataPopulationReasonIsWaybillUpload)
+                    {
+                        dataChanged = false;
+                        _dataPopulationReasonIsWaybillUpload = false;
+                    }
+                };
+            }
             if (ViewModel.PriceTypeConfiguration.CanChangeOperationPriceType)
             {
                 UpdatePricesDependingOnPriceType();
@@ -650,17 +666,20 @@ namespace Ixvatec
                     {
                         // The stored default price already has the price-type discount taken off,
                         // so it is grossed back up to the undiscounted price. For example, a
-                        // default price of 90 with a 10% type discount gives 90 / 0.9 = 100.
-                        product.DefaultItemPrice = appliedSalesPriceModel.DefaultPrice / (1 - appliedSalesPriceModel.DiscountPercent / 100);
+                        // default price of 90 with a 10% type discount gives 90 / 0.9 = 100. A
+                        // 100% type discount leaves nothing to gross up, so the line keeps its
+                        // undiscounted price.
+                        product.DefaultItemPrice = appliedSalesPriceModel.DiscountPercent == 100 ? product.DefaultItemPrice : appliedSalesPriceModel.DefaultPrice / (1 - appliedSalesPriceModel.DiscountPercent / 100);
                         // The undiscounted base is kept so that
                         // UpdatePricesDependingOnClientDiscount can apply a new client discount
                         // later without stacking it on the old one.
                         product.ItemPriceWithoutClientDiscount = appliedSalesPriceModel.DefaultPrice;
-                        // The price-type discount is taken off the undiscounted price once and the
-                        // client discount comes next. For example, a price of 100 with unit
-                        // measure 1 and a 10% type discount gives 100 - 10 = 90. A 5% client
-                        // discount then gives 90 - 4.5 = 85.5, rounded to PriceRoundGrade.
-                        var prevPrice = product.DefaultItemPrice * product.SelectedStockUnitMeasure - product.DefaultItemPrice * appliedSalesPriceModel.DiscountPercent / 100;
+                        // The price-type discount is taken off the undiscounted price of the whole
+                        // unit measure and the client discount comes next. For example, a price of
+                        // 100 with unit measure 12 and a 10% type discount gives 1200 - 120 = 1080.
+                        // A 5% client discount then gives 1080 - 54 = 1026, rounded to
+                        // PriceRoundGrade.
+                        var prevPrice = product.DefaultItemPrice * product.SelectedStockUnitMeasure - product.DefaultItemPrice * appliedSalesPriceModel.DiscountPercent / 100 * product.SelectedStockUnitMeasure;
                         product.ItemPrice = Math.Round(prevPrice - prevPrice * (decimal)ViewModel.Client.DiscountPercent / 100, ConfigValues.PriceRoundGrade);
                         var totalPrice = product.ItemPrice * product.SelectedQuantity;
                         product.TotalPrice = Math.Round(totalPrice, ConfigValues.AmountRoundGrade);
@@ -896,10 +915,11 @@ namespace Ixvatec
                 #endregion
 
 
-                // Client data loading starts only when the client page is inflated. The true flag
-                // keeps the unsaved-changes flag from being cleared by this population.
+                // Client data loading starts only when the client page is inflated. The false flag
+                // clears the unsaved-changes flag that filling the views sets, since loading is no
+                // edit.
                 _progressBarClients = ProgressDialog.Show(this, null, "Loading..", false, false);
-                ViewModel.PopulateClientData(true);
+                ViewModel.PopulateClientData(false);
                 return view;
             });
 

@@ -7,7 +7,8 @@ namespace Ixvatec.Core
 {
     /// <summary>
     /// An existing invoice. The bool event arguments pass the caller's updateDataChangedFlag
-    /// through unchanged. Client is null until PopulateClientData has loaded it.
+    /// through unchanged; InvoiceSaved carries the invoice id, or -1 when the save failed. Client
+    /// is null until PopulateClientData has loaded it.
     /// </summary>
     public class EditInvoiceViewModel : ViewModelBase
     {
@@ -21,7 +22,7 @@ namespace Ixvatec.Core
 
         public event EventHandler<bool> ClientDataPopulated;
         public event EventHandler<bool> ProductsPopulated;
-        public event EventHandler InvoiceSaved;
+        public event EventHandler<int> InvoiceSaved;
         public event EventHandler<bool> SalePriceTypesPopulated;
 
         public EditInvoiceViewModel(IInvoiceService invoiceService, IProductService productService, int invoiceId)
@@ -117,8 +118,7 @@ namespace Ixvatec.Core
 
         private void SaveInvoiceSync()
         {
-            _invoiceService.SaveInvoice(Client, SelectedProducts);
-            InvoiceSaved?.Invoke(this, null);
+            InvoiceSaved?.Invoke(this, _invoiceService.SaveInvoice(Client, SelectedProducts));
         }
 
         public bool DocumentNumberExists(string number)

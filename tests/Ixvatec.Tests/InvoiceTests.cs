@@ -254,6 +254,23 @@ namespace Ixvatec.Tests
         }
 
         [Fact]
+        public void AnEditedBoxTakesItsPriceTypesDiscountOnAllTwelveAndAFailedSaveIsReported()
+        {
+            Seed(3, "20/PD7", DateTime.Now);
+            Db.Execute("UPDATE PPC_OperationData SET Quantity = 1, StockUnitsID = 2, StockUnitMeasure = 12, SAP_SalePriceTypesID = 2 WHERE GJ_CommodityID = 1");
+            Start("InvoiceListActivity");
+            Phone.Item("invoicesListView", 0);
+            Phone.Tab(1);
+            Assert.Contains("0: 1001 - წყალი - მინერალური წყალი 0.5ლ | ნაშთი: 10 | 16.20 | 1 | ყუთი | 16.20", Screen);
+
+            Db.Execute("DELETE FROM OMPClient WHERE OMPClientsID = 3");
+            Phone.Tap("save");
+            var s = Screen;
+            Assert.Contains("[EditInvoiceActivity]", s);
+            Assert.Contains("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.", s);
+        }
+
+        [Fact]
         public void ThePaymentListFiltersByDateAndClientSearchesAndDeletes()
         {
             var payments = Injection.GetPaymentService();
