@@ -36,6 +36,7 @@ namespace Ixvatec
         SelectedProductListAdapter _selectedProductListAdapter;
         SpinnerAdapter _priceTypesAdapter;
         bool _productsDataPopulated = false;
+        bool _priceTypeChangeTracked = false;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -131,15 +132,15 @@ namespace Ixvatec
                     {
                         ViewModel.Client.SalesPriceTypeId = Convert.ToInt32(data.GetStringExtra("client_salepricetype"));
                         // IndexOf of a null FirstOrDefault result is -1 when the price type is not
-                        // in the list. The spinner selection is then set before the client view is
+                        // in the list; in single-price mode no types are loaded and -1 is used as
+                        // well. The spinner selection is then set before the client view is
                         // refreshed.
-                        _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
-                        // Each returning client selection adds another subscription. Every later
-                        // spinner change then runs the handler once per subscription, adding a
-                        // further dataChanged lambda each time.
+                        _priceType.SetSelection(ViewModel.SalePriceTypes?.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)) ?? -1);
+                        // Removed first, so a returning client selection does not subscribe the
+                        // handler once more.
+                        _priceType.ItemSelected -= priceType_ItemSelected;
                         _priceType.ItemSelected += priceType_ItemSelected;
-                        // This refresh resets the spinner to position 0, which can replace the
-                        // selection made just above.
+                        // This refresh keeps the selection made just above.
                         this.UpdateClientViewDependingOnModel();
                         if (!_setSingleCommodityPriceMode)
                         {
@@ -339,7 +340,11 @@ namespace Ixvatec
             if (!_setSingleCommodityPriceMode)
             {
                 // This needs the price type adapter to be populated and have a selection. Before
-                // the types load, _priceTypesAdapter is null and this throws.
+                // the types load there is no adapter, and the picker waits for the next tap.
+                if (_priceTypesAdapter == null)
+                {
+                    return;
+                }
                 intent.PutExtra("price_type_id", _priceTypesAdapter[_priceType.SelectedItemPosition].ObjectId);
             }
             StartActivityForResult(intent, _productSelectorRequestCode);
@@ -357,12 +362,17 @@ namespace Ixvatec
             SpinnerItemModel priceType = _priceTypesAdapter[e.Position];
             ViewModel.Client.SalesPriceTypeId = priceType.ObjectId;
             ViewModel.Client.SalesPriceTypeName = priceType.ObjectText;
-            // Every call adds another handler. dataChanged is set only from the second spinner
-            // selection on, so the initial automatic selection does not mark the form dirty.
-            _priceType.ItemSelected += (a, b) =>
+            // The handler is added on the first call only. dataChanged is set only from the
+            // second spinner selection on, so the initial automatic selection does not mark the
+            // form dirty.
+            if (!_priceTypeChangeTracked)
             {
-                dataChanged = true;
-            };
+                _priceTypeChangeTracked = true;
+                _priceType.ItemSelected += (a, b) =>
+                {
+                    dataChanged = true;
+                };
+            }
             if (!_setSingleCommodityPriceMode)
             {
                 this.UpdatePricesDependingOnPriceType();
@@ -445,10 +455,10 @@ namespace Ixvatec
                         // DiscountPercent of 100 divides by zero and throws.
                         product.DefaultItemPrice = salesPriceTypeWithProduct.DefaultPrice / (1 - salesPriceTypeWithProduct.DiscountPercent / 100);
                         product.ItemPriceWithoutClientDiscount = salesPriceTypeWithProduct.DefaultPrice;
-                        // The unit multiplier scales only the first term; the price-type discount
-                        // is subtracted once per base unit. Example: default 100, measure 6,
-                        // discount 10% gives 600 - 10 = 590, not 540.
-                        decimal itemPrice = product.DefaultItemPrice * product.SelectedStockUnitMeasure - product.DefaultItemPrice * salesPriceTypeWithProduct.DiscountPercent / 100;
+                        // The unit multiplier scales both terms, so the price-type discount is
+                        // taken off the whole measure. Example: default 100, measure 6, discount
+                        // 10% gives 600 - 60 = 540.
+                        decimal itemPrice = product.DefaultItemPrice * product.SelectedStockUnitMeasure - product.DefaultItemPrice * salesPriceTypeWithProduct.DiscountPercent / 100 * product.SelectedStockUnitMeasure;
                         // The client discount is applied on top of the price-type price and
                         // rounded to PriceRoundGrade before it is multiplied by quantity, so the
                         // total is built from the rounded unit price.
@@ -475,13 +485,15 @@ namespace Ixvatec
                 foreach (ProductListItemModel product in ViewModel.SelectedProducts)
                 {
                     // A zero base price is treated as "not yet captured", so the current ItemPrice
-                    // becomes the base. After that, repeated discount changes apply to the same
-                    // base instead of compounding on an already discounted price.
+                    // becomes the base. The picker's ItemPrice is for the selected unit, so it is
+                    // divided by the measure to give the base unit's price. After that, repeated
+                    // discount changes apply to the same base instead of compounding on an
+                    // already discounted price.
                     if (product.ItemPriceWithoutClientDiscount == 0)
                     {
-                        product.ItemPriceWithoutClientDiscount = product.ItemPrice;
+                        product.ItemPriceWithoutClientDiscount = product.ItemPrice / product.SelectedStockUnitMeasure;
                     }
-                    // Unlike the price-type path, the whole base price is scaled by the unit
+                    // As in the price-type path, the whole base price is scaled by the unit
                     // measure. Example: base 10, measure 12, client discount 5% gives 120 - 6 =
                     // 114 per selected unit.
                     decimal itemPrice = product.ItemPriceWithoutClientDiscount * product.SelectedStockUnitMeasure;
@@ -513,11 +525,11 @@ namespace Ixvatec
 
         void UpdateClientViewDependingOnModel()
         {
-            // Position 0 is selected whenever types exist, which fires ItemSelected and
-            // recalculates prices.
+            // The current position is reselected whenever types exist, so a client's own price
+            // type chosen just before stays selected.
             if (_priceTypesAdapter != null && _priceTypesAdapter.Count > 0)
             {
-                _priceType.SetSelection(0);
+                _priceType.SetSelection(_priceType.SelectedItemPosition);
             }
             _selectClient.Text = string.IsNullOrWhiteSpace(ViewModel.Client.ClientName) ? "აირჩიეთ კლიენტი" : ViewModel.Client.ClientName;
             _identificationNumber.Text = ViewModel.Client.IdentificationNumber;

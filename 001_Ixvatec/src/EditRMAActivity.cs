@@ -34,14 +34,17 @@ namespace Ixvatec
         /// </summary>
         private bool dataChanged = false;
         /// <summary>
-        /// Read from the "rma_id" extra and 0 when absent. HandleRMASaved takes a negative value as
-        /// a failed save.
+        /// Read from the "rma_id" extra and 0 when absent.
         /// </summary>
         private int _rmaId = 0;
         /// <summary>
         /// Guards the one-time filling of the product tab in HandleTabIndexChanged.
         /// </summary>
         private bool _productsDataPopulated = false;
+        /// <summary>
+        /// Set once priceType_ItemSelected has attached its change handler.
+        /// </summary>
+        private bool _priceTypeChangeTracked = false;
 
         /// <summary>
         /// Request codes that OnActivityResult uses to tell results apart. The invoice form also
@@ -153,11 +156,14 @@ namespace Ixvatec
                     if (Convert.ToInt32(data.GetStringExtra("client_salepricetype")) > 0)
                     {
                         ViewModel.Client.SalesPriceTypeId = Convert.ToInt32(data.GetStringExtra("client_salepricetype"));
-                        // IndexOf gives -1 when no price type matches the client's id.
-                        _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
+                        // IndexOf gives -1 when no price type matches the client's id, and -1 is
+                        // also used in single-price mode, where no types are loaded.
+                        _priceType.SetSelection(ViewModel.SalePriceTypes?.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)) ?? -1);
+                        // Removed first so that repeated client selections do not attach the
+                        // handler more than once.
+                        _priceType.ItemSelected -= priceType_ItemSelected;
                         _priceType.ItemSelected += priceType_ItemSelected;
-                        // UpdateClientViewDependingOnModel resets the spinner to position 0 when
-                        // the adapter has items, which can override the selection made just above.
+                        // UpdateClientViewDependingOnModel keeps the selection made just above.
                         UpdateClientViewDependingOnModel();
                         if (!_setSingleCommodityPriceMode)
                         {
@@ -225,7 +231,7 @@ namespace Ixvatec
             }
         }
 
-        private void HandleRMASaved(object sender, EventArgs e)
+        private void HandleRMASaved(object sender, int e)
         {
             RunOnUiThread(() =>
             {
@@ -236,9 +242,9 @@ namespace Ixvatec
                 {
                     _progressBarProducts.Visibility = ViewStates.Gone;
                 }
-                // A negative id marks a failed save. Save is made clickable again so the user can
-                // retry.
-                if (_rmaId < 0)
+                // The save's own result is checked: a negative id marks a failed save. Save is
+                // made clickable again so the user can retry.
+                if (e < 0)
                 {
                     var popup = new AlertDialog.Builder(this);
                     popup.SetMessage("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.");
@@ -254,7 +260,7 @@ namespace Ixvatec
                     // one, and passes the saved id.
                     var intent = new Intent(BaseContext, typeof(RMAListActivity));
                     intent.AddFlags(ActivityFlags.ClearTop);
-                    intent.PutExtra("id", _rmaId);
+                    intent.PutExtra("id", e);
                     StartActivity(intent);
                     Finish();
                 }
@@ -476,15 +482,20 @@ namespace Ixvatec
             ViewModel.Client.SalesPriceTypeId = selectedPriceType.ObjectId;
             ViewModel.Client.SalesPriceTypeName = selectedPriceType.ObjectText;
 
-            _priceType.ItemSelected += delegate (object a, AdapterView.ItemSelectedEventArgs b)
+            // Attached on the first call only, so the handlers do not pile up.
+            if (!_priceTypeChangeTracked)
             {
-                dataChanged = true;
-                if (_dataPopulationReasonIsWaybillUpload)
+                _priceTypeChangeTracked = true;
+                _priceType.ItemSelected += delegate (object a, AdapterView.ItemSelectedEventArgs b)
                 {
-                    dataChanged = false;
-                    _dataPopulationReasonIsWaybillUpload = false;
-                }
-            };
+                    dataChanged = true;
+                    if (_dataPopulationReasonIsWaybillUpload)
+                    {
+                        dataChanged = false;
+                        _dataPopulationReasonIsWaybillUpload = false;
+                    }
+                };
+            }
             // In single-price mode the spinner is hidden and a selection does not change prices.
             if (!_setSingleCommodityPriceMode)
             {
@@ -504,7 +515,12 @@ namespace Ixvatec
             if (!_setSingleCommodityPriceMode)
             {
                 // The selector receives the current price type only when price types are in use.
-                // Without them no adapter exists.
+                // Until they have loaded no adapter exists, and the selector waits for the next
+                // tap.
+                if (_priceTypesAdapter == null)
+                {
+                    return;
+                }
                 intent.PutExtra("price_type_id", _priceTypesAdapter[_priceType.SelectedItemPosition].ObjectId);
             }
             StartActivityForResult(intent, _productSelectorRequestCode);
@@ -575,9 +591,10 @@ namespace Ixvatec
                         // 10% gives 90 / 0.9 = 100.
                         item.DefaultItemPrice = newPriceData.DefaultPrice / (1 - (newPriceData.DiscountPercent / 100));
                         item.ItemPriceWithoutClientDiscount = newPriceData.DefaultPrice;
-                        // The base price is scaled by the unit measure, then the type discount is
-                        // taken off. With 100, measure 1 and 10%: 100 − 10 = 90.
-                        var k = item.DefaultItemPrice * item.SelectedStockUnitMeasure - (item.DefaultItemPrice * newPriceData.DiscountPercent / 100);
+                        // The base price is scaled by the unit measure, then the type discount,
+                        // scaled the same, is taken off. With 100, measure 1 and 10%: 100 − 10 =
+                        // 90; with measure 6: 600 − 60 = 540.
+                        var k = item.DefaultItemPrice * item.SelectedStockUnitMeasure - (item.DefaultItemPrice * newPriceData.DiscountPercent / 100 * item.SelectedStockUnitMeasure);
                         // The client discount applies on top. At 5%: 90 − 4.5 = 85.5, rounded to
                         // PriceRoundGrade. The line total is then rounded to AmountRoundGrade.
                         item.ItemPrice = Math.Round(k - (k * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
@@ -643,10 +660,11 @@ namespace Ixvatec
 
         private void UpdateClientViewDependingOnModel()
         {
-            // Changing the client resets the price type to the first entry.
+            // Changing the client reselects the current price type, so a client's own type
+            // chosen just before stays selected.
             if (_priceTypesAdapter != null && _priceTypesAdapter.Count > 0)
             {
-                _priceType.SetSelection(0);
+                _priceType.SetSelection(_priceType.SelectedItemPosition);
             }
             _selectClient.Text = string.IsNullOrWhiteSpace(ViewModel.Client.ClientName) ? "აირჩიეთ კლიენტი" : ViewModel.Client.ClientName;
             _identification_code.Text = ViewModel.Client.IdentificationNumber;

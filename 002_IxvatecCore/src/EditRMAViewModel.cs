@@ -7,6 +7,7 @@ namespace Ixvatec.Core
     /// <summary>
     /// An existing return. The bool event arguments pass the caller's updateDataChangedFlag
     /// through unchanged. Client is an empty header until PopulateClientData has loaded it.
+    /// RMASaved carries the saved id, or -1 when the save failed.
     /// </summary>
     public class EditRMAViewModel : ViewModelBase
     {
@@ -19,7 +20,7 @@ namespace Ixvatec.Core
 
         public event EventHandler<bool> DataPopulated;
         public event EventHandler<bool> ProductsPopulated;
-        public event EventHandler RMASaved;
+        public event EventHandler<int> RMASaved;
         public event EventHandler<bool> SalePriceTypesPopulated;
 
         public EditRMAViewModel(IInvoiceService invoiceService, IRMAService rmaService, int rmaId)
@@ -111,8 +112,7 @@ namespace Ixvatec.Core
 
         private void SaveRMASync()
         {
-            _rmaService.SaveRMA(Client, SelectedProducts);
-            RMASaved?.Invoke(this, null);
+            RMASaved?.Invoke(this, _rmaService.SaveRMA(Client, SelectedProducts));
         }
 
         public bool DocumentNumberExists(string number)

@@ -242,5 +242,82 @@ namespace Ixvatec.Tests
             Assert.Equal(2, Db.Table<PPC_Operation>().Count());
             Assert.Equal(new double?[] { 132, 35 }, Stock);
         }
+
+        /// <summary>
+        /// შპს ფრესკო with its own price type, wholesale: 10% off, 1001 at 1.35 (1002 keeps 2.4).
+        /// </summary>
+        static void WholesaleClient()
+        {
+            var client = Db.Table<OMPClient>().First(x => x.OMPClientsID == 3);
+            client.SAP_SalePriceTypesID = 2;
+            Db.Update(client);
+            Db.Execute("update SAP_SalePriceTypes set Dynamic = 0 where SAP_SalePriceTypesID = 2");
+            Db.Insert(new PPC_NonDynamicSalePrices { PPC_NonDynamicSalePricesID = 2, FieldName = "SalePrice_Wholesale", Price = 1.35, GJ_CommodityID = 1 });
+        }
+
+        /// <summary>
+        /// The client's own price type stays chosen and its discount comes off the whole box: 2
+        /// boxes of 1001 at 12 × 1.35. In single-price mode a box is 12 × 1.5 less the client's 5%,
+        /// and a client with a price type of its own takes only its discount.
+        /// </summary>
+        [Fact]
+        public void ANewReturnKeepsTheClientsPriceTypeOffWholeBoxesAndInSinglePriceModeTakesTheClientDiscountOffTheBoxPrice()
+        {
+            WholesaleClient();
+            foreach (var (single, total, client, next) in new[] { (false, "32.40", 2, "32.40"), (true, "34.2", 0, "36.0") })
+            {
+                Injection.GetConfigService().Update("SetSingleCommodityPriceMode", single.ToString());
+                Start("RMAListActivity");
+                Phone.Tap("Ml_CloseRMA");
+                Phone.Tap("add_rma_select_client_button");
+                Phone.Item("customerListView", client);
+                Phone.Tab(1);
+                Phone.Item("productsListView", 0);
+                Phone.Select("unitType", 1);
+                Phone.Tap("btn2");
+                Phone.Tap("btnOK");
+                Phone.Tap("btnSave");
+                Assert.Contains($"თანხა: {total} GEL", Screen);
+                Phone.Tab(0);
+                Phone.Tap("add_rma_select_client_button");
+                Phone.Item("customerListView", 2);
+                if (!single)
+                    Assert.Contains("items: საცალო | საბითუმო* | სარესტორნო", Screen);
+                Phone.Tab(1);
+                Assert.Contains($"თანხა: {next} GEL", Screen);
+            }
+        }
+
+        /// <summary>
+        /// A return of 2 boxes of 1001 and 5 of 1002 changes to a client with its own price type:
+        /// 2 × 12 × 1.35 + 5 × 2.4. A save that fails is reported and the screen stays.
+        /// </summary>
+        [Fact]
+        public void EditingAReturnKeepsTheNewClientsPriceTypeOffWholeBoxesAndReportsASaveThatFails()
+        {
+            WholesaleClient();
+            var c = Db.Table<OMPClient>().First(x => x.OMPClientsID == 1);
+            var lines = new[] { (1, 2m, 1.5m, 2, 12m), (2, 5m, 2.4m, 1, 1m) }.Select(l => new ProductListItemModel { ProductId = l.Item1, SelectedQuantity = l.Item2, ItemPrice = l.Item3, DefaultItemPrice = l.Item3, SelectedUnitsID = l.Item4, SelectedStockUnitMeasure = l.Item5 }).ToList();
+            Injection.GetRMAService().SaveRMA(new RMAClientModel { ClientId = 1, ClientName = c.UName, IdentificationNumber = c.UCode, DocumentNumber = "20/PD7", Date = DateTime.Now, SalesPriceTypeId = 1 }, lines);
+            Start("RMAListActivity");
+            Phone.Item("RMAListView", 0);
+            Phone.Tap("select_client");
+            Phone.Item("customerListView", 2);
+            Assert.Contains("items: საცალო | საბითუმო* | სარესტორნო", Screen);
+            Phone.Tab(1);
+            Assert.Contains("თანხა: 44.40 GEL", Screen);
+            Phone.Tap("btn_Save");
+            Assert.Contains($"0: შპს ფრესკო | 20/PD7 | {Today} | 44.4 | 2", Screen);
+            var op = Op("20/PD7");
+            Assert.Equal((3, 2), (op.OMPClientsID, op.SalePriceTypesID));
+
+            // The client is gone (an import without it), so saving fails.
+            Phone.Item("RMAListView", 0);
+            Db.Delete<OMPClient>(3);
+            Phone.Tap("btn_Save");
+            var s = Screen;
+            Assert.Contains("ოპერაციის შენახვისას დაფიქსირდა შეცდომა", s);
+            Assert.Contains("[EditRMAActivity]", s);
+        }
     }
 }
