@@ -208,6 +208,7 @@ namespace Ixvatec
                         // The spinner is positioned on the index of the client's price type within
                         // SalePriceTypes.
                         _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
+                        _priceType.ItemSelected -= priceType_ItemSelected;
                         _priceType.ItemSelected += priceType_ItemSelected;
                         UpdateClientViewDependingOnModel();
 
@@ -358,10 +359,10 @@ namespace Ixvatec
             nextActivity.PutStringArrayListExtra("selected_products", _selectedProducts);
             nextActivity.PutExtra("invoice_id", 0);
             nextActivity.PutExtra("check_quantity", false);
-            if (!_setSingleCommodityPriceMode)
+            if (!_setSingleCommodityPriceMode && _priceTypesAdapter != null)
             {
                 // The selector gets a price type only in multi-price mode, read from the current
-                // spinner position. This needs _priceTypesAdapter to be populated.
+                // spinner position, once the price types have loaded into _priceTypesAdapter.
                 nextActivity.PutExtra("price_type_id", _priceTypesAdapter[_priceType.SelectedItemPosition].ObjectId);
             }
 
@@ -382,17 +383,20 @@ namespace Ixvatec
             ViewModel.Client.SalesPriceTypeId = selectedItem.ObjectId;
             ViewModel.Client.SalesPriceTypeName = selectedItem.ObjectText;
 
-            // Every selection adds another handler that marks the form as changed, so any later
-            // price type change counts as an edit.
-            _priceType.ItemSelected += (a, b) =>
-            {
-                dataChanged = true;
-            };
+            // The first selection attaches the handler that marks the form as changed, so any
+            // later price type change counts as an edit. It is removed first so it is attached once.
+            _priceType.ItemSelected -= priceType_DataChanged;
+            _priceType.ItemSelected += priceType_DataChanged;
 
             if (!_setSingleCommodityPriceMode)
             {
                 UpdatePricesDependingOnPriceType();
             }
+        }
+
+        void priceType_DataChanged(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            dataChanged = true;
         }
 
         /// <summary>
@@ -412,8 +416,15 @@ namespace Ixvatec
         private void UpdatePricesDependingOnPriceType()
         {
             var productService = Injection.GetProductService();
-            // This reads the spinner's current position, so the price types must already be loaded
-            // into _priceTypesAdapter.
+
+            // Until the price types arrive there is no adapter to read from, so no recalculation
+            // happens; loading them selects a type and reprices.
+            if (_priceTypesAdapter == null)
+            {
+                return;
+            }
+
+            // This reads the spinner's current position in the loaded price types.
             var selectedPriceType = _priceTypesAdapter[_priceType.SelectedItemPosition].ObjectId;
 
             if (ViewModel.SelectedProducts != null)
@@ -436,12 +447,12 @@ namespace Ixvatec
                         item.ItemPriceWithoutClientDiscount = currentPrice.DefaultPrice;
 
                         var perItemPrice = item.DefaultItemPrice * item.SelectedStockUnitMeasure;
-                        // The product discount is taken off one DefaultItemPrice, not off
-                        // perItemPrice. With price 100, measure 1 and product discount 10, this
-                        // gives 100 - 10 = 90.
-                        var perItemPriceWithSalesDiscount = (perItemPrice - ((item.DefaultItemPrice * currentPrice.DiscountPercent) / 100));
-                        // The client discount then applies on top. A 5% client discount turns 90
-                        // into 85.5, rounded to PriceRoundGrade places.
+                        // The product discount is taken off perItemPrice, so it covers the whole
+                        // measure. With price 100, measure 2 and product discount 10, this gives
+                        // 200 - 20 = 180.
+                        var perItemPriceWithSalesDiscount = (perItemPrice - ((perItemPrice * currentPrice.DiscountPercent) / 100));
+                        // The client discount then applies on top. A 5% client discount turns 180
+                        // into 171, rounded to PriceRoundGrade places.
                         item.ItemPrice = Math.Round((decimal)(perItemPriceWithSalesDiscount - (perItemPriceWithSalesDiscount * (decimal)ViewModel.Client.DiscountPercent / 100)), ConfigValues.PriceRoundGrade);
 
                         var totalItemPrice = item.ItemPrice * item.SelectedQuantity;
@@ -513,7 +524,8 @@ namespace Ixvatec
         {
             if (_priceTypesAdapter != null && _priceTypesAdapter.Count > 0)
             {
-                _priceType.SetSelection(0);
+                // Reselecting the current position keeps the price type just set for the client.
+                _priceType.SetSelection(_priceType.SelectedItemPosition);
             }
 
             _selectClient.Text = string.IsNullOrWhiteSpace(ViewModel.Client.ClientName) ? "აირჩიეთ კლიენტი" : ViewModel.Client.ClientName;

@@ -160,6 +160,7 @@ namespace Ixvatec
                         ViewModel.Client.SalesPriceTypeId = Convert.ToInt32(data.GetStringExtra("client_salepricetype"));
 
                         _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
+                        _priceType.ItemSelected -= priceType_ItemSelected;
                         _priceType.ItemSelected += priceType_ItemSelected;
 
                         UpdateClientViewDependingOnModel();
@@ -217,7 +218,7 @@ namespace Ixvatec
             }
         }
 
-        private void HandleOrderSaved(object sender, EventArgs e)
+        private void HandleOrderSaved(object sender, int id)
         {
             RunOnUiThread(() =>
             {
@@ -229,9 +230,9 @@ namespace Ixvatec
                 }
 
                 
-                // A negative order id is taken as a failed save. The save button is re-enabled so
-                // the user can try again.
-                if (_orderId < 0)
+                // A negative id from the save is taken as a failed save. The save button is
+                // re-enabled so the user can try again.
+                if (id < 0)
                 {
                     var builder = new AlertDialog.Builder(this);
                     builder.SetMessage("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.");
@@ -246,7 +247,7 @@ namespace Ixvatec
                     // copy, and the list receives the saved order's id.
                     Intent intent = new Intent(BaseContext, typeof(OrderListActivity));
                     intent.AddFlags(ActivityFlags.ClearTop);
-                    intent.PutExtra("id", _orderId);
+                    intent.PutExtra("id", id);
                     this.StartActivity(intent);
                     Finish();
                 }
@@ -476,15 +477,20 @@ namespace Ixvatec
             ViewModel.Client.SalesPriceTypeId = priceTypeId.ObjectId;
             ViewModel.Client.SalesPriceTypeName = priceTypeId.ObjectText;
 
-            _priceType.ItemSelected += (s, arg) =>
-            {
-                dataChanged = true;
-            };
+            // Any later price type change marks the form as changed. The handler is removed
+            // first so it is attached once.
+            _priceType.ItemSelected -= priceType_DataChanged;
+            _priceType.ItemSelected += priceType_DataChanged;
 
             if (!_setSingleCommodityPriceMode)
             {
                 UpdatePricesDependingOnPriceType();
             }
+        }
+
+        private void priceType_DataChanged(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            dataChanged = true;
         }
 
         private void CreateProductListClick(object sender, EventArgs e)
@@ -498,10 +504,10 @@ namespace Ixvatec
             intent.PutExtra("invoice_id", 0);
             intent.PutExtra("order_id", _orderId);
             intent.PutExtra("check_quantity", false);
-            if (!_setSingleCommodityPriceMode)
+            if (!_setSingleCommodityPriceMode && _priceTypesAdapter != null)
             {
-                // The selector gets the current price type only in price-type mode. In
-                // single-commodity mode the spinner has no adapter.
+                // The selector gets the current price type only in price-type mode, once the
+                // price types have loaded. In single-commodity mode the spinner has no adapter.
                 intent.PutExtra("price_type_id", _priceTypesAdapter[_priceType.SelectedItemPosition].ObjectId);
             }
             StartActivityForResult(intent, _productSelectorRequestCode);
@@ -549,12 +555,12 @@ namespace Ixvatec
                         item.ItemPriceWithoutClientDiscount = product.DefaultPrice;
 
                         // The list price is scaled by the chosen stock unit measure, and then the
-                        // product discount is subtracted once. With price 100, measure 1 and a 10%
-                        // discount: 100 - 10 = 90.
-                        var rawValue = (item.DefaultItemPrice * item.SelectedStockUnitMeasure) - ((item.DefaultItemPrice * product.DiscountPercent) / 100);
+                        // product discount is subtracted for the whole measure. With price 100,
+                        // measure 2 and a 10% discount: 200 - 20 = 180.
+                        var rawValue = (item.DefaultItemPrice * item.SelectedStockUnitMeasure) - ((item.DefaultItemPrice * item.SelectedStockUnitMeasure * product.DiscountPercent) / 100);
                         // The client discount is applied on top of the product-discounted value
-                        // and rounded to PriceRoundGrade. For example, 90 with a 5% client
-                        // discount gives 85.5.
+                        // and rounded to PriceRoundGrade. For example, 180 with a 5% client
+                        // discount gives 171.
                         item.ItemPrice = Math.Round((rawValue - ((rawValue * Convert.ToDecimal(ViewModel.Client.DiscountPercent)) / 100)), ConfigValues.PriceRoundGrade);
 
                         // The line total is unit price times quantity, rounded to
@@ -631,9 +637,9 @@ namespace Ixvatec
         {
             if (_priceTypesAdapter != null && _priceTypesAdapter.Count > 0)
             {
-                // The spinner goes back to the first price type whenever the client view is
-                // refreshed, as long as price types are loaded.
-                _priceType.SetSelection(0);
+                // Reselecting the current position keeps the price type just set for the client,
+                // as long as price types are loaded.
+                _priceType.SetSelection(_priceType.SelectedItemPosition);
             }
             // With no client name, the button shows the prompt text instead of being blank.
             _selectClient.Text = (string.IsNullOrWhiteSpace(ViewModel.Client.ClientName) ? "აირჩიეთ კლიენტი" : ViewModel.Client.ClientName);

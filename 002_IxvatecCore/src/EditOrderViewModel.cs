@@ -5,7 +5,8 @@ using System.Threading.Tasks;
 namespace Ixvatec.Core
 {
     /// <summary>
-    /// An existing order. Client is an empty header until PopulateClientData has loaded it.
+    /// An existing order. Client is an empty header until PopulateClientData has loaded it;
+    /// OrderSaved carries the order id, or -1 when the save failed.
     /// </summary>
     public class EditOrderViewModel : ViewModelBase
     {
@@ -18,7 +19,7 @@ namespace Ixvatec.Core
 
         public event EventHandler DataPopulated;
         public event EventHandler ProductsPopulated;
-        public event EventHandler OrderSaved;
+        public event EventHandler<int> OrderSaved;
         public event EventHandler SalePriceTypesPopulated;
 
         public EditOrderViewModel(IInvoiceService invoiceService, IOrderService orderService, int orderId)
@@ -110,8 +111,7 @@ namespace Ixvatec.Core
 
         private void SaveOrderSync()
         {
-            _orderService.SaveOrder(Client, SelectedProducts);
-            OrderSaved?.Invoke(this, null);
+            OrderSaved?.Invoke(this, _orderService.SaveOrder(Client, SelectedProducts));
         }
 
         public bool DocumentNumberExists(string number)

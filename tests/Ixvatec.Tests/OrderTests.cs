@@ -242,5 +242,59 @@ namespace Ixvatec.Tests
             Assert.Equal(2, Db.Table<PPC_Operation>().Count());
             Assert.Equal(new double?[] { 132, 35 }, Stock);
         }
+
+        /// <summary>
+        /// Picks a client whose own price type is საბითუმო (10% off), which the spinner keeps, and
+        /// checks the products tab.
+        /// </summary>
+        void WholesaleClient(string button, int row, string text)
+        {
+            Phone.Tap(button);
+            Phone.Item("customerListView", row);
+            Assert.Contains("items: საცალო | საბითუმო* | სარესტორნო", Screen);
+            Phone.Tab(1);
+            Assert.Contains(text, Screen);
+        }
+
+        [Fact]
+        public void ANewOrderTakesTheClientsPriceTypeWithItsDiscountOnWholeBoxes()
+        {
+            Db.Execute("update OMPClient set SAP_SalePriceTypesID = 2 where OMPClientsID = 3");
+            Start("OrderListActivity");
+            Phone.Tap("btnAddOrder");
+            Phone.Tab(1);
+            Phone.Item("productsListView", 0);
+            Phone.Select("unitType", 1);
+            Phone.Tap("btn2");
+            Phone.Tap("btnOK");
+            Phone.Tap("btnSave");
+            Phone.Tab(0);
+            WholesaleClient("OrderClientSelectBtn", 2, "| 16.2 | 2 | Box | 32.4");
+            Phone.Tap("btnSave");
+            var op = Db.Table<PPC_Operation>().Single();
+            Assert.Equal(2, op.SalePriceTypesID);
+            Assert.Equal(16.2, Lines(op.PPC_OperationID).Single().Price);
+        }
+
+        [Fact]
+        public void EditingAnOrderTakesTheClientsPriceTypeOnBoxesAndReportsAFailedSave()
+        {
+            Seed(false, 3, "20/PD7", DateTime.Now);
+            Db.Execute("update PPC_OperationData set StockUnitsID = 2, StockUnitMeasure = 12 where GJ_CommodityID = 1");
+            Db.Execute("update OMPClient set SAP_SalePriceTypesID = 2 where OMPClientsID = 1");
+            Start("OrderListActivity");
+            Phone.Item("orderListView", 0);
+            WholesaleClient("txtClientButton", 0, "თანხა: 194.94 GEL");
+
+            // While the client is missing from the clients table the save fails and says so.
+            Db.Execute("update OMPClient set OMPClientsID = 99 where OMPClientsID = 1");
+            Phone.Tap("btnSave");
+            Refused("ოპერაციის შენახვისას დაფიქსირდა შეცდომა");
+            Assert.Equal(3, Op("20/PD7").OMPClientsID);
+            Db.Execute("update OMPClient set OMPClientsID = 1 where OMPClientsID = 99");
+            Phone.Tap("btnSave");
+            Assert.Contains($"0: შპს ნიკორა | 20/PD7 | {Today} | 194.94 | 2", Screen);
+            Assert.Equal(new double?[] { 15.39, 2.052 }, Lines(Op("20/PD7").PPC_OperationID).Select(l => l.Price));
+        }
     }
 }
