@@ -205,12 +205,13 @@ namespace Ixvatec
                     if (Convert.ToInt32(data.GetStringExtra("client_salepricetype")) > 0)
                     {
                         ViewModel.Client.SalesPriceTypeId = Convert.ToInt32(data.GetStringExtra("client_salepricetype"));
-                        // The spinner is positioned on the index of the client's price type within
-                        // SalePriceTypes.
+                        // The client view is refreshed first, as it puts the spinner back on the
+                        // first price type. The spinner is then positioned on the index of the
+                        // client's price type within SalePriceTypes.
+                        UpdateClientViewDependingOnModel();
                         _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
                         _priceType.ItemSelected -= priceType_ItemSelected;
                         _priceType.ItemSelected += priceType_ItemSelected;
-                        UpdateClientViewDependingOnModel();
 
                         if (!_setSingleCommodityPriceMode)
                         {
@@ -524,8 +525,7 @@ namespace Ixvatec
         {
             if (_priceTypesAdapter != null && _priceTypesAdapter.Count > 0)
             {
-                // Reselecting the current position keeps the price type just set for the client.
-                _priceType.SetSelection(_priceType.SelectedItemPosition);
+                _priceType.SetSelection(0);
             }
 
             _selectClient.Text = string.IsNullOrWhiteSpace(ViewModel.Client.ClientName) ? "აირჩიეთ კლიენტი" : ViewModel.Client.ClientName;

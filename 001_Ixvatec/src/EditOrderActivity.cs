@@ -159,11 +159,13 @@ namespace Ixvatec
                     {
                         ViewModel.Client.SalesPriceTypeId = Convert.ToInt32(data.GetStringExtra("client_salepricetype"));
 
+                        // The client view is refreshed first, as it puts the spinner back on the
+                        // first price type; the client's own type is selected after it.
+                        UpdateClientViewDependingOnModel();
+
                         _priceType.SetSelection(ViewModel.SalePriceTypes.IndexOf(ViewModel.SalePriceTypes.FirstOrDefault(x => x.SalePriceTypeId == ViewModel.Client.SalesPriceTypeId)));
                         _priceType.ItemSelected -= priceType_ItemSelected;
                         _priceType.ItemSelected += priceType_ItemSelected;
-
-                        UpdateClientViewDependingOnModel();
 
                         if (!_setSingleCommodityPriceMode)
                         {
@@ -637,9 +639,9 @@ namespace Ixvatec
         {
             if (_priceTypesAdapter != null && _priceTypesAdapter.Count > 0)
             {
-                // Reselecting the current position keeps the price type just set for the client,
-                // as long as price types are loaded.
-                _priceType.SetSelection(_priceType.SelectedItemPosition);
+                // The spinner goes back to the first price type whenever the client view is
+                // refreshed, as long as price types are loaded.
+                _priceType.SetSelection(0);
             }
             // With no client name, the button shows the prompt text instead of being blank.
             _selectClient.Text = (string.IsNullOrWhiteSpace(ViewModel.Client.ClientName) ? "აირჩიეთ კლიენტი" : ViewModel.Client.ClientName);
