@@ -439,9 +439,10 @@ namespace Ixvatec
                     if (currentPrice != null)
                     {
                         // Recovers the undiscounted price from the stored discounted one. For
-                        // example, DefaultPrice 90 at 10% gives 90 / 0.9 = 100. DiscountPercent
-                        // must stay below 100, or the divisor becomes zero or negative.
-                        item.DefaultItemPrice = currentPrice.DefaultPrice / (1 - (currentPrice.DiscountPercent / 100));
+                        // example, DefaultPrice 90 at 10% gives 90 / 0.9 = 100. A DiscountPercent
+                        // of 100 leaves nothing to go back from, so the line keeps its undiscounted
+                        // price.
+                        item.DefaultItemPrice = currentPrice.DiscountPercent == 100 ? item.DefaultItemPrice : currentPrice.DefaultPrice / (1 - (currentPrice.DiscountPercent / 100));
                         // This keeps the price with the product discount but before the client
                         // discount, so UpdatePricesDependingOnClientDiscount can reapply a changed
                         // client discount without compounding it.

@@ -452,8 +452,9 @@ namespace Ixvatec
                         // The stored DefaultPrice already has the price-type discount applied;
                         // dividing by (1 - DiscountPercent/100) recovers the undiscounted price.
                         // Example: DefaultPrice 90 with 10% gives 90 / 0.9 = 100. A
-                        // DiscountPercent of 100 divides by zero and throws.
-                        product.DefaultItemPrice = salesPriceTypeWithProduct.DefaultPrice / (1 - salesPriceTypeWithProduct.DiscountPercent / 100);
+                        // DiscountPercent of 100 leaves nothing to go back from, so the line keeps
+                        // its undiscounted price.
+                        product.DefaultItemPrice = salesPriceTypeWithProduct.DiscountPercent == 100 ? product.DefaultItemPrice : salesPriceTypeWithProduct.DefaultPrice / (1 - salesPriceTypeWithProduct.DiscountPercent / 100);
                         product.ItemPriceWithoutClientDiscount = salesPriceTypeWithProduct.DefaultPrice;
                         // The unit multiplier scales both terms, so the price-type discount is
                         // taken off the whole measure. Example: default 100, measure 6, discount

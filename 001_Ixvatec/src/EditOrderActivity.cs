@@ -553,7 +553,7 @@ namespace Ixvatec
                         // The stored default price already has the product discount taken off, so
                         // dividing by (1 - d/100) recovers the undiscounted list price. With
                         // DefaultPrice 90 and DiscountPercent 10: 90 / 0.9 = 100.
-                        item.DefaultItemPrice = product.DefaultPrice / (1 - (product.DiscountPercent / 100));
+                        item.DefaultItemPrice = product.DiscountPercent == 100 ? item.DefaultItemPrice : product.DefaultPrice / (1 - (product.DiscountPercent / 100));
                         item.ItemPriceWithoutClientDiscount = product.DefaultPrice;
 
                         // The list price is scaled by the chosen stock unit measure, and then the

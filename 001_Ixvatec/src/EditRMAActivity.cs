@@ -589,7 +589,7 @@ namespace Ixvatec
                     {
                         // Recovers the price before the price-type discount. For example, 90 at
                         // 10% gives 90 / 0.9 = 100.
-                        item.DefaultItemPrice = newPriceData.DefaultPrice / (1 - (newPriceData.DiscountPercent / 100));
+                        item.DefaultItemPrice = newPriceData.DiscountPercent == 100 ? item.DefaultItemPrice : newPriceData.DefaultPrice / (1 - (newPriceData.DiscountPercent / 100));
                         item.ItemPriceWithoutClientDiscount = newPriceData.DefaultPrice;
                         // The base price is scaled by the unit measure, then the type discount,
                         // scaled the same, is taken off. With 100, measure 1 and 10%: 100 − 10 =
