@@ -31,7 +31,7 @@ namespace Ixvatec.Core
                     var balance = _db.Query<PPC_Balances>($"select * from PPC_Balances " +
                                                           $"where GJ_CommodityID = {op.GJ_CommodityID}").FirstOrDefault();
 
-                    if (balance != null)
+                    if (balance != null && _db.Find<GJ_Commodity>(op.GJ_CommodityID)?.Service != true)
                     {
                         balance.Balance = balance.Balance + op.QuantityInDefaultUnit;
                         _db.Update(balance);
@@ -40,8 +40,9 @@ namespace Ixvatec.Core
                     _db.Delete(op);
                 }
 
+                var supply = _db.Find<PPC_Operation>(invoiceId);
                 _db.Delete<PPC_Operation>(invoiceId);
-                ReduceDocumentNumberCounter();
+                ReduceDocumentNumberCounter(supply?.DocumentNumber);
             });
         }
 
@@ -179,7 +180,7 @@ namespace Ixvatec.Core
                 var ompClient =
                     _db.Query<OMPClient>($"select * from OMPClient where OMPClientsID = {client.ClientId}")
                         .FirstOrDefault();
-                var discountPercent =
+                var discountPercent = products.Sum(x => x.DefaultItemPrice) == 0 ? 0 :
                     ((products.Sum(x => x.DefaultItemPrice) - products.Sum(x => x.ItemPrice)) * 100) /
                     products.Sum(x => x.DefaultItemPrice);
                 var invoice = new PPC_Operation
@@ -204,6 +205,9 @@ namespace Ixvatec.Core
                     PaymentId = client.PaymentId
                 };
 
+                // Header, lines, balances and counter are written in one transaction, so a failure
+                // part way leaves nothing changed and no id is handed back.
+                _db.BeginTransaction();
                 if (client.InvoiceOperationId != null && client.InvoiceOperationId > 0)
                 {
                     var existingActiveWaybill = _db.Query<PPC_Operation>(
@@ -240,7 +244,7 @@ namespace Ixvatec.Core
                     invoice.RS_WAYBILL_ID = existingActiveWaybill.RS_WAYBILL_ID;
                     invoice.RS_WAYBILL_NUMBER = existingActiveWaybill.RS_WAYBILL_NUMBER;
                     invoice.RS_WAYBILL_TYPE = existingActiveWaybill.RS_WAYBILL_TYPE;
-                    
+                
                     _db.Update(invoice);
 
                     foreach (var op in _db.Query<PPC_OperationData>(
@@ -249,7 +253,7 @@ namespace Ixvatec.Core
                     {
                         var balance = _db.Query<PPC_Balances>($"select * from PPC_Balances where GJ_CommodityID = {op.GJ_CommodityID}").FirstOrDefault();
 
-                        if (balance != null)
+                        if (balance != null && _db.Find<GJ_Commodity>(op.GJ_CommodityID)?.Service != true)
                         {
                             balance.Balance = balance.Balance + op.QuantityInDefaultUnit;
                             _db.Update(balance);
@@ -263,13 +267,11 @@ namespace Ixvatec.Core
                     _db.Insert(invoice);
                 }
 
-                invoiceId = invoice.PPC_OperationID;
-
                 foreach (var p in products)
                 {
                     var commQuery = $"select * from GJ_Commodity where GJ_CommodityID = {p.ProductId}";
                     var commodity = _db.Query<GJ_Commodity>(commQuery).FirstOrDefault();
-                    
+                
                     var invoiceData = new PPC_OperationData
                     {
 						PPC_OperationID = invoice.PPC_OperationID,
@@ -297,7 +299,7 @@ namespace Ixvatec.Core
                     _db.Insert(invoiceData);
 
                     var balQuery = $"select * from PPC_Balances where GJ_CommodityID = {invoiceData.GJ_CommodityID}";
-                    
+                
                     var balance = _db.Query<PPC_Balances>(balQuery).FirstOrDefault();
 
                     if (balance != null)
@@ -306,7 +308,7 @@ namespace Ixvatec.Core
                         {
                             continue;
                         }
-                        
+                    
                         balance.Balance = balance.Balance - invoiceData.QuantityInDefaultUnit;
                         _db.Update(balance);
                     }
@@ -317,11 +319,15 @@ namespace Ixvatec.Core
                 {
                     RiseDocumentNumberCounter();
                 }
+                _db.Commit();
+
+                invoiceId = invoice.PPC_OperationID;
 
                 return invoice.PPC_OperationID;
             }
             catch (Exception e)
             {
+                _db.Rollback();
                 try
                 {
                     Android.Util.Log.Debug("Save Exception", e.ToString());
@@ -523,7 +529,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
             try
             {
-                client = _db.Query<InvoiceClientModel>(query, invoiceOperationId).FirstOrDefault();
+                client = _db.Query<InvoiceClientModel>(query, invoiceOperationId).FirstOrDefault() ?? client;
             }
             catch (Exception e)
             {
@@ -550,10 +556,6 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
         {
             try
             {
-                var queryInvoice = invoiceId == 0
-                    ? "select PPC_OperationID from PPC_Operation"
-                    : $"{invoiceId}";
-                
                 var invoiceFilter = invoiceId == 0 ? "" : "where opdata.Quantity > 0";
 
 
@@ -590,7 +592,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 				opd_i.SAP_SalePriceTypesID,
 				opd_i.StockUnitMeasure
 				FROM 
-				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID in ({queryInvoice})
+				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = ?
 				) opdata on c.GJ_CommodityID = opdata.GJ_CommodityID
 				LEFT JOIN OM_StockUnits st_u on opdata.StockUnitsID = st_u.StockUnitsID
 				LEFT JOIN OM_StockRelations rel 
@@ -599,7 +601,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 				AND c.StockUnitsID != opdata.StockUnitsID
                 {invoiceFilter}";
 
-                return _db.Query<ProductListItemModel>(query);
+                return _db.Query<ProductListItemModel>(query, invoiceId);
             }
             catch (Exception e)
             {
@@ -630,7 +632,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                     p.DefaultItemPrice = priceType.DefaultPrice / (1 - (priceType.DiscountPercent/100));
                     p.ItemPriceWithoutClientDiscount = priceType.DefaultPrice;
                     
-                    var priceVat = (p.DefaultItemPrice * p.SelectedStockUnitMeasure) - (p.DefaultItemPrice * priceType.DiscountPercent / 100);
+                    var priceVat = (p.DefaultItemPrice * p.SelectedStockUnitMeasure) - (p.DefaultItemPrice * priceType.DiscountPercent / 100 * p.SelectedStockUnitMeasure);
                     
                     p.ItemPrice = Math.Round( (priceVat) - ( (priceVat) * (decimal)client.DiscountPercent / 100 ),ConfigValues.PriceRoundGrade);
                     var totalPrice = p.ItemPrice * p.SelectedQuantity;
@@ -1173,12 +1175,18 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
             _db.Update(counter);
         }
 
-        void ReduceDocumentNumberCounter()
+        void ReduceDocumentNumberCounter(string documentNumber)
         {
             var counter = _db
                 .Query<PPC_Counters>(
                     $"Select * from PPC_Counters")
                 .FirstOrDefault();
+
+            // Only the last number issued goes back, so no later supply's number is issued again.
+            if (documentNumber != $"{counter.DocNoCounterForSupplyOperations}/P{_db.Query<TMP_Distributors>("select * from TMP_Distributors").FirstOrDefault()?.UCode}")
+            {
+                return;
+            }
 
             counter.DocNoCounterForSupplyOperations = counter.DocNoCounterForSupplyOperations - 1;
             

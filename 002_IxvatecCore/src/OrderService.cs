@@ -14,8 +14,8 @@ namespace Ixvatec.Core
         }
 
         /// <summary>
-        /// Deletes an order's lines, then the order, and steps the order number counter back down,
-        /// all in one transaction.
+        /// Deletes an order's lines, then the order, and steps the order number counter back down
+        /// when the order held the last number issued, all in one transaction.
         /// </summary>
         public void Delete(int orderId)
         {
@@ -33,8 +33,9 @@ namespace Ixvatec.Core
                         _db.Delete<PPC_OperationData>(operationData.PPC_OperationDataID);
                     }
 
+                    var order = _db.Find<PPC_Operation>(orderId);
                     _db.Delete<PPC_Operation>(orderId);
-                    ReduceDocumentNumberCounter();
+                    ReduceDocumentNumberCounter(order?.DocumentNumber);
                 });
             }
             catch (Exception ex)
@@ -166,6 +167,9 @@ namespace Ixvatec.Core
                     RegistrationDate = client.Date
                 };
 
+                // Header, lines and counter are written in one transaction, so a failure part
+                // way leaves nothing changed.
+                _db.BeginTransaction();
                 if (client.OrderId.HasValue && client.OrderId > 0)
                 {
                     _db.Update(operation);
@@ -251,12 +255,14 @@ namespace Ixvatec.Core
                     RiseDocumentNumberCounter();
 
                 }
+                _db.Commit();
 
                 return operation.PPC_OperationID;
 
             }
             catch (Exception ex)
             {
+                _db.Rollback();
                 Android.Util.Log.Debug("Save Exception", ex.ToString());
                 return -1;
             }
@@ -289,28 +295,27 @@ cl.DiscountPercent as DiscountPercent,
 			WHERE op.PPC_OperationID = @invoiceId";
             try
             {
-                client = _db.Query<OrderClientModel>(query, orderId).FirstOrDefault();
+                client = _db.Query<OrderClientModel>(query, orderId).FirstOrDefault() ?? client;
             }
             catch (Exception ex)
             {
 
 
             }
-            // Throws when no row was found, since client is then null.
+            // When no row was found, the empty model still carries orderId.
             client.OrderId = orderId;
             return client;
         }
 
         /// <summary>
-        /// With orderId 0 the subquery matches lines of every order and all commodities are
-        /// returned; otherwise only commodities with a positive quantity on that order.
+        /// With orderId 0 no line matches and all commodities are returned with nothing selected;
+        /// otherwise only commodities with a positive quantity on that order.
         /// </summary>
         public List<ProductListItemModel> GetOrderProducts(int orderId)
         {
 
             try
             {
-                var whereOrderId = orderId == 0 ? "select PPC_OperationID from PPC_Operation" : "?";
                 var whereOrderAmount = orderId == 0 ? "" : "where opdata.Quantity > 0";
 
                 var query = $@"
@@ -341,7 +346,7 @@ cl.DiscountPercent as DiscountPercent,
 				opd_i.SAP_SalePriceTypesID,
 				opd_i.StockUnitMeasure
 				FROM 
-				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = ({whereOrderId})
+				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = ?
 				) opdata on c.GJ_CommodityID = opdata.GJ_CommodityID
 				LEFT JOIN OM_StockUnits st_u on opdata.StockUnitsID = st_u.StockUnitsID
 				LEFT JOIN OM_StockRelations rel 
@@ -350,9 +355,7 @@ cl.DiscountPercent as DiscountPercent,
 				AND c.StockUnitsID != opdata.StockUnitsID
                 {whereOrderAmount}";
 
-                // Passes a parameter only when the SQL contains the ? placeholder, keeping
-                // placeholders and arguments in step.
-                return _db.Query<ProductListItemModel>(query, orderId == 0 ? new object[0] : new object[] { orderId });
+                return _db.Query<ProductListItemModel>(query, orderId);
             }
             catch (Exception ex)
             {
@@ -372,9 +375,14 @@ cl.DiscountPercent as DiscountPercent,
             online.DocNoCounterForOrders += 1;
             _db.Update(online);
         }
-        private void ReduceDocumentNumberCounter()
+        private void ReduceDocumentNumberCounter(string documentNumber)
         {
             var online = _db.Query<PPC_Counters>("Select * from PPC_Counters").FirstOrDefault();
+            // Only the last number issued goes back, so no later order's number is issued again.
+            if (documentNumber != $"{online.DocNoCounterForOrders}/P{_db.Table<TMP_Distributors>().FirstOrDefault()?.UCode}")
+            {
+                return;
+            }
             online.DocNoCounterForOrders -= 1;
             // The counter never drops below 1.
             if (online.DocNoCounterForOrders < 1)

@@ -20,23 +20,25 @@ namespace Ixvatec.Core
 		public void Delete(int rmaId)
 		{
 			// Each line's default-unit quantity is taken back out of its commodity balance before
-			// the line is deleted. The header row and the return number counter are changed in the
-			// same transaction.
+			// the line is deleted; services, whose quantity saving never added, are left alone. The
+			// header row and the return number counter are changed in the same transaction.
 			_db.RunInTransaction(() =>
 			{
-				// A return with no lines still has its header deleted and the counter lowered.
+				// A return with no lines still has its header deleted, and the counter is lowered when
+				// the return held the last number issued.
 				foreach (PPC_OperationData o in _db.Query<PPC_OperationData>("select * from PPC_OperationData where PPC_OperationID = ?", rmaId))
 				{
 					PPC_Balances b = _db.Query<PPC_Balances>("select * from PPC_Balances where GJ_CommodityID = ?", o.GJ_CommodityID).FirstOrDefault();
-					if (b != null)
+					if (b != null && _db.Find<GJ_Commodity>(o.GJ_CommodityID)?.Service != true)
 					{
 						b.Balance = b.Balance - o.QuantityInDefaultUnit;
 						_db.Update(b);
 					}
 					_db.Delete<PPC_OperationData>(o.PPC_OperationDataID);
 				}
+				PPC_Operation rma = _db.Find<PPC_Operation>(rmaId);
 				_db.Delete<PPC_Operation>(rmaId);
-				ReduceDocumentNumberCounter();
+				ReduceDocumentNumberCounter(rma?.DocumentNumber);
 			});
 		}
 
@@ -135,9 +137,8 @@ namespace Ixvatec.Core
 
 				// The header discount compares list prices with charged prices. For example, list
 				// prices summing to 200 and charged prices summing to 180 give (200 - 180) * 100 /
-				// 200 = 10%. When the list prices sum to 0, the decimal division throws and the
-				// method returns -1.
-				decimal totalDiscountPrecent = (products.Sum(x => x.DefaultItemPrice) - products.Sum(x => x.ItemPrice)) * 100 / products.Sum(x => x.DefaultItemPrice);
+				// 200 = 10%. When the list prices sum to 0, the discount is 0.
+				decimal totalDiscountPrecent = products.Sum(x => x.DefaultItemPrice) == 0 ? 0 : (products.Sum(x => x.DefaultItemPrice) - products.Sum(x => x.ItemPrice)) * 100 / products.Sum(x => x.DefaultItemPrice);
 
 				PPC_Operation operation = new PPC_Operation
 				{
@@ -160,6 +161,9 @@ namespace Ixvatec.Core
 					PPC_OperationID = client.RMAId ?? 0
 				};
 
+				// Header, lines, balances and counter are written in one transaction, so a failure
+				// part way leaves nothing changed.
+				_db.BeginTransaction();
 				// Update
 				if (client.RMAId != null && client.RMAId.Value > 0)
 				{
@@ -202,12 +206,12 @@ namespace Ixvatec.Core
 					_db.Update(operation);
 
 					// The old lines' quantities are removed from the balances before the new lines
-					// add theirs back. After this, the balances reflect only the newly saved
-					// lines.
+					// add theirs back, services aside as when saving. After this, the balances
+					// reflect only the newly saved lines.
 					foreach (PPC_OperationData _oldOpData in _db.Query<PPC_OperationData>("select * from PPC_OperationData where PPC_OperationID = ?", client.RMAId.Value))
 					{
 						PPC_Balances _balance = _db.Query<PPC_Balances>("select * from PPC_Balances where GJ_CommodityID = ?", _oldOpData.GJ_CommodityID).FirstOrDefault();
-						if (_balance != null)
+						if (_balance != null && _db.Find<GJ_Commodity>(_oldOpData.GJ_CommodityID)?.Service != true)
 						{
 							_balance.Balance = _balance.Balance - _oldOpData.QuantityInDefaultUnit;
 							_db.Update(_balance);
@@ -345,11 +349,13 @@ Comment: StockUnitsId was damaged while saving.";
 				{
 					RiseDocumentNumberCounter();
 				}
+				_db.Commit();
 
 				return operation.PPC_OperationID;
 			}
 			catch (Exception ex)
 			{
+				_db.Rollback();
 				Android.Util.Log.Debug("Save Exception", ex.ToString());
 				return -1;
 			}
@@ -403,11 +409,9 @@ Comment: StockUnitsId was damaged while saving.";
 		{
             try
             {
-				// With rmaId 0 no parameter is used and the Quantity filter is dropped, so every
-				// commodity is listed. For an existing return, only the commodities with a
-				// positive quantity on it are returned. The args array must match the placeholder
-				// count, which is why it is empty when rmaId is 0.
-				string operationId = rmaId == 0 ? "select PPC_OperationID from PPC_Operation" : "?";
+				// With rmaId 0 no line matches and the Quantity filter is dropped, so every
+				// commodity is listed with nothing selected. For an existing return, only the
+				// commodities with a positive quantity on it are returned.
 				string filter = rmaId == 0 ? "" : "where opdata.Quantity > 0";
 				string qr = @"
 				SELECT
@@ -438,7 +442,7 @@ Comment: StockUnitsId was damaged while saving.";
 				opd_i.SAP_SalePriceTypesID,
 				opd_i.StockUnitMeasure
 				FROM 
-				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = (" + operationId +@")
+				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = ?
 				) opdata on c.GJ_CommodityID = opdata.GJ_CommodityID
 				LEFT JOIN OM_StockUnits st_u on opdata.StockUnitsID = st_u.StockUnitsID
 				LEFT JOIN OM_StockRelations rel 
@@ -447,8 +451,7 @@ Comment: StockUnitsId was damaged while saving.";
 				AND c.StockUnitsID != opdata.StockUnitsID
                 " + filter;
 
-				object[] args = rmaId == 0 ? new object[0] : new object[] { rmaId };
-				List<ProductListItemModel> products = _db.Query<ProductListItemModel>(qr, args);
+				List<ProductListItemModel> products = _db.Query<ProductListItemModel>(qr, rmaId);
 
 				return products;
 			}
@@ -467,9 +470,14 @@ Comment: StockUnitsId was damaged while saving.";
 			_db.Update(counter);
 		}
 
-		private void ReduceDocumentNumberCounter()
+		private void ReduceDocumentNumberCounter(string documentNumber)
 		{
 			PPC_Counters counter = _db.Query<PPC_Counters>("Select * from PPC_Counters").FirstOrDefault();
+			// Only the last number issued goes back, so no later return's number is issued again.
+			if (documentNumber != $"{counter.DocNoCounterForReturns}/P{_db.Query<TMP_Distributors>("select * from TMP_Distributors").FirstOrDefault()?.UCode}")
+			{
+				return;
+			}
 			counter.DocNoCounterForReturns = counter.DocNoCounterForReturns - 1;
 			// The counter never drops below 1.
 			if(counter.DocNoCounterForReturns < 1)

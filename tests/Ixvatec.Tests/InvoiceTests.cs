@@ -402,5 +402,19 @@ namespace Ixvatec.Tests
             Phone.Up();
             Assert.Contains("btnInvoice (Button) \"საგადასახადო დოკუმენტი 1, N:1\"", Screen);
         }
+
+        [Fact]
+        public void TheTaxInvoiceTakesATypesDiscountOffAWholeBoxAndAnInvoiceWhoseClientIsGoneStillOpens()
+        {
+            var invoices = Injection.GetInvoiceService();
+            var id = invoices.SaveInvoice(new InvoiceClientModel { ClientId = 3, DocumentNumber = "20/PD7", Date = DateTime.Now, SalesPriceTypeId = 2 },
+                new[] { new ProductListItemModel { ProductId = 1, SelectedQuantity = 2, ItemPrice = 16.2m, DefaultItemPrice = 18, SelectedUnitsID = 2, SelectedStockUnitMeasure = 12, SalesPriceTypeId = 2 } }.ToList());
+            var good = invoices.GetInvoiceTemplate(id).INVOICE_GOODS.Single();
+            Assert.Equal((16.2m, 32.4m), (good.UNIT_PRICE, good.AMOUNT));
+
+            Db.Delete<OMPClient>(3);
+            var client = invoices.GetInvoiceClient(id);
+            Assert.Equal((id, 0), (client.InvoiceOperationId.Value, client.ClientId));
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Ixvatec.Core;
@@ -372,6 +373,78 @@ namespace Ixvatec.Tests
             Phone.Tap("btnSave");
             Assert.Contains($"0: შპს ნიკორა | 20/PD7 | {Today} | 194.94 | 2", Screen);
             Assert.Equal(new double?[] { 15.39, 2.052 }, Lines(Op("20/PD7").PPC_OperationID).Select(l => l.Price));
+        }
+
+        /// <summary>
+        /// One piece at 1 GEL of each product given.
+        /// </summary>
+        static List<ProductListItemModel> Ones(params int[] products) => products.Select(id => new ProductListItemModel { ProductId = id, SelectedQuantity = 1, ItemPrice = 1, DefaultItemPrice = 1, SelectedUnitsID = 1, SelectedStockUnitMeasure = 1 }).ToList();
+
+        /// <summary>
+        /// Saves an invoice, order or return for შპს ფრესკო through the core; the id or -1.
+        /// </summary>
+        static int Save(InvoiceOperation type, string number, params int[] products)
+        {
+            var lines = Ones(products);
+            if (type == InvoiceOperation.Supply)
+                return Injection.GetInvoiceService().SaveInvoice(new InvoiceClientModel { ClientId = 3, DocumentNumber = number, Date = DateTime.Now }, lines);
+            if (type == InvoiceOperation.Orders)
+                return Injection.GetOrderService().SaveOrder(new OrderClientModel { ClientId = 3, DocumentNumber = number, Date = DateTime.Now }, lines);
+            return Injection.GetRMAService().SaveRMA(new RMAClientModel { ClientId = 3, DocumentNumber = number, Date = DateTime.Now }, lines);
+        }
+
+        [Fact]
+        public void DeletingAnEarlierDocumentKeepsTheNextNumberNewAndDeletingTheLastGivesItsNumberBack()
+        {
+            var invoices = Injection.GetInvoiceService();
+            foreach (var (type, delete) in new (InvoiceOperation, Action<int>)[] {
+                (InvoiceOperation.Supply, invoices.Delete), (InvoiceOperation.Orders, Injection.GetOrderService().Delete), (InvoiceOperation.RMA, Injection.GetRMAService().Delete) })
+            {
+                var first = Save(type, invoices.GenerateDocumentNumber((int)type), 1);
+                var second = Save(type, invoices.GenerateDocumentNumber((int)type), 1);
+                delete(first);
+                Assert.Equal("3/PD7", invoices.GenerateDocumentNumber((int)type));
+                delete(second);
+                Assert.Equal("2/PD7", invoices.GenerateDocumentNumber((int)type));
+            }
+        }
+
+        [Fact]
+        public void ASaveFailingPartWayLeavesNothingBehindAndReportsTheFailure()
+        {
+            Seed(false, 1, "20/PD7", DateTime.Now);
+            var order = Op("20/PD7").PPC_OperationID;
+            Db.Execute("CREATE TRIGGER fail BEFORE INSERT ON PPC_OperationData WHEN NEW.GJ_CommodityID = 2 BEGIN SELECT RAISE(ABORT, 'disk full'); END");
+            foreach (var type in new[] { InvoiceOperation.Supply, InvoiceOperation.Orders, InvoiceOperation.RMA })
+                Assert.Equal(-1, Save(type, "30/PD7", 1, 2));
+            Assert.Equal(-1, Injection.GetOrderService().SaveOrder(new OrderClientModel { OrderId = order, ClientId = 3, DocumentNumber = "20/PD7", Date = DateTime.Now }, Ones(1, 2)));
+
+            Assert.Null(Op("30/PD7"));
+            Assert.Equal(1, Op("20/PD7").OMPClientsID);
+            Assert.Equal(new double?[] { 12, 5 }, Lines(order).Select(l => l.Quantity));
+            Assert.Equal(new double?[] { 120, 30 }, Stock);
+        }
+
+        [Fact]
+        public void ANewDocumentListsEveryProductWithNothingSelected()
+        {
+            Seed(false, 3, "20/PD7", DateTime.Now);
+            Seed(true, 3, "20/PD7", DateTime.Now);
+            foreach (var products in new[] { Injection.GetOrderService().GetOrderProducts(0), Injection.GetRMAService().GetRMAProducts(0), Injection.GetInvoiceService().GetInvoiceProducts(0) })
+                Assert.Equal(new[] { (1, 0m), (2, 0m), (3, 0m) }, products.Select(p => (p.ProductId, p.SelectedQuantity)).OrderBy(p => p.Item1));
+        }
+
+        [Fact]
+        public void EditingOrDeletingAReturnWithAServiceLeavesTheServicesBalance()
+        {
+            var rmas = Injection.GetRMAService();
+            var client = new RMAClientModel { ClientId = 3, DocumentNumber = "20/PD7", Date = DateTime.Now };
+            var lines = new[] { new ProductListItemModel { ProductId = 3, SelectedQuantity = 2, ItemPrice = 10, DefaultItemPrice = 10 } }.ToList();
+            client.RMAId = rmas.SaveRMA(client, lines);
+            rmas.SaveRMA(client, lines);
+            Assert.Equal(new double?[] { 120, 30, 0 }, Stock);
+            rmas.Delete(client.RMAId.Value);
+            Assert.Equal(new double?[] { 120, 30, 0 }, Stock);
         }
     }
 }
