@@ -629,7 +629,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
                 if (priceType != null)
                 {
-                    p.DefaultItemPrice = priceType.DefaultPrice / (1 - (priceType.DiscountPercent/100));
+                    p.DefaultItemPrice = priceType.DiscountPercent == 100 ? p.DefaultItemPrice : priceType.DefaultPrice / (1 - (priceType.DiscountPercent/100));
                     p.ItemPriceWithoutClientDiscount = priceType.DefaultPrice;
                     
                     var priceVat = (p.DefaultItemPrice * p.SelectedStockUnitMeasure) - (p.DefaultItemPrice * priceType.DiscountPercent / 100 * p.SelectedStockUnitMeasure);
