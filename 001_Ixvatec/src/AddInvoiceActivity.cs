@@ -35,7 +35,6 @@ namespace Ixvatec
 
         private int newInvoiceId = 0;
         private bool dataChanged = false;
-        private bool _priceTypeChangeTracked = false;
 
         private AddInvoiceViewModel ViewModel { get; set; }
         private IxvatecTabPagerAdapter _addInvoicePagerAdapter;
@@ -437,18 +436,20 @@ namespace Ixvatec
             ViewModel.Client.SalesPriceTypeId = selectedItem.ObjectId;
             ViewModel.Client.SalesPriceTypeName = selectedItem.ObjectText;
 
-            // The first selection adds a handler, once only. Any later spinner change after the
-            // first one marks the form as changed.
-            if (!_priceTypeChangeTracked)
-            {
-                _priceTypeChangeTracked = true;
-                _priceType.ItemSelected += (a, b) => { dataChanged = true; };
-            }
+            // Any later price type change marks the form as changed. The handler is removed
+            // first so it is attached once.
+            _priceType.ItemSelected -= priceType_DataChanged;
+            _priceType.ItemSelected += priceType_DataChanged;
 
             if (ViewModel.PriceTypeConfiguration.CanChangeOperationPriceType)
             {
                 UpdatePricesDependingOnPriceType();
             }
+        }
+
+        void priceType_DataChanged(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            dataChanged = true;
         }
 
         private void UpdateSelectedProducts()

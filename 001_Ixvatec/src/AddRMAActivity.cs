@@ -36,7 +36,6 @@ namespace Ixvatec
         SelectedProductListAdapter _selectedProductListAdapter;
         SpinnerAdapter _priceTypesAdapter;
         bool _productsDataPopulated = false;
-        bool _priceTypeChangeTracked = false;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -362,21 +361,20 @@ namespace Ixvatec
             SpinnerItemModel priceType = _priceTypesAdapter[e.Position];
             ViewModel.Client.SalesPriceTypeId = priceType.ObjectId;
             ViewModel.Client.SalesPriceTypeName = priceType.ObjectText;
-            // The handler is added on the first call only. dataChanged is set only from the
-            // second spinner selection on, so the initial automatic selection does not mark the
-            // form dirty.
-            if (!_priceTypeChangeTracked)
-            {
-                _priceTypeChangeTracked = true;
-                _priceType.ItemSelected += (a, b) =>
-                {
-                    dataChanged = true;
-                };
-            }
+            // The handler is added on the first call and only moved by later ones. dataChanged is
+            // set only from the second spinner selection on, so the initial automatic selection
+            // does not mark the form dirty.
+            _priceType.ItemSelected -= priceType_DataChanged;
+            _priceType.ItemSelected += priceType_DataChanged;
             if (!_setSingleCommodityPriceMode)
             {
                 this.UpdatePricesDependingOnPriceType();
             }
+        }
+
+        void priceType_DataChanged(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            dataChanged = true;
         }
 
         void UpdateSelectedProducts()

@@ -42,7 +42,6 @@ namespace Ixvatec
         private SpinnerAdapter _priceTypesAdapter;
 
         bool _dataPopulationReasonIsWaybillUpload = false;
-        bool _priceTypeChangeTracked = false;
         //clinet data
         private TextView _txtDate;
         private EditText _documentNumber;
@@ -583,25 +582,24 @@ namespace Ixvatec
             // in view model order.
             ViewModel.Client.SalesPriceTypeId = item.ObjectId;
             ViewModel.Client.SalesPriceTypeName = item.ObjectText;
-            // The change tracker is attached on the first selection only.
-            if (!_priceTypeChangeTracked)
-            {
-                _priceTypeChangeTracked = true;
-                _priceType.ItemSelected += delegate
-                {
-                    dataChanged = true;
-                    // A selection made during upload repopulation clears the changed flag once and
-                    // then resets the marker.
-                    if (_dataPopulationReasonIsWaybillUpload)
-                    {
-                        dataChanged = false;
-                        _dataPopulationReasonIsWaybillUpload = false;
-                    }
-                };
-            }
+            // The change tracker is removed first so it is attached once.
+            _priceType.ItemSelected -= priceType_DataChanged;
+            _priceType.ItemSelected += priceType_DataChanged;
             if (ViewModel.PriceTypeConfiguration.CanChangeOperationPriceType)
             {
                 UpdatePricesDependingOnPriceType();
+            }
+        }
+
+        void priceType_DataChanged(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            dataChanged = true;
+            // A selection made during upload repopulation clears the changed flag once and then
+            // resets the marker.
+            if (_dataPopulationReasonIsWaybillUpload)
+            {
+                dataChanged = false;
+                _dataPopulationReasonIsWaybillUpload = false;
             }
         }
 

@@ -44,7 +44,6 @@ namespace Ixvatec
         /// <summary>
         /// Set once priceType_ItemSelected has attached its change handler.
         /// </summary>
-        private bool _priceTypeChangeTracked = false;
 
         /// <summary>
         /// Request codes that OnActivityResult uses to tell results apart. The invoice form also
@@ -482,24 +481,23 @@ namespace Ixvatec
             ViewModel.Client.SalesPriceTypeId = selectedPriceType.ObjectId;
             ViewModel.Client.SalesPriceTypeName = selectedPriceType.ObjectText;
 
-            // Attached on the first call only, so the handlers do not pile up.
-            if (!_priceTypeChangeTracked)
-            {
-                _priceTypeChangeTracked = true;
-                _priceType.ItemSelected += delegate (object a, AdapterView.ItemSelectedEventArgs b)
-                {
-                    dataChanged = true;
-                    if (_dataPopulationReasonIsWaybillUpload)
-                    {
-                        dataChanged = false;
-                        _dataPopulationReasonIsWaybillUpload = false;
-                    }
-                };
-            }
+            // Removed first, so the handlers do not pile up.
+            _priceType.ItemSelected -= priceType_DataChanged;
+            _priceType.ItemSelected += priceType_DataChanged;
             // In single-price mode the spinner is hidden and a selection does not change prices.
             if (!_setSingleCommodityPriceMode)
             {
                 UpdatePricesDependingOnPriceType();
+            }
+        }
+
+        void priceType_DataChanged(object sender, AdapterView.ItemSelectedEventArgs e)
+        {
+            dataChanged = true;
+            if (_dataPopulationReasonIsWaybillUpload)
+            {
+                dataChanged = false;
+                _dataPopulationReasonIsWaybillUpload = false;
             }
         }
 

@@ -244,7 +244,7 @@ namespace Ixvatec.Core
                     invoice.RS_WAYBILL_ID = existingActiveWaybill.RS_WAYBILL_ID;
                     invoice.RS_WAYBILL_NUMBER = existingActiveWaybill.RS_WAYBILL_NUMBER;
                     invoice.RS_WAYBILL_TYPE = existingActiveWaybill.RS_WAYBILL_TYPE;
-                
+                    
                     _db.Update(invoice);
 
                     foreach (var op in _db.Query<PPC_OperationData>(
@@ -271,7 +271,7 @@ namespace Ixvatec.Core
                 {
                     var commQuery = $"select * from GJ_Commodity where GJ_CommodityID = {p.ProductId}";
                     var commodity = _db.Query<GJ_Commodity>(commQuery).FirstOrDefault();
-                
+                    
                     var invoiceData = new PPC_OperationData
                     {
 						PPC_OperationID = invoice.PPC_OperationID,
@@ -299,7 +299,7 @@ namespace Ixvatec.Core
                     _db.Insert(invoiceData);
 
                     var balQuery = $"select * from PPC_Balances where GJ_CommodityID = {invoiceData.GJ_CommodityID}";
-                
+                    
                     var balance = _db.Query<PPC_Balances>(balQuery).FirstOrDefault();
 
                     if (balance != null)
@@ -308,7 +308,7 @@ namespace Ixvatec.Core
                         {
                             continue;
                         }
-                    
+                        
                         balance.Balance = balance.Balance - invoiceData.QuantityInDefaultUnit;
                         _db.Update(balance);
                     }
