@@ -245,6 +245,18 @@ namespace Ixvatec.Tests
         }
 
         /// <summary>
+        /// Takes 2 boxes of 1001 in the product selector and goes back to the document.
+        /// </summary>
+        void TwoBoxes()
+        {
+            Phone.Item("productsListView", 0);
+            Phone.Select("unitType", 1);
+            Phone.Tap("btn2");
+            Phone.Tap("btnOK");
+            Phone.Tap("btnSave");
+        }
+
+        /// <summary>
         /// შპს ფრესკო with its own price type, wholesale: 10% off, 1001 at 1.35 (1002 keeps 2.4).
         /// </summary>
         static void WholesaleClient()
@@ -273,11 +285,7 @@ namespace Ixvatec.Tests
                 Phone.Tap("add_rma_select_client_button");
                 Phone.Item("customerListView", client);
                 Phone.Tab(1);
-                Phone.Item("productsListView", 0);
-                Phone.Select("unitType", 1);
-                Phone.Tap("btn2");
-                Phone.Tap("btnOK");
-                Phone.Tap("btnSave");
+                TwoBoxes();
                 Assert.Contains($"თანხა: {total} GEL", Screen);
                 Phone.Tab(0);
                 Phone.Tap("add_rma_select_client_button");
@@ -341,11 +349,7 @@ namespace Ixvatec.Tests
             Start("OrderListActivity");
             Phone.Tap("btnAddOrder");
             Phone.Tab(1);
-            Phone.Item("productsListView", 0);
-            Phone.Select("unitType", 1);
-            Phone.Tap("btn2");
-            Phone.Tap("btnOK");
-            Phone.Tap("btnSave");
+            TwoBoxes();
             Phone.Tab(0);
             PickWholesaleClient("OrderClientSelectBtn", 2, "| 16.2 | 2 | Box | 32.4");
             Phone.Tap("btnSave");
