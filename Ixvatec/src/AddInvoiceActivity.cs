@@ -101,8 +101,8 @@ namespace Ixvatec
             {
                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                 alert.SetMessage("მონაცემები შეიცვალა. ნამდვილად გსურთ ოპერაციიდან დამახსოვრების გარეშე გამოსვლა?");
-                alert.SetNegativeButton("არა", delegate (object alert1, DialogClickEventArgs args1) { });
-                alert.SetPositiveButton("დიახ", delegate (object alert1, DialogClickEventArgs args1)
+                alert.SetNegativeButton("არა", delegate (object senderAlert, DialogClickEventArgs args) { });
+                alert.SetPositiveButton("დიახ", delegate (object senderAlert, DialogClickEventArgs args)
                 {
                     Finish();
 
@@ -249,7 +249,7 @@ namespace Ixvatec
                 {
                     AlertDialog.Builder alert = new AlertDialog.Builder(this);
                     alert.SetMessage("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.");
-                    alert.SetNeutralButton("გასაგებია", delegate (object alert1, DialogClickEventArgs args) { });
+                    alert.SetNeutralButton("გასაგებია", delegate (object senderAlert, DialogClickEventArgs args) { });
                     alert.Show();
                     _save.Clickable = true;
                 }
@@ -325,7 +325,7 @@ namespace Ixvatec
             }
         }
 
-        private void SaveInvoiceCicked(object sender, EventArgs e)
+        private void SaveInvoiceClicked(object sender, EventArgs e)
         {
             RunOnUiThread(() =>
             {
@@ -467,9 +467,9 @@ namespace Ixvatec
         {
             // True only when every line is a service. An empty list also counts as true, because
             // All returns true on an empty sequence, and then no waybill form opens.
-            bool hasServiceProduct = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
+            bool allProductsAreServices = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
 
-            if (!hasServiceProduct && _configService.Get("ShouldUploadWaybill").ConvertedValue(typeof(bool)))
+            if (!allProductsAreServices && _configService.Get("ShouldUploadWaybill").ConvertedValue(typeof(bool)))
             {
                 Intent waybillFormIntent = new Intent(BaseContext, typeof(CreateWaybillActivity));
                 waybillFormIntent.PutExtra("invoice_id", newInvoiceId);
@@ -487,16 +487,16 @@ namespace Ixvatec
 
         private void TryUploadInvoice()
         {
-            bool hasServiceProduct = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
+            bool allProductsAreServices = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
 
             // The invoice form opens only when all three hold: there is at least one non-service
             // line, ShouldUploadWaybill is on, and RSUploadType is "1". Otherwise the flow returns
             // to the list.
-            if (!hasServiceProduct && _configService.Get("ShouldUploadWaybill").ConvertedValue(typeof(bool)) && _configService.Get("RSUploadType").Value == "1")
+            if (!allProductsAreServices && _configService.Get("ShouldUploadWaybill").ConvertedValue(typeof(bool)) && _configService.Get("RSUploadType").Value == "1")
             {
-                Intent waybillFormIntent = new Intent(BaseContext, typeof(CreateInvoiceActivity));
-                waybillFormIntent.PutExtra("invoice_id", newInvoiceId);
-                StartActivityForResult(waybillFormIntent, _invoiceFormRequestCode);
+                Intent invoiceFormIntent = new Intent(BaseContext, typeof(CreateInvoiceActivity));
+                invoiceFormIntent.PutExtra("invoice_id", newInvoiceId);
+                StartActivityForResult(invoiceFormIntent, _invoiceFormRequestCode);
             }
             else
             {
@@ -514,7 +514,7 @@ namespace Ixvatec
             AlertDialog.Builder alert = new AlertDialog.Builder(this);
             alert.SetTitle("შეცდომა");
             alert.SetMessage(message);
-            alert.SetNeutralButton("გასაგებია", delegate (object alert1, DialogClickEventArgs args) {});
+            alert.SetNeutralButton("გასაგებია", delegate (object senderAlert, DialogClickEventArgs args) {});
             alert.Show();
         }
 
@@ -571,7 +571,7 @@ namespace Ixvatec
             ActionBar.SetIcon(new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent));
             ActionBar.SetCustomView(Resource.Layout.invoice_add_action_bar);
             _save = ActionBar.CustomView.FindViewById<Button>(Resource.Id.saveInvoiceButton);
-            _save.Click += SaveInvoiceCicked;
+            _save.Click += SaveInvoiceClicked;
         }
 
         private void UpdatePricesDependingOnPriceType()
@@ -591,17 +591,17 @@ namespace Ixvatec
                     // A product's own PrioritySalesPriceTypeId takes precedence over the price
                     // type chosen in the spinner. When no price is found for that pair, the
                     // product keeps its previous prices.
-                    var tmp = productService.GetSalesPriceByTypeAndProduct(product.ProductId, product.PrioritySalesPriceTypeId ?? selectedPriceTypeId);
-                    if (tmp != null)
+                    var salesPrice = productService.GetSalesPriceByTypeAndProduct(product.ProductId, product.PrioritySalesPriceTypeId ?? selectedPriceTypeId);
+                    if (salesPrice != null)
                     {
                         // Back-calculates the pre-discount list price from the discounted price.
                         // Example: a DefaultPrice of 90 with a DiscountPercent of 10 gives 90 /
                         // 0.9 = 100. A DiscountPercent of 100 leaves nothing to go back from, so
                         // the line keeps its undiscounted price.
-                        product.DefaultItemPrice = tmp.DiscountPercent == 100 ? product.DefaultItemPrice : tmp.DefaultPrice / (1 - tmp.DiscountPercent / 100);
-                        product.ItemPriceWithoutClientDiscount = tmp.DefaultPrice;
+                        product.DefaultItemPrice = salesPrice.DiscountPercent == 100 ? product.DefaultItemPrice : salesPrice.DefaultPrice / (1 - salesPrice.DiscountPercent / 100);
+                        product.ItemPriceWithoutClientDiscount = salesPrice.DefaultPrice;
 
-                        var preCalculationPrice = tmp.DefaultPrice * product.SelectedStockUnitMeasure;
+                        var preCalculationPrice = salesPrice.DefaultPrice * product.SelectedStockUnitMeasure;
                         // The client discount is applied to the unit price times
                         // SelectedStockUnitMeasure, then rounded to PriceRoundGrade. Example: 100
                         // × 1 with a 5% discount gives 95.
@@ -668,7 +668,7 @@ namespace Ixvatec
                 _calendarText = view.FindViewById<TextView>(Resource.Id.calendarText);
                 _calendarText.Text = DateTime.Today.ToString("dd/MM/yyyy");
                 ViewModel.Client.Date = DateTime.Today;
-                _calendarText.TextChanged += (a, by) => { dataChanged = true; };
+                _calendarText.TextChanged += (s, args) => { dataChanged = true; };
                 _calendarImage = view.FindViewById<ImageButton>(Resource.Id.calendar);
                 _calendarImage.Click += delegate
                 {
@@ -678,12 +678,12 @@ namespace Ixvatec
                 };
                 _documentNumber = view.FindViewById<EditText>(Resource.Id.documentNumber);
                 _documentNumber.Text = ViewModel.Client.DocumentNumber;
-                _documentNumber.TextChanged += (a, dd) => { dataChanged = true; };
+                _documentNumber.TextChanged += (s, args) => { dataChanged = true; };
                 _selectClient = view.FindViewById<Button>(Resource.Id.selectClient);
                 _selectClient.Click += SelectClientClicked;
-                _selectClient.TextChanged += (a, de) => { dataChanged = true; };
+                _selectClient.TextChanged += (s, args) => { dataChanged = true; };
                 _identificationNumber = view.FindViewById<EditText>(Resource.Id.identificationNumber);
-                _identificationNumber.TextChanged += (a, @do) => { dataChanged = true; };
+                _identificationNumber.TextChanged += (s, args) => { dataChanged = true; };
                 _priceType = view.FindViewById<Spinner>(Resource.Id.priceType);
                 // This fills the price type spinner through SalePriceTypesPopulated.
                 // UpdatePricesDependingOnPriceType depends on that adapter.
@@ -702,9 +702,9 @@ namespace Ixvatec
                 _txtDiscountPercentClient = view.FindViewById<EditText>(Resource.Id.discountPercentClient);
 
                 _txtDiscountPercentClient.Text = string.Format("{0}%", ViewModel.Client.DiscountPercent);
-                _txtDiscountPercentClient.TextChanged += (a, ev) => { dataChanged = true; };
+                _txtDiscountPercentClient.TextChanged += (s, args) => { dataChanged = true; };
                 _comment = view.FindViewById<EditText>(Resource.Id.comment);
-                _comment.TextChanged += (a, ex) => { dataChanged = true; };
+                _comment.TextChanged += (s, args) => { dataChanged = true; };
 
                 _spinnerHour = view.FindViewById<Spinner>(Resource.Id.spinnerHour);
                 _spinnerMinute = view.FindViewById<Spinner>(Resource.Id.spinnerMinute);
