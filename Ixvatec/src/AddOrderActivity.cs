@@ -297,7 +297,7 @@ namespace Ixvatec
             }
         }
 
-        private void SaveOrderCicked(object sender, EventArgs e)
+        private void SaveOrderClicked(object sender, EventArgs e)
         {
             RunOnUiThread(() =>
             {
@@ -455,12 +455,12 @@ namespace Ixvatec
                         var perItemPriceWithSalesDiscount = (perItemPrice - ((perItemPrice * currentPrice.DiscountPercent) / 100));
                         // The client discount then applies on top. A 5% client discount turns 180
                         // into 171, rounded to PriceRoundGrade places.
-                        item.ItemPrice = Math.Round((decimal)(perItemPriceWithSalesDiscount - (perItemPriceWithSalesDiscount * (decimal)ViewModel.Client.DiscountPercent / 100)), ConfigValues.PriceRoundGrade);
+                        item.ItemPrice = Math.Round(perItemPriceWithSalesDiscount - (perItemPriceWithSalesDiscount * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
 
                         var totalItemPrice = item.ItemPrice * item.SelectedQuantity;
                         // The line total is rounded to AmountRoundGrade, which may differ from the
                         // price rounding. The summary sum is rounded again for display.
-                        item.TotalPrice = Math.Round((decimal)(totalItemPrice), ConfigValues.AmountRoundGrade);
+                        item.TotalPrice = Math.Round(totalItemPrice, ConfigValues.AmountRoundGrade);
                     }
                 }
 
@@ -493,10 +493,10 @@ namespace Ixvatec
                     var perItemPrice = item.ItemPriceWithoutClientDiscount * item.SelectedStockUnitMeasure;
                     // For example, a base of 50 with measure 2 and a 10% client discount gives 100
                     // - 10 = 90.
-                    item.ItemPrice = Math.Round((decimal)(perItemPrice - (perItemPrice * (decimal)ViewModel.Client.DiscountPercent / 100)), ConfigValues.PriceRoundGrade);
+                    item.ItemPrice = Math.Round(perItemPrice - (perItemPrice * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
 
                     var totalItemPrice = item.ItemPrice * item.SelectedQuantity;
-                    item.TotalPrice = Math.Round((decimal)(totalItemPrice), ConfigValues.AmountRoundGrade);
+                    item.TotalPrice = Math.Round(totalItemPrice, ConfigValues.AmountRoundGrade);
                 }
 
                 if (_selectedProductListAdapter != null)
@@ -623,12 +623,12 @@ namespace Ixvatec
             ActionBar.SetTitle(Resource.String.add_order);
 
             _save = (Button)ActionBar.CustomView.FindViewById(Resource.Id.btnSave);
-            _save.Click += SaveOrderCicked;
+            _save.Click += SaveOrderClicked;
 
             // On API 28 and below, the action bar's private setHasEmbeddedTabs is called through
             // reflection with false. This keeps the tabs in their own row below the custom save
             // bar.
-            if ((int)Build.VERSION.SdkInt <= 28)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.P)
             {
                 var embeddedTabsMethod = ActionBar.Class.GetDeclaredMethod("setHasEmbeddedTabs", Java.Lang.Boolean.Type);
                 embeddedTabsMethod.Accessible = true;
