@@ -65,17 +65,17 @@ namespace Ixvatec
             // screen open.
             if (dataChanged)
             {
-                AlertDialog.Builder alert1 = new AlertDialog.Builder(this);
-                alert1.SetMessage("მონაცემები შეიცვალა. ნამდვილად გსურთ ოპერაციიდან დამახსოვრების გარეშე გამოსვლა?");
-                alert1.SetNegativeButton("არა", (alert, args) =>
+                AlertDialog.Builder builder = new AlertDialog.Builder(this);
+                builder.SetMessage("მონაცემები შეიცვალა. ნამდვილად გსურთ ოპერაციიდან დამახსოვრების გარეშე გამოსვლა?");
+                builder.SetNegativeButton("არა", (alert, args) =>
                 {
 
                 });
-                alert1.SetPositiveButton("დიახ", (alert, args) =>
+                builder.SetPositiveButton("დიახ", (alert, args) =>
                 {
                     Finish();
                 });
-                alert1.Show();
+                builder.Show();
 
                 return true;
             }
@@ -285,7 +285,7 @@ namespace Ixvatec
             }
         }
 
-        void SaveRMACicked(object sender, EventArgs e)
+        void SaveRMAClicked(object sender, EventArgs e)
         {
             RunOnUiThread(() =>
             {
@@ -307,7 +307,7 @@ namespace Ixvatec
                 }
                 else if (ViewModel.DocumentNumberExists(_documentNumber.Text))
                 {
-                    ShowValidationErrorMessage(String.Format("დოკუმენტის ამ ნომრით უკვე არსებობს, გთხოვთ მიუთითოთ სხვა"));
+                    ShowValidationErrorMessage("დოკუმენტის ამ ნომრით უკვე არსებობს, გთხოვთ მიუთითოთ სხვა");
                 }
                 else
                 {
@@ -391,11 +391,11 @@ namespace Ixvatec
 
         void TryUploadWaybill()
         {
-            // The name says otherwise, but this is true when every product is a service (including
+            // This is true when every product is a service (including
             // an empty list). Uploads are skipped in that case, because there are no goods to
             // ship.
-            bool hasNullProducts = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
-            if (!hasNullProducts && _configAdapter.Config["ShouldUploadWaybill"])
+            bool allProductsAreServices = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
+            if (!allProductsAreServices && _configAdapter.Config["ShouldUploadWaybill"])
             {
                 Intent intent = new Intent(BaseContext, typeof(CreateWaybillActivity));
                 intent.PutExtra("invoice_id", newRmaId);
@@ -413,10 +413,10 @@ namespace Ixvatec
 
         void TryUploadInvoice()
         {
-            bool hasNullProducts = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
+            bool allProductsAreServices = ViewModel.SelectedProducts.All(x => x.Service.HasValue && x.Service.Value);
             // The invoice screen also needs ShouldUploadWaybill, and RSUploadType must be 1;
             // otherwise the flow goes straight to the list.
-            if (!hasNullProducts && _configAdapter.Config["ShouldUploadWaybill"] && _configAdapter.Config["RSUploadType"] == 1)
+            if (!allProductsAreServices && _configAdapter.Config["ShouldUploadWaybill"] && _configAdapter.Config["RSUploadType"] == 1)
             {
                 Intent intent = new Intent(BaseContext, typeof(CreateInvoiceActivity));
                 intent.PutExtra("invoice_id", newRmaId);
@@ -553,24 +553,24 @@ namespace Ixvatec
                         // price, price type id, default price, code, name, short name, stock
                         // quantity, service flag. Names store '-' as '^' so the split stays
                         // aligned; a missing field or a non-numeric value throws here.
-                        string[] productsSplitted = product.Split('-');
-                        int id = int.Parse(productsSplitted[0]);
-                        decimal selectedQuantity = decimal.Parse(productsSplitted[1]);
-                        int? selectedUnitsId = int.Parse(productsSplitted[2]);
-                        string selectedUnitsName = productsSplitted[3];
-                        decimal selectedStockUnitMeasure = decimal.Parse(productsSplitted[4]);
-                        decimal itemPrice = decimal.Parse(productsSplitted[5]);
-                        decimal defaultItemPrice = decimal.Parse(productsSplitted[7]);
-                        string productCode = productsSplitted[8].Replace('^', '-');
-                        string productName = productsSplitted[9].Replace('^', '-');
-                        string productShortName = productsSplitted[10].Replace('^', '-');
-                        decimal quantity = decimal.Parse(productsSplitted[11]);
-                        bool service = bool.Parse(productsSplitted[12]);
+                        string[] productValues = product.Split('-');
+                        int id = int.Parse(productValues[0]);
+                        decimal selectedQuantity = decimal.Parse(productValues[1]);
+                        int? selectedUnitsId = int.Parse(productValues[2]);
+                        string selectedUnitsName = productValues[3];
+                        decimal selectedStockUnitMeasure = decimal.Parse(productValues[4]);
+                        decimal itemPrice = decimal.Parse(productValues[5]);
+                        decimal defaultItemPrice = decimal.Parse(productValues[7]);
+                        string productCode = productValues[8].Replace('^', '-');
+                        string productName = productValues[9].Replace('^', '-');
+                        string productShortName = productValues[10].Replace('^', '-');
+                        decimal quantity = decimal.Parse(productValues[11]);
+                        bool service = bool.Parse(productValues[12]);
                         int? salePriceTypeId = null;
                         // Field 6 may be blank, which means the product has no sale price type.
-                        if (!string.IsNullOrWhiteSpace(productsSplitted[6]))
+                        if (!string.IsNullOrWhiteSpace(productValues[6]))
                         {
-                            salePriceTypeId = int.Parse(productsSplitted[6]);
+                            salePriceTypeId = int.Parse(productValues[6]);
                         }
                         ProductListItemModel productItem = new ProductListItemModel()
                         {
@@ -609,10 +609,10 @@ namespace Ixvatec
             ActionBar.SetIcon(new ColorDrawable(Color.Transparent));
             ActionBar.SetTitle(Resource.String.add_rma);
             _save = (Button)ActionBar.CustomView.FindViewById(Resource.Id.editButton);
-            _save.Click += SaveRMACicked;
+            _save.Click += SaveRMAClicked;
             // On API 28 and below, reflection keeps the tabs from being embedded in the action
             // bar, so they show as a separate row.
-            if ((int)Build.VERSION.SdkInt <= 28)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.P)
             {
                 Java.Lang.Reflect.Method method = ActionBar.Class.GetDeclaredMethod("setHasEmbeddedTabs", Java.Lang.Boolean.Type);
                 method.Accessible = true;
@@ -679,12 +679,12 @@ namespace Ixvatec
                 _spinnerHour = fragment.FindViewById<Spinner>(Resource.Id.add_rma_spinner_time_hour);
                 _spinnerMinute = fragment.FindViewById<Spinner>(Resource.Id.add_rma_spinnner_time_minute);
                 List<SpinnerItemModel> hoursList = new List<SpinnerItemModel>();
-                for (int i1 = 0; i1 < 24; i1++)
+                for (int hour = 0; hour < 24; hour++)
                 {
                     hoursList.Add(new SpinnerItemModel()
                     {
-                        ObjectId = i1,
-                        ObjectText = i1.ToString()
+                        ObjectId = hour,
+                        ObjectText = hour.ToString()
                     });
                 }
                 _hoursAdapter = new SpinnerAdapter(this, hoursList);
@@ -693,12 +693,12 @@ namespace Ixvatec
                 // lists start at 0.
                 _spinnerHour.SetSelection(DateTime.Now.Hour);
                 List<SpinnerItemModel> minutesList = new List<SpinnerItemModel>();
-                for (int i2 = 0; i2 < 60; i2++)
+                for (int minute = 0; minute < 60; minute++)
                 {
                     minutesList.Add(new SpinnerItemModel()
                     {
-                        ObjectId = i2,
-                        ObjectText = i2.ToString()
+                        ObjectId = minute,
+                        ObjectText = minute.ToString()
                     });
                 }
                 _minutesAdapter = new SpinnerAdapter(this, minutesList);
