@@ -37,7 +37,7 @@ namespace Ixvatec
         private IConfigService _configService;
         private List<string> _selectedProducts;
         private EditInvoiceViewModel ViewModel { get; set; }
-        private IxvatecTabPagerAdapter _addInvoicePagerAdapter;
+        private IxvatecTabPagerAdapter _editInvoicePagerAdapter;
         private SelectedProductListAdapter _selectedProductListAdapter;
         private SpinnerAdapter _priceTypesAdapter;
 
@@ -284,7 +284,7 @@ namespace Ixvatec
             });
         }
 
-        private void HandleDataPopulated(object sender, bool updateDataChangeFlag)
+        private void HandleDataPopulated(object sender, bool updateDataChangedFlag)
         {
             // Population results can arrive after the screen has started closing. They are dropped
             // then, so no views or dialogs are touched.
@@ -296,7 +296,7 @@ namespace Ixvatec
             {
                 // Price types are requested before the UI pass so that the spinner can follow the
                 // client's price type.
-                ViewModel.PopulateSalePriceTypes(updateDataChangeFlag);
+                ViewModel.PopulateSalePriceTypes(updateDataChangedFlag);
             }
             RunOnUiThread(() =>
             {
@@ -322,12 +322,12 @@ namespace Ixvatec
                 }
                 if (ViewModel.Client.InvoiceId != null)
                 {
-                    var waybillNumberToDisplay1 = ViewModel.Client.InvoiceNumber == null
+                    var invoiceNumberToDisplay = ViewModel.Client.InvoiceNumber == null
                         ? ViewModel.Client.InvoiceId.ToString()
                         : $"{ViewModel.Client.InvoiceId}, N:{ViewModel.Client.InvoiceNumber}";
                     _btnWaybill.Visibility = ViewStates.Gone;
                     _btnInvoice.Visibility = ViewStates.Visible;
-                    _btnInvoice.Text = string.Format("საგადასახადო დოკუმენტი {0}", waybillNumberToDisplay1);
+                    _btnInvoice.Text = string.Format("საგადასახადო დოკუმენტი {0}", invoiceNumberToDisplay);
                 }
                 if (ViewModel.PriceTypeConfiguration.CanChangeOperationPriceType)
                 {
@@ -345,7 +345,7 @@ namespace Ixvatec
 
                 // Population driven by loading or by a waybill upload is not an edit by the agent.
                 // The unsaved-changes flag is cleared unless the caller asked to keep it.
-                if (!updateDataChangeFlag)
+                if (!updateDataChangedFlag)
                 {
                     dataChanged = false;
                 }
@@ -429,8 +429,8 @@ namespace Ixvatec
                                 {
                                     AlertDialog.Builder alert = new AlertDialog.Builder(this);
                                     alert.SetMessage("მიწოდების და ანგარიშსწორების თანხები განსხვავებულია. მაინც გსურთ ოპერაციის დასრულება?");
-                                    alert.SetNegativeButton("არა", (alert12, args12) => {});
-                                    alert.SetPositiveButton("დიახ", (alert12, args12) =>
+                                    alert.SetNegativeButton("არა", (senderAlert, args) => {});
+                                    alert.SetPositiveButton("დიახ", (senderAlert, args) =>
                                     {
                                         _save.Clickable = false;
                                         _progressBarClients = ProgressDialog.Show(this, null, "Loading..", false, false);
@@ -478,8 +478,8 @@ namespace Ixvatec
                             {
                                 AlertDialog.Builder alert = new AlertDialog.Builder(this);
                                 alert.SetMessage("მიწოდების და ანგარიშსწორების თანხები განსხვავებულია. მაინც გსურთ ოპერაციის დასრულება?");
-                                alert.SetNegativeButton("არა", (alert12, args12) => { });
-                                alert.SetPositiveButton("დიახ", (alert1, args1) =>
+                                alert.SetNegativeButton("არა", (senderAlert, args) => { });
+                                alert.SetPositiveButton("დიახ", (senderAlert, args) =>
                                 {
                                     _save.Clickable = false;
                                     _progressBarClients = ProgressDialog.Show(this, null, "Loading..", false, false);
@@ -539,10 +539,9 @@ namespace Ixvatec
         private void CreateWaybillClick(object sender, EventArgs e)
         {
             // Service operations cannot be uploaded as a waybill or a tax invoice.
-            var serviceOp = ViewModel.IsServiceOp();
-            if (serviceOp)
+            if (ViewModel.IsServiceOp())
             {
-                AlertDialog alert = new AlertDialog.Builder(this).
+                new AlertDialog.Builder(this).
                 SetMessage("მომსახურებაზე ზედნადების ატვირთვა შეუძლებელია").
                 SetNeutralButton("გასაგებია", (s, a) =>
                 {
@@ -557,10 +556,9 @@ namespace Ixvatec
 
         private void CreateInvoiceClick(object sender, EventArgs e)
         {
-            var serviceOp = ViewModel.IsServiceOp();
-            if (serviceOp)
+            if (ViewModel.IsServiceOp())
             {
-                AlertDialog alert = new AlertDialog.Builder(this).
+                new AlertDialog.Builder(this).
                 SetMessage("მომსახურებაზე ინვოისის ატვირთვა შეუძლებელია").
                 SetNeutralButton("გასაგებია", (s, a) =>
                 {
@@ -609,7 +607,7 @@ namespace Ixvatec
             // reach it. Closing the warning still opens the selector.
             if (!ViewModel.Client.WaybillId.IsNull())
             {
-                AlertDialog alert = new AlertDialog.Builder(this)
+                new AlertDialog.Builder(this)
                     .SetNeutralButton("გასაგებია", (s, arg) => StartProductSelectorActivity()).
                     SetMessage("ზედნადები უკვე ატვირთულია, შეტანილი ცვლილებები ზედნადებში აღარ აისახება").
                     Show();
@@ -677,8 +675,8 @@ namespace Ixvatec
                         // 100 with unit measure 12 and a 10% type discount gives 1200 - 120 = 1080.
                         // A 5% client discount then gives 1080 - 54 = 1026, rounded to
                         // PriceRoundGrade.
-                        var prevPrice = product.DefaultItemPrice * product.SelectedStockUnitMeasure - product.DefaultItemPrice * appliedSalesPriceModel.DiscountPercent / 100 * product.SelectedStockUnitMeasure;
-                        product.ItemPrice = Math.Round(prevPrice - prevPrice * (decimal)ViewModel.Client.DiscountPercent / 100, ConfigValues.PriceRoundGrade);
+                        var priceBeforeClientDiscount = product.DefaultItemPrice * product.SelectedStockUnitMeasure - product.DefaultItemPrice * appliedSalesPriceModel.DiscountPercent / 100 * product.SelectedStockUnitMeasure;
+                        product.ItemPrice = Math.Round(priceBeforeClientDiscount - priceBeforeClientDiscount * (decimal)ViewModel.Client.DiscountPercent / 100, ConfigValues.PriceRoundGrade);
                         var totalPrice = product.ItemPrice * product.SelectedQuantity;
                         product.TotalPrice = Math.Round(totalPrice, ConfigValues.AmountRoundGrade);
                     }
@@ -708,8 +706,8 @@ namespace Ixvatec
                     }
                     // For example, a base of 50 with unit measure 1 and a 10% client discount
                     // gives 45. With quantity 3 the total is 135, rounded to AmountRoundGrade.
-                    var prevPrice = product.ItemPriceWithoutClientDiscount * product.SelectedStockUnitMeasure;
-                    product.ItemPrice = Math.Round(prevPrice - prevPrice * (decimal)ViewModel.Client.DiscountPercent / 100, ConfigValues.PriceRoundGrade);
+                    var priceBeforeClientDiscount = product.ItemPriceWithoutClientDiscount * product.SelectedStockUnitMeasure;
+                    product.ItemPrice = Math.Round(priceBeforeClientDiscount - priceBeforeClientDiscount * (decimal)ViewModel.Client.DiscountPercent / 100, ConfigValues.PriceRoundGrade);
                     var totalPrice = product.ItemPrice * product.SelectedQuantity;
                     product.TotalPrice = Math.Round(totalPrice, ConfigValues.AmountRoundGrade);
                 }
@@ -847,8 +845,8 @@ namespace Ixvatec
         void InitTabs()
         {
             var viewPager = FindViewById<ViewPager>(Resource.Id.pager);
-            _addInvoicePagerAdapter = new IxvatecTabPagerAdapter(SupportFragmentManager);
-            _addInvoicePagerAdapter.AddFragmentView((i, v, b) => 
+            _editInvoicePagerAdapter = new IxvatecTabPagerAdapter(SupportFragmentManager);
+            _editInvoicePagerAdapter.AddFragmentView((i, v, b) => 
             {
                 View view = i.Inflate(Resource.Layout.add_customer_invoice, v, false);
                 _txtDate = view.FindViewById<TextView>(Resource.Id.txt_selected_date);
@@ -885,7 +883,7 @@ namespace Ixvatec
                 _btnInvoice.Visibility = _configService.Get("RSUploadType").Value == "0" ? ViewStates.Gone : ViewStates.Visible;
                 _btnInvoice.Click += CreateInvoiceClick;
 
-                #region SpinnerInSecondTab
+                #region HourMinuteSpinners
                 _spinnerHour = view.FindViewById<Spinner>(Resource.Id.spinnerHour);
                 _spinnerMinute = view.FindViewById<Spinner>(Resource.Id.spinnerMinute);
 
@@ -901,7 +899,7 @@ namespace Ixvatec
                 #endregion
                 _txtDiscountPercentClient = view.FindViewById<EditText>(Resource.Id.discountPercentClient);
 
-                #region SpinnerInSecondTab
+                #region HourMinuteSpinners
                 List<SpinnerItemModel> minutesList = new List<SpinnerItemModel>();
                 // Each minute item's position equals its value, so 0–59 maps straight to minutes.
                 for (int minute = 0; minute < 60; minute += 1)
@@ -921,7 +919,7 @@ namespace Ixvatec
                 return view;
             });
 
-            _addInvoicePagerAdapter.AddFragmentView((i, v, b) => 
+            _editInvoicePagerAdapter.AddFragmentView((i, v, b) => 
             {
                 View view = i.Inflate(Resource.Layout.add_product, v, false);
                 _createProductList = view.FindViewById<Button>(Resource.Id.btn_addproduct);
@@ -941,7 +939,7 @@ namespace Ixvatec
                 ViewModel.PopulateProducts(true);
                 return view;
             });
-            viewPager.Adapter = _addInvoicePagerAdapter;
+            viewPager.Adapter = _editInvoicePagerAdapter;
             var listener = new ViewPageListenerForActionBar(ActionBar);
             listener.IndexChanged += HandleTabIndexChanged;
             // The listener keeps the ActionBar tabs in step with the pager and reports page
