@@ -30,7 +30,7 @@ namespace Ixvatec
         private IConfigService _configService;
 
         private List<string> _selectedProducts;
-        private IxvatecTabPagerAdapter _addOrderPagerAdapter;
+        private IxvatecTabPagerAdapter _editOrderPagerAdapter;
         private SelectedProductListAdapter _selectedProductListAdapter;
         private SpinnerAdapter _priceTypesAdapter;
 
@@ -81,11 +81,11 @@ namespace Ixvatec
             }
 
             _configService = Injection.GetConfigService();
-            var _setSingleCommodityPriceMode_ = _configService.Get("SetSingleCommodityPriceMode");
+            var singleCommodityPriceModeSetting = _configService.Get("SetSingleCommodityPriceMode");
             // The config flag picks between the two pricing modes. When true, prices come only
             // from the client discount and the price-type spinner is hidden. When false, prices
             // follow the selected price type.
-            _setSingleCommodityPriceMode = _setSingleCommodityPriceMode_.ConvertedValue(typeof(bool));
+            _setSingleCommodityPriceMode = singleCommodityPriceModeSetting.ConvertedValue(typeof(bool));
 
 
             // An order id of 0 means no id was passed in the launching intent.
@@ -111,7 +111,7 @@ namespace Ixvatec
 
             if (requestCode == _productSelectorRequestCode)
             {
-                if ((int)resultCode == (int)Result.Ok)
+                if (resultCode == Result.Ok)
                 {
                     _progressBarProducts.Visibility = ViewStates.Visible;
 
@@ -143,7 +143,7 @@ namespace Ixvatec
             if (requestCode == _clientSelectorRequestCode)
             {
                
-                if ((int)resultCode == (int)Result.Ok)
+                if (resultCode == Result.Ok)
                 {
                     // The client fields are overwritten with the values returned by the selector.
                     // Missing numeric extras default to 0.
@@ -336,7 +336,7 @@ namespace Ixvatec
                 // The products tab is run through the tab-change path here so that the list
                 // adapter exists and shows the products loaded from the order, even if the user
                 // has not opened the tab yet.
-                HandleTabIndexChanged(this, 1); // this is needed to show selected products from invoice. activating 2nd tab here to get _selectedProductListAdapter
+                HandleTabIndexChanged(this, 1);
                 // The client may have loaded first.
                 if (!_setSingleCommodityPriceMode)
                 {
@@ -366,7 +366,7 @@ namespace Ixvatec
             // product selector receives, so it opens with the current selection already checked.
             _selectedProducts?.Clear();
 
-            // this adds products which already exist in invoice (in order to create product list screen)
+            // this adds products which already exist in order (in order to create product list screen)
             foreach (var selectedProduct in ViewModel.SelectedProducts)
             {
                 if (_selectedProducts == null)
@@ -475,9 +475,9 @@ namespace Ixvatec
         {
             // The position reported by the spinner indexes the same adapter that the spinner
             // displays.
-            var priceTypeId = _priceTypesAdapter[e.Position];
-            ViewModel.Client.SalesPriceTypeId = priceTypeId.ObjectId;
-            ViewModel.Client.SalesPriceTypeName = priceTypeId.ObjectText;
+            var selectedPriceType = _priceTypesAdapter[e.Position];
+            ViewModel.Client.SalesPriceTypeId = selectedPriceType.ObjectId;
+            ViewModel.Client.SalesPriceTypeName = selectedPriceType.ObjectText;
 
             // Any later price type change marks the form as changed. The handler is removed
             // first so it is attached once.
@@ -520,13 +520,13 @@ namespace Ixvatec
         {
             Intent intent = new Intent(BaseContext, typeof(ClientSelectorActivity));
             intent.PutExtra("client_id", ViewModel.Client.ClientId);
-            StartActivityForResult(intent, 2);
+            StartActivityForResult(intent, _clientSelectorRequestCode);
         }
 
 
         private void UpdatePricesDependingOnPriceType()
         {
-            var _productService = Injection.GetProductService();
+            var productService = Injection.GetProductService();
 
             // Until the price types arrive there is no adapter to read from, so no recalculation
             // happens.
@@ -546,20 +546,20 @@ namespace Ixvatec
 
                 foreach (var item in selectedItems)
                 {
-                    var product = _productService.GetSalesPriceByTypeAndProduct(item.ProductId, priceTypeId);
+                    var salesPrice = productService.GetSalesPriceByTypeAndProduct(item.ProductId, priceTypeId);
 
-                    if (product != null)
+                    if (salesPrice != null)
                     {
                         // The stored default price already has the product discount taken off, so
                         // dividing by (1 - d/100) recovers the undiscounted list price. With
                         // DefaultPrice 90 and DiscountPercent 10: 90 / 0.9 = 100.
-                        item.DefaultItemPrice = product.DiscountPercent == 100 ? item.DefaultItemPrice : product.DefaultPrice / (1 - (product.DiscountPercent / 100));
-                        item.ItemPriceWithoutClientDiscount = product.DefaultPrice;
+                        item.DefaultItemPrice = salesPrice.DiscountPercent == 100 ? item.DefaultItemPrice : salesPrice.DefaultPrice / (1 - (salesPrice.DiscountPercent / 100));
+                        item.ItemPriceWithoutClientDiscount = salesPrice.DefaultPrice;
 
                         // The list price is scaled by the chosen stock unit measure, and then the
                         // product discount is subtracted for the whole measure. With price 100,
                         // measure 2 and a 10% discount: 200 - 20 = 180.
-                        var rawValue = (item.DefaultItemPrice * item.SelectedStockUnitMeasure) - ((item.DefaultItemPrice * item.SelectedStockUnitMeasure * product.DiscountPercent) / 100);
+                        var rawValue = (item.DefaultItemPrice * item.SelectedStockUnitMeasure) - ((item.DefaultItemPrice * item.SelectedStockUnitMeasure * salesPrice.DiscountPercent) / 100);
                         // The client discount is applied on top of the product-discounted value
                         // and rounded to PriceRoundGrade. For example, 180 with a 5% client
                         // discount gives 171.
@@ -738,11 +738,10 @@ namespace Ixvatec
 
             _btnSave = ActionBar.CustomView.FindViewById<Button>(Resource.Id.btnSave);
 
-            var sdkVersion = Build.VERSION.SdkInt;
             // On API 28 and below, the hidden setHasEmbeddedTabs method is invoked by reflection
             // with false, which keeps the tabs out of the action bar's own row. Newer API levels
             // skip this call.
-            if ((int)sdkVersion <= 28)
+            if (Build.VERSION.SdkInt <= BuildVersionCodes.P)
             {
                 var methodSetHasEmbeddedTab = this.ActionBar.Class.GetDeclaredMethod("setHasEmbeddedTabs", Java.Lang.Boolean.Type);
                 methodSetHasEmbeddedTab.Accessible = true;
@@ -752,12 +751,12 @@ namespace Ixvatec
 
         private void InitTabs()
         {
-            var _viewPager = base.FindViewById<ViewPager>(Resource.Id.pager);
-            _addOrderPagerAdapter = new IxvatecTabPagerAdapter(SupportFragmentManager);
+            var viewPager = base.FindViewById<ViewPager>(Resource.Id.pager);
+            _editOrderPagerAdapter = new IxvatecTabPagerAdapter(SupportFragmentManager);
 
             // Views on each tab exist only after its fragment view is inflated, which is why other
             // handlers check these fields for null.
-            _addOrderPagerAdapter.AddFragmentView((i, v, b) =>
+            _editOrderPagerAdapter.AddFragmentView((i, v, b) =>
             {
                 var view = i.Inflate(Resource.Layout.editorderclient, v, false);
 
@@ -789,22 +788,22 @@ namespace Ixvatec
                 }
 
                 #region შესაძლო საათების ნუსხა
-                var hours_ = new List<SpinnerItemModel>();
-                for (var i_ = 0; i_ < 24; i_++)
+                var hours = new List<SpinnerItemModel>();
+                for (var hour = 0; hour < 24; hour++)
                 {
-                    hours_.Add(new SpinnerItemModel() { ObjectId = i_, ObjectText = i_.ToString() });
+                    hours.Add(new SpinnerItemModel() { ObjectId = hour, ObjectText = hour.ToString() });
                 }
-                _hoursAdapter = new SpinnerAdapter(this, hours_);
+                _hoursAdapter = new SpinnerAdapter(this, hours);
                 _spinnerHour.Adapter = _hoursAdapter;
                 #endregion
 
                 #region შესაძლო წუთების ნუსხა
-                var min_ = new List<SpinnerItemModel>();
-                for (var i_ = 0; i_ < 60; i_++)
+                var minutes = new List<SpinnerItemModel>();
+                for (var minute = 0; minute < 60; minute++)
                 {
-                    min_.Add(new SpinnerItemModel() { ObjectId = i_, ObjectText = i_.ToString() });
+                    minutes.Add(new SpinnerItemModel() { ObjectId = minute, ObjectText = minute.ToString() });
                 }
-                _minutesAdapter = new SpinnerAdapter(this, min_);
+                _minutesAdapter = new SpinnerAdapter(this, minutes);
                 _spinnerMinute.Adapter = _minutesAdapter;
                 #endregion
                 // The delivery spinners share the same hour and minute adapters as the order time
@@ -822,7 +821,7 @@ namespace Ixvatec
                 return view;
             });
 
-            _addOrderPagerAdapter.AddFragmentView((i, v, b) =>
+            _editOrderPagerAdapter.AddFragmentView((i, v, b) =>
             {
                 var view = i.Inflate(Resource.Layout.editorderproduct, v, false);
 
@@ -847,14 +846,14 @@ namespace Ixvatec
                 return view;
             });
 
-            _viewPager.Adapter = _addOrderPagerAdapter;
+            viewPager.Adapter = _editOrderPagerAdapter;
 
             var pageListener = new ViewPageListenerForActionBar(ActionBar);
             pageListener.IndexChanged += HandleTabIndexChanged;
-            _viewPager.SetOnPageChangeListener(pageListener);
+            viewPager.SetOnPageChangeListener(pageListener);
 
-            ActionBar.AddTab(_viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.main_info), 0));
-            ActionBar.AddTab(_viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.selected_products), 1));
+            ActionBar.AddTab(viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.main_info), 0));
+            ActionBar.AddTab(viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.selected_products), 1));
 
             ActionBar.GetTabAt(0).SetCustomView(Resource.Layout.tab_layout);
             ActionBar.GetTabAt(1).SetCustomView(Resource.Layout.tab_layout);
@@ -862,7 +861,7 @@ namespace Ixvatec
             ActionBar.GetTabAt(0).CustomView.FindViewById<TextView>(Resource.Id.tabsText).SetText(Resource.String.main_info);
             ActionBar.GetTabAt(1).CustomView.FindViewById<TextView>(Resource.Id.tabsText).SetText(Resource.String.selected_products);
 
-            _viewPager.CurrentItem = 0;
+            viewPager.CurrentItem = 0;
         }
 
 
