@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Ixvatec.Activities;
 using Ixvatec.Core;
+using Ixvatec.Core.WBS;
 
 namespace Ixvatec
 {
@@ -29,8 +30,8 @@ namespace Ixvatec
         private bool _dataPopulationReasonIsWaybillUpload = false;
         /// <summary>
         /// Any edit sets this. While it is true, Back and Up ask before leaving. It goes back to
-        /// false only after the initial load, when HandleDataPopulated runs with
-        /// updateDataChangedFlag false.
+        /// false only on the reload after an upload, when HandleDataPopulated runs with
+        /// updateDataChangedFlag false; priceType_DataChanged clears it then too.
         /// </summary>
         private bool dataChanged = false;
         /// <summary>
@@ -41,9 +42,6 @@ namespace Ixvatec
         /// Guards the one-time filling of the product tab in HandleTabIndexChanged.
         /// </summary>
         private bool _productsDataPopulated = false;
-        /// <summary>
-        /// Set once priceType_ItemSelected has attached its change handler.
-        /// </summary>
 
         /// <summary>
         /// Request codes that OnActivityResult uses to tell results apart. The invoice form also
@@ -208,11 +206,11 @@ namespace Ixvatec
             {
                 var dialogBuilder = new AlertDialog.Builder(this);
                 dialogBuilder.SetMessage("მონაცემები შეიცვალა. ნამდვილად გსურთ ოპერაციიდან დამახსოვრების გარეშე გამოსვლა?");
-                dialogBuilder.SetNegativeButton("არა", delegate (object alert1, DialogClickEventArgs args1)
+                dialogBuilder.SetNegativeButton("არა", delegate (object senderAlert, DialogClickEventArgs args)
                 {
 
                 });
-                dialogBuilder.SetPositiveButton("დიახ", delegate (object alert1, DialogClickEventArgs args1)
+                dialogBuilder.SetPositiveButton("დიახ", delegate (object senderAlert, DialogClickEventArgs args)
                 {
                     this.Finish();
                 });
@@ -534,10 +532,9 @@ namespace Ixvatec
         private void CreateWaybillClick(object sender, EventArgs e)
         {
             // Service operations cannot have a waybill uploaded. Only goods do.
-            var isServiceOperation = ViewModel.IsServiceOp();
-            if (isServiceOperation)
+            if (ViewModel.IsServiceOp())
             {
-                var popup = new AlertDialog.Builder(this).
+                new AlertDialog.Builder(this).
                                 SetMessage("მომსახურებაზე ზედნადების ატვირთვა შეუძლებელია").SetNeutralButton("გასაგებია", (s, a) => { }).Show();
             }
             else
@@ -546,17 +543,16 @@ namespace Ixvatec
                 // The return document id is passed under the "invoice_id" key that the waybill
                 // form reads.
                 intent.PutExtra("invoice_id", _rmaId);
-                intent.PutExtra("waybill_type", 5);
+                intent.PutExtra("waybill_type", (int)WayBillType.RMA);
                 StartActivityForResult(intent, _waybillFormRequestCode);
             }
         }
 
         private void CreateInvoiceClick(object sender, EventArgs e)
         {
-            var isServiceOperation = ViewModel.IsServiceOp();
-            if (isServiceOperation)
+            if (ViewModel.IsServiceOp())
             {
-                var popup = new AlertDialog.Builder(this).
+                new AlertDialog.Builder(this).
                             SetMessage("მომსახურებაზე ინვოისის ატვირთვა შეუძლებელია").SetNeutralButton("გასაგებია", (s, a) => { }).Show();
             }
             else
@@ -570,7 +566,7 @@ namespace Ixvatec
         private void UpdatePricesDependingOnPriceType()
         {
             // Prices are looked up per product for the selected type.
-            var _productService = Injection.GetProductService();
+            var productService = Injection.GetProductService();
             // There is no adapter in single-price mode or before the types load. Prices are then
             // left as they are.
             if (_priceTypesAdapter == null)
@@ -582,7 +578,7 @@ namespace Ixvatec
                 UpdateSelectedProducts();
                 foreach (var item in ViewModel.SelectedProducts)
                 {
-                    var newPriceData = _productService.GetSalesPriceByTypeAndProduct(item.ProductId, saleTypeId);
+                    var newPriceData = productService.GetSalesPriceByTypeAndProduct(item.ProductId, saleTypeId);
                     if (newPriceData != null)
                     {
                         // Recovers the price before the price-type discount. For example, 90 at
@@ -592,12 +588,12 @@ namespace Ixvatec
                         // The base price is scaled by the unit measure, then the type discount,
                         // scaled the same, is taken off. With 100, measure 1 and 10%: 100 − 10 =
                         // 90; with measure 6: 600 − 60 = 540.
-                        var k = item.DefaultItemPrice * item.SelectedStockUnitMeasure - (item.DefaultItemPrice * newPriceData.DiscountPercent / 100 * item.SelectedStockUnitMeasure);
+                        var priceBeforeClientDiscount = item.DefaultItemPrice * item.SelectedStockUnitMeasure - (item.DefaultItemPrice * newPriceData.DiscountPercent / 100 * item.SelectedStockUnitMeasure);
                         // The client discount applies on top. At 5%: 90 − 4.5 = 85.5, rounded to
                         // PriceRoundGrade. The line total is then rounded to AmountRoundGrade.
-                        item.ItemPrice = Math.Round(k - (k * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
-                        var itemPrice = item.ItemPrice * item.SelectedQuantity;
-                        item.TotalPrice = Math.Round(itemPrice, ConfigValues.AmountRoundGrade);
+                        item.ItemPrice = Math.Round(priceBeforeClientDiscount - (priceBeforeClientDiscount * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
+                        var totalPrice = item.ItemPrice * item.SelectedQuantity;
+                        item.TotalPrice = Math.Round(totalPrice, ConfigValues.AmountRoundGrade);
                     }
                 }
 
@@ -627,10 +623,10 @@ namespace Ixvatec
                     }
                     // For example, base 20, measure 2 and client discount 10% give 40 − 4 = 36 per
                     // item.
-                    var k = item.ItemPriceWithoutClientDiscount * item.SelectedStockUnitMeasure;
-                    item.ItemPrice = Math.Round(k - (k * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
-                    var itemPrice = item.ItemPrice * item.SelectedQuantity;
-                    item.TotalPrice = Math.Round(itemPrice, ConfigValues.AmountRoundGrade);
+                    var priceBeforeClientDiscount = item.ItemPriceWithoutClientDiscount * item.SelectedStockUnitMeasure;
+                    item.ItemPrice = Math.Round(priceBeforeClientDiscount - (priceBeforeClientDiscount * (decimal)ViewModel.Client.DiscountPercent / 100), ConfigValues.PriceRoundGrade);
+                    var totalPrice = item.ItemPrice * item.SelectedQuantity;
+                    item.TotalPrice = Math.Round(totalPrice, ConfigValues.AmountRoundGrade);
                 }
 
                 if (_selectedProductListAdapter != null)
@@ -750,7 +746,7 @@ namespace Ixvatec
 
         private void InitTabs()
         {
-            ViewPager _viewPager = FindViewById<ViewPager>(Resource.Id.pager);
+            ViewPager viewPager = FindViewById<ViewPager>(Resource.Id.pager);
             _editRMAPagerAdapter = new IxvatecTabPagerAdapter(this.SupportFragmentManager);
 
             // Fragment views are inflated lazily. The fields they assign stay null until each page
@@ -832,20 +828,20 @@ namespace Ixvatec
                 return view;
             });
 
-            _viewPager.Adapter = _editRMAPagerAdapter;
+            viewPager.Adapter = _editRMAPagerAdapter;
             // The listener keeps the action bar tabs in step with the pager and reports the index
             // to HandleTabIndexChanged.
             var listener = new ViewPageListenerForActionBar(ActionBar);
             listener.IndexChanged += HandleTabIndexChanged;
-            _viewPager.SetOnPageChangeListener(listener);
+            viewPager.SetOnPageChangeListener(listener);
 
-            ActionBar.AddTab(_viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.rs_parameters), 0));
-            ActionBar.AddTab(_viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.rs_product_list), 1));
+            ActionBar.AddTab(viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.rs_parameters), 0));
+            ActionBar.AddTab(viewPager.GetViewPageTab(ActionBar, GetString(Resource.String.rs_product_list), 1));
             ActionBar.GetTabAt(0).SetCustomView(Resource.Layout.action_bar_custom_tab_cont);
             ActionBar.GetTabAt(1).SetCustomView(Resource.Layout.action_bar_custom_tab_cont);
             ActionBar.GetTabAt(0).CustomView.FindViewById<TextView>(Resource.Id.tabtitle).SetText(Resource.String.rs_parameters);
             ActionBar.GetTabAt(1).CustomView.FindViewById<TextView>(Resource.Id.tabtitle).SetText(Resource.String.rs_product_list);
-            _viewPager.CurrentItem = 0;
+            viewPager.CurrentItem = 0;
         }
     }
 }
