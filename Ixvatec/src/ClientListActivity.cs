@@ -193,7 +193,7 @@ namespace Ixvatec
             void ClientItemLongClick(object sender, AdapterView.ItemLongClickEventArgs e)
             {
 
-            ClientListItemModel customerInfo = (ClientListItemModel)_adapter[e.Position];
+            ClientListItemModel customerInfo = _adapter[e.Position];
             if (customerInfo != null)
             {
               if (!customerInfo.CanDelete)
@@ -213,10 +213,10 @@ namespace Ixvatec
                         switch (de.Which)
                         {
                             case 0:
-                                var d_alert = new AlertDialog.Builder(this);
-                                d_alert.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
-                                d_alert.SetNegativeButton("არა", delegate { });
-                                d_alert.SetPositiveButton("დიახ", delegate
+                                var deleteAlert = new AlertDialog.Builder(this);
+                                deleteAlert.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
+                                deleteAlert.SetNegativeButton("არა", delegate { });
+                                deleteAlert.SetPositiveButton("დიახ", delegate
                                 {
                                     // This dialog is dismissed in HandleItemDeleted once the view
                                     // model reports the delete.
@@ -224,7 +224,7 @@ namespace Ixvatec
                                     _viewModel.DeleteItem(e.Position, customerInfo.ClientId);
 
                                 });
-                                d_alert.Show();
+                                deleteAlert.Show();
                                 break;
                         }
                     });
@@ -311,7 +311,6 @@ namespace Ixvatec
             {
             _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawer_layout2);
 
-            _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawer_layout2);
             _mDrawerToggle = new ActionBarDrawerToggle (
                 this,                           /* host Activity */
                 _mDrawerLayout,                  /* DrawerLayout object */
@@ -518,12 +517,12 @@ namespace Ixvatec
         /// to the new row. The selector instead gets the identification number through SetResult,
         /// which only reaches a caller that started this screen for a result.
         /// </summary>
-        private void DataSaved(object sender, int e)
+        private void DataSaved(object sender, int savedClientId)
         {
             RunOnUiThread(() =>
             {
                 _progressDialog.Dismiss();
-                    if (e < 0)
+                    if (savedClientId < 0)
                     {
                         ShowValidationErrorMessage("ოპერაციის შენახვისას დაფიქსირდა შეცდომა, გთხოვთ სცადოთ ხელახლა.");
                     }
@@ -531,7 +530,7 @@ namespace Ixvatec
                     {
                         var intent = new Intent(BaseContext, typeof(ClientListActivity));
                         intent.AddFlags(ActivityFlags.ClearTop);
-                        intent.PutExtra("id", e);
+                        intent.PutExtra("id", savedClientId);
                         StartActivity(intent);
                         Finish();
                     }
