@@ -36,7 +36,7 @@ namespace Ixvatec
             _selectedItemId = Intent.GetIntExtra("id", 0);
 
 
-            //ADD CUSTOM CAMERA ON ACTION BAR
+            //ADD CUSTOM ACTION BAR
 
             this.ActionBar.NavigationMode = ActionBarNavigationMode.Standard;
             this.ActionBar.SetDisplayShowCustomEnabled(true);
@@ -78,7 +78,7 @@ namespace Ixvatec
             // The add button lives in the custom action bar view, so it is looked up there and not
             // in the content layout.
             _addInvoice = ((Button)ActionBar.CustomView.FindViewById(Resource.Id.ib_camera));
-            _addInvoice.Click += AddInvoiceLick;
+            _addInvoice.Click += AddInvoiceClick;
 
             _viewModel = new InvoiceListViewModel(Injection.GetInvoiceService());
             // The filter starts at today only, which matches the date texts set in DrawerSetup.
@@ -174,17 +174,16 @@ namespace Ixvatec
                 // confirmation first, and 1 only closes the dialog.
                 alert.SetItems(new string[] { "წაშლა", "გაუქმება" }, (s, de) =>
                 {
-                    int which = de.Which;
-                    switch (which)
+                    switch (de.Which)
                     {
                         case 0:
                             AlertDialog.Builder deleteAlert = new AlertDialog.Builder(this);
                             deleteAlert.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
-                            deleteAlert.SetNegativeButton("არა", (alert1, args1) =>
+                            deleteAlert.SetNegativeButton("არა", (senderAlert, args) =>
                             {
                                 // Nothing
                             });
-                            deleteAlert.SetPositiveButton("დიახ", (alert1, args1) =>
+                            deleteAlert.SetPositiveButton("დიახ", (senderAlert, args) =>
                             {
                                 _progressBar.Visibility = ViewStates.Visible;
                                 // The progress bar is hidden again in HandleItemDeleted once the
@@ -208,16 +207,16 @@ namespace Ixvatec
             var item = _adapter[e.Position];
             if (item != null)
             {
-                var invoice = new Intent(this.BaseContext, typeof(EditInvoiceActivity));
-                invoice.PutExtra("invoice_id", item.InvoiceId);
-                StartActivity(invoice);
+                var intent = new Intent(this.BaseContext, typeof(EditInvoiceActivity));
+                intent.PutExtra("invoice_id", item.InvoiceId);
+                StartActivity(intent);
             }
         }
 
-        void AddInvoiceLick(object sender, EventArgs e)
+        void AddInvoiceClick(object sender, EventArgs e)
         {
-            var invoice = new Intent(this.BaseContext, typeof (AddInvoiceActivity));
-            StartActivity(invoice);
+            var intent = new Intent(this.BaseContext, typeof (AddInvoiceActivity));
+            StartActivity(intent);
         }
 
         void HandleDataPopulated(object sender, EventArgs e)
@@ -244,9 +243,8 @@ namespace Ixvatec
                 }
                 _progressBar.Visibility = ViewStates.Gone;
                 // Count and total are taken over the whole loaded list, not over search matches.
-                var TotalCost = _viewModel.Model.Sum(x => x.SumAmount);
                 txtInvoiceCount.Text = String.Format("მიწოდების ოპერაციების რაოდენობა: {0}", _viewModel.Model.Count); 
-                txtTotalInvoiceCost.Text = String.Format("ჯამური თანხა: {0} ლარი", TotalCost); 
+                txtTotalInvoiceCost.Text = String.Format("ჯამური თანხა: {0} ლარი", _viewModel.Model.Sum(x => x.SumAmount)); 
             });
         }
 
@@ -268,7 +266,6 @@ namespace Ixvatec
         private void DrawerSetup()
         {
             _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
-            _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawer_layout);
             // The toggle is registered as the drawer listener so it follows open and close state.
             _mDrawerToggle = new ActionBarDrawerToggle(this, _mDrawerLayout, Resource.Drawable.ic_drawer, Resource.String.drawer_open, Resource.String.app_name);
             _mDrawerLayout.SetDrawerListener(_mDrawerToggle);
@@ -284,7 +281,7 @@ namespace Ixvatec
             _btnSearch = FindViewById<Button>(Resource.Id.btnSearch);
             _btnClear = FindViewById<Button>(Resource.Id.btnClear);
 
-            var now = DateTime.Today;
+            var today = DateTime.Today;
 
             // The dd/MM/yyyy format here must match the format the date handlers write back.
             _txtStartDate.Text = DateTime.Today.ToString("dd/MM/yyyy");
@@ -298,13 +295,13 @@ namespace Ixvatec
             {
                 // DatePickerDialog takes a zero-based month, hence Month - 1. After Clear has
                 // nulled the filter date, the picker opens on today instead.
-                DatePickerDialog dateDiag = new DatePickerDialog(this, OnSetStartDate, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : now).Year, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : now).Month - 1, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : now).Day);
+                DatePickerDialog dateDiag = new DatePickerDialog(this, OnSetStartDate, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : today).Year, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : today).Month - 1, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : today).Day);
                 dateDiag.Show();
             };
 
             _btnEndDate.Click += (o, e) =>
             {
-                DatePickerDialog dateDiag = new DatePickerDialog(this, OnSetEndDate, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : now).Year, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : now).Month - 1, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : now).Day);
+                DatePickerDialog dateDiag = new DatePickerDialog(this, OnSetEndDate, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : today).Year, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : today).Month - 1, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : today).Day);
                 dateDiag.Show();
             };
 
@@ -351,10 +348,9 @@ namespace Ixvatec
         }
         public void OnSetStartDate(object sender, DatePickerDialog.DateSetEventArgs e)
         {
-            DateTime date = e.Date;
             // The start date is not checked against an existing end date, so the range can become
             // inverted here.
-            _viewModel.FilterModel.StartDate = date;
+            _viewModel.FilterModel.StartDate = e.Date;
             _txtStartDate.Text = _viewModel.FilterModel.StartDate.Value.ToString("dd/MM/yyyy");
         }
         public void OnSetEndDate(object sender, DatePickerDialog.DateSetEventArgs e)
@@ -528,15 +524,15 @@ namespace Ixvatec
             // Search returned for scrolling.
             if (!string.IsNullOrWhiteSpace (this.LastSearch)&&this.SearchPositions.Count!=0)
             {
-                int p=0;
+                int matchPosition=0;
                 if (this.SameSearchClick < this.SearchPositions.Count)
                 {
-                    p = this.SearchPositions[this.SameSearchClick];
+                    matchPosition = this.SearchPositions[this.SameSearchClick];
                 }
                 else{
-                    p = this.SearchPositions[(this.SameSearchClick % this.SearchPositions.Count)];
+                    matchPosition = this.SearchPositions[(this.SameSearchClick % this.SearchPositions.Count)];
                  }
-                if(p==position)
+                if(matchPosition==position)
                 {
                     view.SetBackgroundColor(Color.Yellow);
                 }
