@@ -59,8 +59,8 @@ namespace Ixvatec
 
             // The filter button toggles the right-hand (End) drawer; it does nothing while the
             // drawer indicator is disabled.
-            var drawerHeaderButton = this.ActionBar.CustomView.FindViewById<Button>(Resource.Id.btnFilter);
-            drawerHeaderButton.Click += (o, e) =>
+            var filterButton = this.ActionBar.CustomView.FindViewById<Button>(Resource.Id.btnFilter);
+            filterButton.Click += (o, e) =>
            {
                if (_mDrawerToggle.DrawerIndicatorEnabled)
                {
@@ -192,11 +192,11 @@ namespace Ixvatec
 
                             builder.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
 
-                            builder.SetNegativeButton("არა", delegate (object alert1, DialogClickEventArgs args1)
+                            builder.SetNegativeButton("არა", delegate (object senderAlert, DialogClickEventArgs args)
                             {
                             });
 
-                            builder.SetPositiveButton("დიახ", delegate (object alert1, DialogClickEventArgs args1)
+                            builder.SetPositiveButton("დიახ", delegate (object senderAlert, DialogClickEventArgs args)
                             {
                                 // Hidden again by HandleItemDeleted once the view model reports
                                 // the removal.
@@ -267,7 +267,6 @@ namespace Ixvatec
         private void DrawerSetup()
         {
             _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.mDrawerLayout);
-            _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.mDrawerLayout);
 
 
             // The toggle only supplies DrawerIndicatorEnabled and drawer events; no SyncState call
@@ -283,7 +282,7 @@ namespace Ixvatec
             _btnEndDate = FindViewById<ImageButton>(Resource.Id.btnEndDate);
             _btnSearch = FindViewById<Button>(Resource.Id.btnSearch);
             _btnClear = FindViewById<Button>(Resource.Id.btnClear);
-            var now = DateTime.Today;
+            var today = DateTime.Today;
             _txtStartDate.Text = DateTime.Today.ToString("dd/MM/yyyy");
             _txtEndDate.Text = DateTime.Today.ToString("dd/MM/yyyy");
 
@@ -294,12 +293,12 @@ namespace Ixvatec
             {
                 // DatePickerDialog months are zero-based, so March (Month 3) is passed as 2; a
                 // cleared date falls back to today.
-                var dlg = new DatePickerDialog(this, OnSetStartDate, (_viewModel.FilterModel.StartDate ?? now).Year, (_viewModel.FilterModel.StartDate ?? now).Month - 1, (_viewModel.FilterModel.StartDate ?? now).Day);
+                var dlg = new DatePickerDialog(this, OnSetStartDate, (_viewModel.FilterModel.StartDate ?? today).Year, (_viewModel.FilterModel.StartDate ?? today).Month - 1, (_viewModel.FilterModel.StartDate ?? today).Day);
                 dlg.Show();
             };
             _btnEndDate.Click += (o, e) =>
             {
-                var dlg = new DatePickerDialog(this, OnSetEndDate, (_viewModel.FilterModel.EndDate ?? now).Year, (_viewModel.FilterModel.EndDate ?? now).Month - 1, (_viewModel.FilterModel.EndDate ?? now).Day);
+                var dlg = new DatePickerDialog(this, OnSetEndDate, (_viewModel.FilterModel.EndDate ?? today).Year, (_viewModel.FilterModel.EndDate ?? today).Month - 1, (_viewModel.FilterModel.EndDate ?? today).Day);
                 dlg.Show();
 
 
@@ -355,8 +354,7 @@ namespace Ixvatec
         /// </summary>
         public void OnSetStartDate(object sender, DatePickerDialog.DateSetEventArgs e)
         {
-            var date = e.Date;
-            _viewModel.FilterModel.StartDate = date;
+            _viewModel.FilterModel.StartDate = e.Date;
             _txtStartDate.Text = _viewModel.FilterModel.StartDate.Value.ToString("dd/MM/yyyy");
         }
         /// <summary>
