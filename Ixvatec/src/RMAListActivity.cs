@@ -45,8 +45,8 @@ namespace Ixvatec
 
             ActionBar.SetTitle(Resource.String.RMA);
 
-            Button settingsButton = ActionBar.CustomView.FindViewById<Button>(Resource.Id.Ml_RMASettings);
-            settingsButton.Click += (o, e) =>
+            Button filterButton = ActionBar.CustomView.FindViewById<Button>(Resource.Id.Ml_RMASettings);
+            filterButton.Click += (o, e) =>
             {
                 if (_mDrawerToggle.DrawerIndicatorEnabled)
                 {
@@ -162,10 +162,10 @@ namespace Ixvatec
                     switch (de.Which)
                     {
                         case 0:
-                            var builder1 = new AlertDialog.Builder(this);
-                            builder1.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
-                            builder1.SetNegativeButton("არა", (alert1, args1) => { });
-                            builder1.SetPositiveButton("დიახ", (alert1, args1) =>
+                            var deleteBuilder = new AlertDialog.Builder(this);
+                            deleteBuilder.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
+                            deleteBuilder.SetNegativeButton("არა", (senderAlert, args) => { });
+                            deleteBuilder.SetPositiveButton("დიახ", (senderAlert, args) =>
                             {
                                 _progressDialog = ProgressDialog.Show(this, null, "Loading..", false, false);
 
@@ -173,7 +173,7 @@ namespace Ixvatec
                                 // removes that same index.
                                 _viewModel.DeleteItem(e.Position, data.RMAId);
                             });
-                            builder1.Show();
+                            deleteBuilder.Show();
                             break;
                         case 1:
                             break;
@@ -181,8 +181,7 @@ namespace Ixvatec
                 });
 
                 // Get the AlertDialog from create() 
-                var dialog = builder.Create();
-                dialog.Show();
+                builder.Create().Show();
             }
         }
 
@@ -254,7 +253,6 @@ namespace Ixvatec
         private void DrawerSetup()
         {
             _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawerLayout);
-            _mDrawerLayout = FindViewById<DrawerLayout>(Resource.Id.drawerLayout);
 
             // The drawer toggle ties the drawer to the action bar; the buttons below open and
             // close only when its indicator is enabled.
@@ -278,7 +276,7 @@ namespace Ixvatec
             _btnClear = FindViewById<Button>(Resource.Id.RMAFilterActionClear);
 
             // Fallback date for the pickers while a filter date is null, such as after Clear.
-            DateTime now = DateTime.Today;
+            DateTime today = DateTime.Today;
 
             _txtStartDate.Text = DateTime.Today.ToString("dd/MM/yyyy");
             _txtEndDate.Text = DateTime.Today.ToString("dd/MM/yyyy");
@@ -294,14 +292,14 @@ namespace Ixvatec
             _btnStartDate.Click += (o, e) =>
             {
                 // DatePickerDialog takes a zero-based month, hence Month - 1.
-                DatePickerDialog frag = new DatePickerDialog(this, OnSetStartDate, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : now).Year, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : now).Month - 1, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : now).Day);
-                frag.Show();
+                DatePickerDialog dateDialog = new DatePickerDialog(this, OnSetStartDate, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : today).Year, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : today).Month - 1, (_viewModel.FilterModel.StartDate.HasValue ? _viewModel.FilterModel.StartDate.Value : today).Day);
+                dateDialog.Show();
             };
 
             _btnEndDate.Click += (o, e) =>
             {
-                DatePickerDialog frag = new DatePickerDialog(this, OnSetEndDate, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : now).Year, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : now).Month - 1, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : now).Day);
-                frag.Show();
+                DatePickerDialog dateDialog = new DatePickerDialog(this, OnSetEndDate, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : today).Year, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : today).Month - 1, (_viewModel.FilterModel.EndDate.HasValue ? _viewModel.FilterModel.EndDate.Value : today).Day);
+                dateDialog.Show();
             };
 
             _btnSearch.Click += (o, e) =>
@@ -367,8 +365,7 @@ namespace Ixvatec
 
         public void OnSetStartDate(object sender, DatePickerDialog.DateSetEventArgs e)
         {
-            DateTime date = e.Date;
-            _viewModel.FilterModel.StartDate = date;
+            _viewModel.FilterModel.StartDate = e.Date;
 
             _txtStartDate.Text = _viewModel.FilterModel.StartDate.Value.ToString("dd/MM/yyyy");
         }
