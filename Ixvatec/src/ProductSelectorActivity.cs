@@ -52,7 +52,7 @@ namespace Ixvatec
             {
                 new QuantityCalculatorFragment(_adapter[e.Position], _adapter, null, _listView)
                 {
-                    _checkQuantity = _checkQuantity,
+                    CheckQuantity = _checkQuantity,
                     CanChangePriceType = _canChangePriceType,
                     PriceTypeId = _priceTypeId
                 }.Show(FragmentManager, "quantity_calculator");

@@ -26,13 +26,13 @@ namespace Ixvatec
         private SpinnerAdapter _unitTypeAdapter;
         private Spinner spinnerUnitType;
         private ProductListAdapter _productlistAdapter;
-        private SelectedProductListAdapter _productlistAdapter2;
+        private SelectedProductListAdapter _selectedProductListAdapter;
         private ListView _callerListView;
         private ProductListItemPriceDetailModel _priceDetailModel;
         private Spinner _spinnerPriceType;
         private SpinnerAdapter _priceTypeAdapter;
         private List<SalesPriceTypeWithProductModel> _priceTypes;
-        public bool _checkQuantity { get; set; }
+        public bool CheckQuantity { get; set; }
         public bool CanChangePriceType;
         private bool AllowDisbalance { get; set; }
         private bool _setSingleCommodityPriceMode;
@@ -44,7 +44,7 @@ namespace Ixvatec
 
         public event EventHandler Closed;
 
-        public QuantityCalculatorFragment(ProductListItemModel model, ProductListAdapter productlistAdapter, SelectedProductListAdapter productlistAdapter2, ListView callerListView, Activity context = null, int elementIndex = -1)
+        public QuantityCalculatorFragment(ProductListItemModel model, ProductListAdapter productlistAdapter, SelectedProductListAdapter selectedProductListAdapter, ListView callerListView, Activity context = null, int elementIndex = -1)
         {
             // The keypad, the +1/-1 buttons and every parse use this format, so quantities always
             // use "." as the decimal separator regardless of device culture.
@@ -54,7 +54,7 @@ namespace Ixvatec
             _elementIndex = elementIndex;
             _model = model;
             _productlistAdapter = productlistAdapter;
-            _productlistAdapter2 = productlistAdapter2;
+            _selectedProductListAdapter = selectedProductListAdapter;
             _context = context;
             _callerListView = callerListView;
             // The caller list stays disabled while the dialog is open; SaveProduct and OnPause
@@ -70,7 +70,6 @@ namespace Ixvatec
             {
                 var priceTypePosition = _spinnerPriceType.SelectedItemPosition != -1 ? _spinnerPriceType.SelectedItemPosition : 0;
                 priceTypeId = _priceTypeAdapter[priceTypePosition].ObjectId;
-                var selectedPriceType = _priceTypes.FirstOrDefault(x => x.SalesPriceTypeId == priceTypeId);
             }
             else priceTypeId = PriceTypeId.GetValueOrDefault();
 
@@ -78,9 +77,9 @@ namespace Ixvatec
             {
                 // Once a quantity has been saved, the product's priority price type wins over the
                 // spinner selection, so reopening the dialog keeps the earlier choice.
-                var selectedPriceType = _model.SelectedQuantity > 0 ? _model.PrioritySalesPriceTypeId : priceTypeId;
-                var selectedPriceTypeData = _priceTypes.FirstOrDefault(x => x.SalesPriceTypeId == selectedPriceType);
-                UpdateDataByPriceType(selectedPriceTypeData);
+                var selectedPriceTypeId = _model.SelectedQuantity > 0 ? _model.PrioritySalesPriceTypeId : priceTypeId;
+                var selectedPriceType = _priceTypes.FirstOrDefault(x => x.SalesPriceTypeId == selectedPriceTypeId);
+                UpdateDataByPriceType(selectedPriceType);
             }
         }
         private void UpdateDataByPriceType(SalesPriceTypeWithProductModel priceType, bool setSalesPriceType = false)
@@ -145,8 +144,7 @@ namespace Ixvatec
                 // type; otherwise the model's saved type is tried.
                 if (PriceTypeId.HasValue && _priceTypes.FirstOrDefault(x => x.SalesPriceTypeId == PriceTypeId) != null)
                 {
-                    var selected = _priceTypes.IndexOf(_priceTypes.FirstOrDefault(x => x.SalesPriceTypeId == PriceTypeId));
-                    _spinnerPriceType.SetSelection(selected);
+                    _spinnerPriceType.SetSelection(_priceTypes.IndexOf(_priceTypes.FirstOrDefault(x => x.SalesPriceTypeId == PriceTypeId)));
                 }
                 else if (_model .SalesPriceTypeId.HasValue && _model.SalesPriceTypeId.Value > 0)
                 {
@@ -163,8 +161,8 @@ namespace Ixvatec
             spinnerUnitType = view.FindViewById<Spinner>(Resource.Id.unitType);
 
             _priceDetailModel = Injection.GetProductService().GetPriceDetails(_model);
-            var prices = _priceDetailModel.StockUnits.Select(x => new SpinnerItemModel() { ObjectId = x.StockUnitsID, ObjectText = x.Name }).ToList();
-            _unitTypeAdapter = new SpinnerAdapter(Activity, prices);
+            var units = _priceDetailModel.StockUnits.Select(x => new SpinnerItemModel() { ObjectId = x.StockUnitsID, ObjectText = x.Name }).ToList();
+            _unitTypeAdapter = new SpinnerAdapter(Activity, units);
             spinnerUnitType.Adapter = _unitTypeAdapter;
 
             spinnerUnitType.ItemSelected += (sender, e) =>
@@ -183,7 +181,7 @@ namespace Ixvatec
                 }
                 // Without the stock check, the quantity already selected is added back to the
                 // available amount so the header shows the full amount the user may pick.
-                view.FindViewById<TextView>(Resource.Id.quantityHeader).Text = String.Format("{0:0.####}", (_model.AvailableQuantity + (_checkQuantity ? 0 : _model.SelectedQuantity)));
+                view.FindViewById<TextView>(Resource.Id.quantityHeader).Text = String.Format("{0:0.####}", (_model.AvailableQuantity + (CheckQuantity ? 0 : _model.SelectedQuantity)));
                 view.FindViewById<TextView>(Resource.Id.unit).Text = unit?.Name;
                 text_TextChanged(this, null);
                 QuantityIsAvailable();
@@ -194,9 +192,9 @@ namespace Ixvatec
             };
             // Selection falls back from the selected unit to the product's stock unit, then to id
             // 1; if none of these is in the list IndexOf returns -1.
-            spinnerUnitType.SetSelection(prices.IndexOf(prices.FirstOrDefault(x => x.ObjectId == ((_model.SelectedUnitsID != null) ? _model.SelectedUnitsID : ((_model.StockUnitsID != null) ? _model.StockUnitsID.GetValueOrDefault() : 1)))));
+            spinnerUnitType.SetSelection(units.IndexOf(units.FirstOrDefault(x => x.ObjectId == ((_model.SelectedUnitsID != null) ? _model.SelectedUnitsID : ((_model.StockUnitsID != null) ? _model.StockUnitsID.GetValueOrDefault() : 1)))));
 
-            view.FindViewById<TextView>(Resource.Id.quantityHeader).Text = String.Format("{0:0.####}", (_model.AvailableQuantity + (_checkQuantity ? 0 : _model.SelectedQuantity)));
+            view.FindViewById<TextView>(Resource.Id.quantityHeader).Text = String.Format("{0:0.####}", (_model.AvailableQuantity + (CheckQuantity ? 0 : _model.SelectedQuantity)));
             // This comparison uses the activity title, so changing that title changes whether the
             // unit and price sections are shown.
             if (_context != null && _context.Title == "Store Check")
@@ -292,18 +290,18 @@ namespace Ixvatec
                 Decimal.TryParse(text.Text, NumberStyles.Any, _numberFormatInfo, out selectedQuantity);
                 _model.SelectedQuantity = selectedQuantity;
 
-                if (_productlistAdapter != null) _productlistAdapter.NotifyDataSetChanged(_model.ProductId, selectedQuantity, _checkQuantity);
-                if (_productlistAdapter2 != null)
+                if (_productlistAdapter != null) _productlistAdapter.NotifyDataSetChanged(_model.ProductId, selectedQuantity, CheckQuantity);
+                if (_selectedProductListAdapter != null)
                 {
                     // An index of -1 means the product is located by id; otherwise the row at that
                     // position is updated.
                     if (_elementIndex == -1)
                     {
-                        _productlistAdapter2.NotifyDataSetChanged(_model.ProductId, selectedQuantity, _checkQuantity);
+                        _selectedProductListAdapter.NotifyDataSetChanged(_model.ProductId, selectedQuantity, CheckQuantity);
                     }
                     else
                     {
-                        _productlistAdapter2.NotifyDataSetChangedByPosition(_elementIndex, selectedQuantity, _checkQuantity);
+                        _selectedProductListAdapter.NotifyDataSetChangedByPosition(_elementIndex, selectedQuantity, CheckQuantity);
                     }
                 }
                 // Closed is raised here and again in OnDestroy, so subscribers can see it twice
@@ -327,13 +325,13 @@ namespace Ixvatec
             // The tag carries FieldName so each spinner item keeps its price column name.
             _priceTypeAdapter = new SpinnerAdapter(this.Activity, types?.Select(x => new SpinnerItemModel() { ObjectId = x.SalesPriceTypeId, ObjectText = x.Name, ObjectTag = x.FieldName })?.ToList());
             _spinnerPriceType.Adapter = _priceTypeAdapter;
-            var selectedPriceTypeId = types.FirstOrDefault(x => x.SalesPriceTypeId == _model.PrioritySalesPriceTypeId);
-            if (selectedPriceTypeId != null)
+            var selectedPriceType = types.FirstOrDefault(x => x.SalesPriceTypeId == _model.PrioritySalesPriceTypeId);
+            if (selectedPriceType != null)
             {
                 // The delay lets the spinner settle after the adapter is set before choosing the
                 // item; the method is async void, so callers continue before this runs.
                 await Task.Delay(400);
-                _spinnerPriceType.SetSelection(types.IndexOf(selectedPriceTypeId));
+                _spinnerPriceType.SetSelection(types.IndexOf(selectedPriceType));
                 UpdateDataByPriceType();
             }
 
@@ -465,7 +463,7 @@ namespace Ixvatec
         {
             // The stock check applies only when disbalance is not allowed, the check is requested
             // and the product is not a service.
-            if ((!AllowDisbalance && _checkQuantity) && _model.Service != true)
+            if ((!AllowDisbalance && CheckQuantity) && _model.Service != true)
             {
                 // With a context supplied the check always passes; it applies only when no
                 // activity was passed in.
