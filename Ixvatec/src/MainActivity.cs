@@ -299,7 +299,7 @@ namespace Ixvatec
                     AndroidNet.Uri uri = data.Data;
 
                     //start progress bar
-                    fragment._progressBar.Visibility = ViewStates.Visible;
+                    fragment.ProgressBar.Visibility = ViewStates.Visible;
 
                     var now = DateTime.Now;
                     // The timestamp keeps each import under its own name, so a later import does

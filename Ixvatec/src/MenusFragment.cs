@@ -49,7 +49,7 @@ namespace Ixvatec
 
         public ExportViewModel ExportViewModel { get; set; }
         public ImportViewModel ImportViewModel { get; set; }
-        public ProgressBar _progressBar { get; set; }
+        public ProgressBar ProgressBar { get; set; }
         private MenuViewModel ViewModel;
         private bool? _dataButtonsEnabled;
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -57,8 +57,8 @@ namespace Ixvatec
             _importExportService = Injection.GetImportExportService();
             var view = inflater.Inflate(Resource.Layout.menu, container, false);
 
-            _progressBar = view.FindViewById<ProgressBar>(Resource.Id.progressBar);
-            _progressBar.Visibility = ViewStates.Invisible;
+            ProgressBar = view.FindViewById<ProgressBar>(Resource.Id.progressBar);
+            ProgressBar.Visibility = ViewStates.Invisible;
             // The view models are created on every view creation, and their completion events are
             // routed to this fragment's handlers.
             ExportViewModel = new ExportViewModel(_importExportService);
@@ -90,7 +90,7 @@ namespace Ixvatec
 
             // The data buttons start in the state that matches whether data has already been
             // imported.
-            CheckInvoices();
+            UpdateDataButtons();
             TextView txtVersion = view.FindViewById<TextView>(Resource.Id.version);
             ShowVersion(txtVersion);
 
@@ -103,7 +103,7 @@ namespace Ixvatec
         public override void OnResume()
         {
             base.OnResume();
-            CheckInvoices();
+            UpdateDataButtons();
         }
 
 
@@ -113,7 +113,7 @@ namespace Ixvatec
             // touched through RunOnUiThread.
             Activity.RunOnUiThread(() =>
             {
-                _progressBar.Visibility = ViewStates.Gone;
+                ProgressBar.Visibility = ViewStates.Gone;
             });
             if (e.Exported)
             {
@@ -168,13 +168,13 @@ namespace Ixvatec
         {
             Activity.RunOnUiThread(() =>
             {
-                _progressBar.Visibility = ViewStates.Gone;
+                ProgressBar.Visibility = ViewStates.Gone;
             });
             if (e.Imported)
             {
                 // A successful import re-evaluates which menu buttons are enabled, because they
                 // depend on imported data existing.
-                CheckInvoices();
+                UpdateDataButtons();
             }
             else
             {
@@ -207,7 +207,7 @@ namespace Ixvatec
                             {
                                 Activity.RunOnUiThread(() =>
                                 {
-                                    _progressBar.Visibility = ViewStates.Visible;
+                                    ProgressBar.Visibility = ViewStates.Visible;
                                 });
                                 // The second confirmation accepted, so the import is re-run with
                                 // the flag set to true, which the first attempt did not pass.
@@ -222,7 +222,7 @@ namespace Ixvatec
                         {
                             Activity.RunOnUiThread(() =>
                             {
-                                _progressBar.Visibility = ViewStates.Visible;
+                                ProgressBar.Visibility = ViewStates.Visible;
                             });
                             // With no second question, one confirmation is enough to re-run the
                             // import with the flag set to true.
@@ -268,7 +268,7 @@ namespace Ixvatec
                 }
                 else
                 {
-                    _progressBar.Visibility = ViewStates.Visible;
+                    ProgressBar.Visibility = ViewStates.Visible;
 
                     DateTime now = DateTime.Now;
                     // The file name carries the distributor id and the local time to the second.
@@ -296,8 +296,7 @@ namespace Ixvatec
         {
             // Import is refused while local data is still waiting to be exported, so an import
             // cannot replace records that have not been sent yet.
-            var dataExists = _importExportService.DataExistsForExport();
-            if (dataExists)
+            if (_importExportService.DataExistsForExport())
             {
                 AlertDialog.Builder errorAlert = new AlertDialog.Builder(Activity);
                 errorAlert.SetTitle("შეცდომა");
@@ -333,9 +332,9 @@ namespace Ixvatec
                 {
                     try
                     {
-                        Intent intent2 = new Intent(Activity.BaseContext, typeof(XMLActivity));
-                        intent2.PutExtra("importDrive", true);
-                        StartActivity(intent2);
+                        Intent intent = new Intent(Activity.BaseContext, typeof(XMLActivity));
+                        intent.PutExtra("importDrive", true);
+                        StartActivity(intent);
                     }
                     catch (Exception exv)
                     {
@@ -351,8 +350,8 @@ namespace Ixvatec
                 }
                 else
                 {
-                    Intent intent3 = new Intent(Activity.BaseContext, typeof(XMLActivity));
-                    StartActivity(intent3);
+                    Intent intent = new Intent(Activity.BaseContext, typeof(XMLActivity));
+                    StartActivity(intent);
                 }
 
             }
@@ -408,7 +407,7 @@ namespace Ixvatec
         /// The buttons are enabled and their click handlers attached or detached together, so a
         /// disabled button never opens its screen.
         /// </summary>
-        private void CheckInvoices()
+        private void UpdateDataButtons()
         {
             bool dataExists = ViewModel.DataIsImported();
             // Handlers change only with the state, so a repeated check never attaches them twice.
