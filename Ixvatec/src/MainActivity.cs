@@ -130,7 +130,7 @@ namespace Ixvatec
                     }
                     else
                     {
-                        Android.App.AlertDialog dialog = new Android.App.AlertDialog.Builder(this)
+                        new Android.App.AlertDialog.Builder(this)
                             .SetTitle("წაკითხვა/ჩაწერის უფლება უარყოფილია")
                             .SetMessage("ამ უფლების შეზღუდვით თქვენ ვერ შეძლებთ აპლიკაციით სარგებლობას")
                             .SetNegativeButton("აპლიკაციის დახურვა", (sender, e) =>
@@ -155,7 +155,7 @@ namespace Ixvatec
 
         MediaScannerConnection _mediaScanner;
 
-        #region media scanner connection Finished 
+        #region media scanner connection
         /// <summary>
         /// The media scanner connects asynchronously; the actual scan runs later in
         /// OnMediaScannerConnected.
@@ -175,7 +175,7 @@ namespace Ixvatec
                 {
                     AlertDialog.Builder alert = new AlertDialog.Builder(this);
                     alert.SetMessage(ex.ToString());
-                    alert.SetNeutralButton("OK", (alert1, args1) =>
+                    alert.SetNeutralButton("OK", (senderAlert, args) =>
                     {
                     });
                     alert.Show();
@@ -283,8 +283,7 @@ namespace Ixvatec
         {
             SpannableString ss = new SpannableString(title);
             // Sets the title through TitleFormatted as a char sequence rather than a plain string.
-            Java.Lang.ICharSequence cs = ss.SubSequenceFormatted(0, ss.Length());
-            this.ActionBar.TitleFormatted = cs;
+            this.ActionBar.TitleFormatted = ss.SubSequenceFormatted(0, ss.Length());
         }
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
@@ -309,8 +308,7 @@ namespace Ixvatec
                     fragment.importFilePath = Path.Combine(App.Directory, fileName);
                     // The picked content is copied into the app folder first, because ImportXml
                     // takes a file path, not a content URI.
-                    string infoText = fragment.ReadTextFromURI(uri);
-                    System.IO.File.WriteAllText(fragment.importFilePath, infoText);
+                    System.IO.File.WriteAllText(fragment.importFilePath, fragment.ReadTextFromURI(uri));
                     fragment.ImportViewModel.ImportXml(fragment.importFilePath, false);
                 }
             }
@@ -354,7 +352,7 @@ namespace Ixvatec
 
             IConfigService configService = Injection.GetConfigService();
             ConfigModel importFilePathConfig = configService.Get("ImportFilePath");
-            ConfigModel secondaryExportFileDirectory = configService.Get("SecondaryExportFilePath");
+            ConfigModel secondaryExportFilePathConfig = configService.Get("SecondaryExportFilePath");
 
             ExportFileDirectory = Path.Combine(App.Directory, "output");
             if (!Directory.Exists(ExportFileDirectory))
@@ -365,11 +363,11 @@ namespace Ixvatec
 
             // Drive folders are left as they are, never created here; an empty setting leaves no
             // secondary export.
-            if (!secondaryExportFileDirectory.Value.IsNull() && (!Directory.Exists(secondaryExportFileDirectory.Value)) && !secondaryExportFileDirectory.Value.IsDriveFolder())
+            if (!secondaryExportFilePathConfig.Value.IsNull() && (!Directory.Exists(secondaryExportFilePathConfig.Value)) && !secondaryExportFilePathConfig.Value.IsDriveFolder())
             {
-                Directory.CreateDirectory(secondaryExportFileDirectory.Value);
+                Directory.CreateDirectory(secondaryExportFilePathConfig.Value);
             }
-            App.SecondaryExportFileDirectory = secondaryExportFileDirectory.Value;
+            App.SecondaryExportFileDirectory = secondaryExportFilePathConfig.Value;
 
             // The configured import path wins; with no setting it falls back to ORIS/input.
             ImportFileDirectory = importFilePathConfig.Value.ReplaceIfNull(Path.Combine(App.Directory, "input"));
