@@ -64,7 +64,7 @@ namespace Ixvatec
         /// <summary>
         /// Counts location callbacks; the first ones are discarded so a fresher fix is used.
         /// </summary>
-        private int counter = 0;
+        private int locationUpdateCount = 0;
         /// <summary>
         /// The visit being located; null when no location request is in progress.
         /// </summary>
@@ -91,8 +91,8 @@ namespace Ixvatec
             this.ActionBar.SetDisplayShowHomeEnabled(false);
             this.ActionBar.Title = "კლიენტთან ვიზიტები";
 
-            Android.Widget.Button _save = this.ActionBar.CustomView.FindViewById<Android.Widget.Button>(Resource.Id.btnVisitsSave);
-            _save.Visibility = Android.Views.ViewStates.Gone;
+            Android.Widget.Button saveButton = this.ActionBar.CustomView.FindViewById<Android.Widget.Button>(Resource.Id.btnVisitsSave);
+            saveButton.Visibility = Android.Views.ViewStates.Gone;
 
 
             this._visitsListView = this.FindViewById<ListView>(Resource.Id.VisitsListView);
@@ -208,8 +208,8 @@ namespace Ixvatec
                         case 0:
                             var delBuilder = new Android.App.AlertDialog.Builder(this);
                             delBuilder.SetMessage("ნამდვილად გსურთ ჩანაწერის წაშლა?");
-                            delBuilder.SetNegativeButton("არა", (alert1, args1) => { });
-                            delBuilder.SetPositiveButton("დიახ", (alert1, args1) =>
+                            delBuilder.SetNegativeButton("არა", (senderAlert, args) => { });
+                            delBuilder.SetPositiveButton("დიახ", (senderAlert, args) =>
                             {
                                 this._progressBar.Visibility = Android.Views.ViewStates.Visible;
                                 // The position captured at long-click time is passed back;
@@ -223,8 +223,7 @@ namespace Ixvatec
                     }
                 });
 
-                AlertDialog alert = builder.Create();
-                alert.Show();
+                builder.Create().Show();
             }
         }
 
@@ -326,7 +325,7 @@ namespace Ixvatec
             // The fix is taken on the third callback: calls one and two only increment the
             // counter. At a 50 ms interval that is roughly 100 ms after the first fix, if updates
             // arrive that fast.
-            if (this.counter == 2)
+            if (this.locationUpdateCount == 2)
             {
                 LocationServices.FusedLocationApi.RemoveLocationUpdates(this._googleApiClient, this);
                 this._googleApiClient.Disconnect(); // We're done.
@@ -334,12 +333,12 @@ namespace Ixvatec
 
                 if (this.visit.ClientLAT.HasValue && this.visit.ClientLONG.HasValue)
                 {
-                    var clientloc = new Android.Locations.Location(location.Provider);
+                    var clientLocation = new Android.Locations.Location(location.Provider);
                     {
-                        clientloc.Latitude = this.visit.ClientLAT.Value;
-                        clientloc.Longitude = this.visit.ClientLONG.Value;
+                        clientLocation.Latitude = this.visit.ClientLAT.Value;
+                        clientLocation.Longitude = this.visit.ClientLONG.Value;
                     }
-                    var distanceInMeters = clientloc.DistanceTo(location);
+                    var distanceInMeters = clientLocation.DistanceTo(location);
                     // The reported accuracy is subtracted, so it counts in the user's favour: 180
                     // m away with 40 m accuracy counts as 140 m against the radius.
                     this.visit.IsValid = (distanceInMeters - location.Accuracy) <= _viewModel.ValidRadiusMeters;
@@ -358,18 +357,18 @@ namespace Ixvatec
 
 
                 this._progressDialog.Dismiss();
-                this.counter = 0;
+                this.locationUpdateCount = 0;
                 this.visit = null;
                 // Cancels the fallback so LocationRequestExpired does not fire for a completed
                 // visit.
                 this._requestExpirationHandler.RemoveCallbacks(this._expAction);
             }
             else
-                this.counter++;
+                this.locationUpdateCount++;
         }
         public void OnConnected(Bundle bundle)
         {
-            this.counter = 0;
+            this.locationUpdateCount = 0;
             this._requestExpirationHandler = new Handler();
             this._locRequest = LocationRequest.Create();
             this._locRequest.SetPriority(LocationRequest.PriorityHighAccuracy);
@@ -411,7 +410,7 @@ namespace Ixvatec
                 {
                     this.ShowAlert("მოხდა შეცდომა ადგილმდებარეობის დაფიქსირებისას");
                     this._googleApiClient.Disconnect();
-                    this.counter = 0;
+                    this.locationUpdateCount = 0;
                     this.visit = null;
 
                     this._requestExpirationHandler.RemoveCallbacks(this._expAction);
@@ -429,10 +428,10 @@ namespace Ixvatec
         public void OnDisconnected()
         { }
 
-        public void OnConnectionFailed(Android.Gms.Common.ConnectionResult bundle)
+        public void OnConnectionFailed(Android.Gms.Common.ConnectionResult result)
         { }
 
-        public void OnConnectionSuspended(int i)
+        public void OnConnectionSuspended(int cause)
         { }
         #endregion
 
@@ -458,7 +457,7 @@ namespace Ixvatec
         {
             switch (requestCode)
             {
-                case 0:
+                case RequestLocationId:
                     {
                         // An empty grantResults array means the request was interrupted, not
                         // denied.
@@ -488,7 +487,7 @@ namespace Ixvatec
             {
                 var builder = new AlertDialog.Builder(this);
                 builder.SetMessage("გთხოვთ გაააქტიუროთ GPS სერვისი");
-                builder.SetPositiveButton("დიახ", (alert1, args1) =>
+                builder.SetPositiveButton("დიახ", (senderAlert, args) =>
                 {
                     Intent intent = new Intent(Android.Provider.Settings.ActionLocationSourceSettings);
                     this.StartActivity(intent);
