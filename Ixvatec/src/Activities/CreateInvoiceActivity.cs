@@ -42,9 +42,9 @@ namespace Ixvatec.Activities
             _transport = FindViewById<Spinner>(Resource.Id.invTransport);
             _transport.Adapter = new SpinnerAdapter(this, new List<SpinnerItemModel>
             {
-                new SpinnerItemModel { ObjectId = 0, ObjectText = "ტრანსპორტირების გარეშე" },
-                new SpinnerItemModel { ObjectId = 1, ObjectText = "საავტომობილო" },
-                new SpinnerItemModel { ObjectId = 4, ObjectText = "სხვა" }
+                new SpinnerItemModel { ObjectId = (int)InvoiceTransportationType.None, ObjectText = "ტრანსპორტირების გარეშე" },
+                new SpinnerItemModel { ObjectId = (int)InvoiceTransportationType.Car, ObjectText = "საავტომობილო" },
+                new SpinnerItemModel { ObjectId = (int)InvoiceTransportationType.Other, ObjectText = "სხვა" }
             });
             _transportText = FindViewById<EditText>(Resource.Id.invTransportText);
             _startAddress = FindViewById<EditText>(Resource.Id.invStartAddress);
