@@ -171,7 +171,6 @@ namespace Ixvatec.Activities
 			else
 			{
 				folderStack.RemoveLast();
-				var folder = folderStack.LastOrDefault();
 				this.Title = selectedFolder?.Name ?? "My Drive";
 				LoadData(selectedFolder?.Id);
 			}

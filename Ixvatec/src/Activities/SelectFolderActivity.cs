@@ -38,7 +38,7 @@ namespace Ixvatec.Activities
             btnBack = FindViewById<ImageButton>(Resource.Id.btnBackFolder);
             txtPath = FindViewById<TextView>(Resource.Id.txtFolderPath);
 
-            btnBack.Click += NavigatUp;
+            btnBack.Click += NavigateUp;
 
             _adapter = new FileListAdapter(this, new FileSystemInfo[0]);
             _foldersListview.Adapter = _adapter;
@@ -58,7 +58,7 @@ namespace Ixvatec.Activities
             Finish();
         }
 
-        void NavigatUp(object sender, EventArgs e)
+        void NavigateUp(object sender, EventArgs e)
         {
             // Stops at the primary shared-storage root, so the user cannot browse above it.
             if (_directory.FullName == "/storage/emulated/0")
@@ -126,8 +126,5 @@ namespace Ixvatec.Activities
             btnSelect = (Button)ActionBar.CustomView.FindViewById(Resource.Id.btnFolderSelect);
             btnSelect.Click += FolderSelected;
         }
-
-        private string filePath = "";
-
     }
 }

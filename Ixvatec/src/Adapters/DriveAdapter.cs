@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Ixvatec.Adapters
 {
     /// <summary>
-    /// List adapter that shows Drive files by name, tinting folders dark gray and other files gold.
+    /// List adapter that shows Drive files by name.
     /// </summary>
     public class DriveAdapter : BaseAdapter<File>
     {
@@ -47,7 +47,7 @@ namespace Ixvatec.Adapters
                 holder = (FileListRowViewHolder)view.Tag;
             }
 
-            // IsDirectory is an extension on File, so the row color follows each item's own type
+            // IsDirectory is an extension on File, so the color passed follows each item's own type
             // on every bind, including recycled rows.
             holder.Update(item.Name, item.IsDirectory() ? Resource.Color.darkGray : Resource.Color.gold);
             return view;
