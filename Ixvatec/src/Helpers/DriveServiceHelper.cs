@@ -100,8 +100,7 @@ namespace Ixvatec.Helpers
                     uploadRequest.Content = new ByteArrayContent(fileArray);
                     uploadRequest.Content.Headers.ContentType = new MediaTypeHeaderValue("text/xml");
                     uploadRequest.Content.Headers.ContentLength = fileSize;
-                    var uploadResponse = await _httpClient.SendAsync(uploadRequest);
-                    return uploadResponse;
+                    return await _httpClient.SendAsync(uploadRequest);
                 }
                 // On a failed session, the session response itself is returned so the caller can
                 // inspect its status.
@@ -134,8 +133,7 @@ namespace Ixvatec.Helpers
             var request = new HttpRequestMessage(HttpMethod.Delete, url);
             request.Headers.Add("Authorization", "Bearer " + GoogleAuthenticator.AccessToken);
             // The response is not disposed here; the caller owns it.
-            HttpResponseMessage response = await _httpClient.SendAsync(request);
-            return response;
+            return await _httpClient.SendAsync(request);
         }
 
 
@@ -151,8 +149,7 @@ namespace Ixvatec.Helpers
             request.Headers.Add("Authorization", "Bearer " + GoogleAuthenticator.AccessToken);
             HttpResponseMessage response = await _httpClient.SendAsync(request);
             if (response.IsSuccessStatusCode) {
-                byte[] contents = await response.Content.ReadAsByteArrayAsync();
-                return contents;
+                return await response.Content.ReadAsByteArrayAsync();
             }
             return null;
         }
@@ -232,13 +229,12 @@ namespace Ixvatec.Helpers
                                                   CancellationToken.None,
                                                   new FileDataStore(credPath, true)).Result;
                 }
-                var service = new DriveService(new Google.Apis.Services.BaseClientService.Initializer()
+                return new DriveService(new Google.Apis.Services.BaseClientService.Initializer()
                 {
 
                     HttpClientInitializer = credential,
                     ApplicationName = "Dorvotro Distribution",
                 });
-                return service;
             }
             catch (Exception ex)
             {
@@ -254,8 +250,8 @@ namespace Ixvatec.Helpers
             {
                 try
                 {
-                    var x = _service.HttpClient.GetByteArrayAsync(_fileResource.WebContentLink);
-                    byte[] arrBytes = x.Result;
+                    var download = _service.HttpClient.GetByteArrayAsync(_fileResource.WebContentLink);
+                    byte[] arrBytes = download.Result;
                     System.IO.File.WriteAllBytes(_saveTo, arrBytes);
                     return true;
                 }

@@ -54,13 +54,13 @@ namespace Ixvatec.Helpers
 		public static async Task<IResult> UploadFile( GoogleApiClient client, string path )
 		{
 			
-			IDriveApiDriveIdResult fileid = await DriveClass.DriveApi.FetchDriveIdAsync( client, App.SecondaryExportFileDirectory.ToDriveId() );
+			IDriveApiDriveIdResult folderIdResult = await DriveClass.DriveApi.FetchDriveIdAsync( client, App.SecondaryExportFileDirectory.ToDriveId() );
 
-			if ( fileid.Status.IsSuccess ) {
+			if ( folderIdResult.Status.IsSuccess ) {
 
 				IDriveApiDriveContentsResult contentResult = await DriveClass.DriveApi.NewDriveContentsAsync( client );
 				// create a file in selected folder
-				IDriveFolder driveFolder = fileid.DriveId.AsDriveFolder();
+				IDriveFolder driveFolder = folderIdResult.DriveId.AsDriveFolder();
 				MetadataChangeSet changeSet = new MetadataChangeSet.Builder()
 				                                             .SetTitle( System.IO.Path.GetFileName( path ) )
 				                                             .SetMimeType( "text/xml" )
@@ -81,15 +81,14 @@ namespace Ixvatec.Helpers
 						byte[] data = System.IO.File.ReadAllBytes( path );
 						outstream.Write( data, 0, data.Length );
 
-						IResult r = await driveContents.Commit( client, null );
-						return r;
+						return await driveContents.Commit( client, null );
 					}
 					return driveContentsResult;
 				}
 				return result;
 			}
 
-			return fileid;
+			return folderIdResult;
 		}
 
 		/// <summary>
@@ -127,9 +126,7 @@ namespace Ixvatec.Helpers
 			
 			IDriveFile driveFile = driveId.AsDriveFile();
 
-			Statuses status = await driveFile.DeleteAsync( client );
-
-			return status;
+			return await driveFile.DeleteAsync( client );
 		}
 	}
 }
