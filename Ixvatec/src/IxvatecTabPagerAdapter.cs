@@ -69,9 +69,9 @@ namespace Ixvatec
             _fragmentList.Add(fragment);
         }
 
-        public void AddFragmentView(Func<LayoutInflater, ViewGroup, Bundle, View> view)
+        public void AddFragmentView(Func<LayoutInflater, ViewGroup, Bundle, View> createView)
         {
-            _fragmentList.Add(new IxvatecTabsFragment(view));
+            _fragmentList.Add(new IxvatecTabsFragment(createView));
         }
 
 
@@ -105,7 +105,7 @@ namespace Ixvatec
     {
         public static ListView _listview;
         public static Activity _context;
-        public static ActionBar.Tab GetViewPageTab(this ViewPager viewPager, ActionBar actionBar, string name, int tabIndicator)
+        public static ActionBar.Tab GetViewPageTab(this ViewPager viewPager, ActionBar actionBar, string name, int tabIndex)
         {
             
 

@@ -26,13 +26,13 @@ namespace Ixvatec
     {
 
 
-        Func<LayoutInflater, ViewGroup, Bundle, View> _view;
+        Func<LayoutInflater, ViewGroup, Bundle, View> _createView;
         public IxvatecTabsFragment()
         {
         }
-        public IxvatecTabsFragment(Func<LayoutInflater, ViewGroup, Bundle, View> view)
+        public IxvatecTabsFragment(Func<LayoutInflater, ViewGroup, Bundle, View> createView)
         {
-            _view = view;
+            _createView = createView;
         }
 
         public override View OnCreateView(LayoutInflater inflater,
@@ -41,7 +41,7 @@ namespace Ixvatec
 
             // If no delegate is set, as after recreation, the base view is used, which is normally
             // null.
-            return _view?.Invoke(inflater, container, savedInstanceState) ?? base.OnCreateView(inflater, container, savedInstanceState);
+            return _createView?.Invoke(inflater, container, savedInstanceState) ?? base.OnCreateView(inflater, container, savedInstanceState);
         }
 
 
