@@ -20,7 +20,7 @@ namespace Ixvatec
         /// <summary>
         /// Empty input resets the state and returns 0. A new query collects the indices of matching
         /// rows. Repeating the same query moves to the next match, wrapping around: with matches
-        /// [2,5,9], the fourth submit gives 4 % 3 = 1, which is position 5.
+        /// [2,5,9], the fifth submit gives 4 % 3 = 1, which is position 5.
         /// </summary>
         public int Search(string search)
         {

@@ -66,7 +66,7 @@ namespace Ixvatec
             else if (SameSearchClick >= SearchPositions.Count)
             {
                 // The click counter keeps growing, so the index wraps: with 3 matches, the 5th
-                // repeat (SameSearchClick 4) goes to match 1.
+                // submit (SameSearchClick 4) goes to match 1.
                 searchResult = SearchPositions[SameSearchClick % SearchPositions.Count];
             }
             else

@@ -191,19 +191,19 @@ namespace Ixvatec
 
             if (!string.IsNullOrWhiteSpace(LastSearch) && SearchPositions.Count > 0)
             {
-                var o = 0;
+                var searchPosition = 0;
                 // Same index selection as Search, so the highlighted row is the one Search
                 // scrolled to.
                 if (SameSearchClick >= SearchPositions.Count)
                 {
-                    o = SearchPositions[SameSearchClick % SearchPositions.Count];
+                    searchPosition = SearchPositions[SameSearchClick % SearchPositions.Count];
                 }
                 else
                 {
-                    o = SearchPositions[SameSearchClick];
+                    searchPosition = SearchPositions[SameSearchClick];
                 }
 
-                if (o == position)
+                if (searchPosition == position)
                 {
                     view.SetBackgroundColor(Color.Yellow);
                 }
@@ -225,10 +225,10 @@ namespace Ixvatec
         /// Sets the chosen quantity of the product with this id, updates the stock mode and redraws
         /// the list.
         /// </summary>
-        public void NotifyDataSetChanged(int modelId, decimal selectedQuantity, bool restrictedQuantity = true)
+        public void NotifyDataSetChanged(int productId, decimal selectedQuantity, bool restrictedQuantity = true)
         {
-            var r = _model.FirstOrDefault(x => x.ProductId == modelId);
-            r.SelectedQuantity = selectedQuantity;
+            var product = _model.FirstOrDefault(x => x.ProductId == productId);
+            product.SelectedQuantity = selectedQuantity;
             _restrictedQuantity = restrictedQuantity;
             NotifyDataSetChanged();
         }

@@ -106,11 +106,11 @@ namespace Ixvatec
             return view;
         }
 
-        public void NotifyDataSetChanged(int modelId, decimal selectedQuantity, bool restrictedQuantity = true)
+        public void NotifyDataSetChanged(int productId, decimal selectedQuantity, bool restrictedQuantity = true)
         {
             // FirstOrDefault returns null when no product has this id, so an unknown id throws
             // here rather than being ignored.
-            _model.FirstOrDefault(x => x.ProductId == modelId).SelectedQuantity = selectedQuantity;
+            _model.FirstOrDefault(x => x.ProductId == productId).SelectedQuantity = selectedQuantity;
             // The restriction flag is replaced on every call and defaults to true, so callers that
             // leave it out switch the list back to restricted display.
             _restrictedQuantity = restrictedQuantity;
