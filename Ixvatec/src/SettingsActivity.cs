@@ -109,28 +109,28 @@ namespace Ixvatec
                     case importRequestCode:
                         {
                             var result = data.GetStringExtra("path");
-                            _fullDrivePath = result;
+                            _selectedPath = result;
                             txtImportPath.Text = result;
                         }
                         break;
                     case exportRequestCode:
                         {
                             var result = data.GetStringExtra("path");
-                            _fullDrivePath = result;
+                            _selectedPath = result;
                             txtExportPath.Text = result;
                         }
                         break;
                     case importDriveRequestCode:
                         {
                             var result = data.GetStringExtra("path");
-                            _fullDrivePath = result;
+                            _selectedPath = result;
                             txtImportPath.Text = result.ToShortDrivePath();
                         }
                         break;
                     case exportDriveRequestCode:
                         {
                             var result = data.GetStringExtra("path");
-                            _fullDrivePath = result;
+                            _selectedPath = result;
                             txtExportPath.Text = result.ToShortDrivePath();
                         }
                         break;
@@ -222,8 +222,7 @@ namespace Ixvatec
 
                 chkPayment.Checked = _viewModel.Model.FirstOrDefault(x => x.Code == "ShouldAddPayment").Value.ToBool();
                 chkWaybill.Checked = _viewModel.Model.FirstOrDefault(x => x.Code == "ShouldUploadWaybill").Value.ToBool();
-                var saveInvoceJson = _viewModel.Model.FirstOrDefault(x => x.Code == "SaveInvoiceJson").Value.ToBool();
-                chkSaveInvoiceJson.Checked = saveInvoceJson;
+                chkSaveInvoiceJson.Checked = _viewModel.Model.FirstOrDefault(x => x.Code == "SaveInvoiceJson").Value.ToBool();
                 chkSaveInvoiceJson.Visibility = rsDocumentTypeSelector.CheckedRadioButtonId == Resource.Id.rsDocumentTypeWaybill ? ViewStates.Gone : ViewStates.Visible;
 
 
@@ -275,13 +274,13 @@ namespace Ixvatec
                 txtSellerName.TextChanged += (a, b) => { var model = _viewModel.Model.FirstOrDefault(x => x.Code == "SellerName"); model.Value = txtSellerName.Text; _configService.Update(model); };
                 txtSellerAddress.TextChanged += (a, b) => { var model = _viewModel.Model.FirstOrDefault(x => x.Code == "SellerAddress"); model.Value = txtSellerAddress.Text; _configService.Update(model); };
 
-                txtImportPath.TextChanged += (a, b) => { var model = _viewModel.Model.FirstOrDefault(x => x.Code == "ImportFilePath"); model.Value = _fullDrivePath; _configService.Update(model); App.ImportFileDirectory = model.Value; };
-                txtExportPath.TextChanged += (a, b) => { var model = _viewModel.Model.FirstOrDefault(x => x.Code == "SecondaryExportFilePath"); model.Value = _fullDrivePath; _configService.Update(model); App.SecondaryExportFileDirectory = model.Value; };
+                txtImportPath.TextChanged += (a, b) => { var model = _viewModel.Model.FirstOrDefault(x => x.Code == "ImportFilePath"); model.Value = _selectedPath; _configService.Update(model); App.ImportFileDirectory = model.Value; };
+                txtExportPath.TextChanged += (a, b) => { var model = _viewModel.Model.FirstOrDefault(x => x.Code == "SecondaryExportFilePath"); model.Value = _selectedPath; _configService.Update(model); App.SecondaryExportFileDirectory = model.Value; };
 
                 _progressBar.Visibility = ViewStates.Gone;
             });
         }
 
-        string _fullDrivePath;
+        string _selectedPath;
     }
 }
