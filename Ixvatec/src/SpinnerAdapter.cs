@@ -26,7 +26,7 @@ namespace Ixvatec
     }
 
     /// <summary>
-    /// SpinnerAdapter2 for int ids: one spinner_item2 row per item.
+    /// Spinner adapter for int ids: one spinner_item2 row per item.
     /// </summary>
     public class SpinnerAdapter : BaseAdapter<SpinnerItemModel>
     {

@@ -49,9 +49,9 @@ namespace Ixvatec
             if (view == null)
                 view = _context.LayoutInflater.Inflate(Resource.Layout.spinner_item2, null);
 
-            SpinnerItemModel2 objectsixe = SpinnerItemList[position];
+            SpinnerItemModel2 item = SpinnerItemList[position];
 
-            view.FindViewById<TextView>(Resource.Id.select_dialog_text).Text = objectsixe.ObjectText;
+            view.FindViewById<TextView>(Resource.Id.select_dialog_text).Text = item.ObjectText;
 
             return view;
         }

@@ -45,15 +45,15 @@ namespace Ixvatec
 
             var textViewName = view.FindViewById<TextView>(Resource.Id.txtName);
             var textViewVisitTime = view.FindViewById<TextView>(Resource.Id.VisitCardTimeTextView);
-            var textViewSelectionNo = view.FindViewById<TextView>(Resource.Id.VisitSelectionNoTextView);
-                var textViewDetailsTextView = view.FindViewById<TextView>(Resource.Id.VisitDetailsTextView);
+            var textViewIdentificationNumber = view.FindViewById<TextView>(Resource.Id.VisitSelectionNoTextView);
+                var textViewAddress = view.FindViewById<TextView>(Resource.Id.VisitDetailsTextView);
 
             
             textViewName.Text = visit.ClientName;
             // "HH" is the 24-hour clock, so morning and evening times differ.
             textViewVisitTime.Text = string.Format("ვიზიტის დრო: {0}", visit.VisitDate.ToString("dd.MM.yyyy HH:mm"));
-            textViewSelectionNo.Text = string.Format("საიდ: {0}", visit.IdentificationNumber);
-            textViewDetailsTextView.Text = visit.RealAddress;
+            textViewIdentificationNumber.Text = string.Format("საიდ: {0}", visit.IdentificationNumber);
+            textViewAddress.Text = visit.RealAddress;
 
             return view;
         }
