@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
@@ -56,8 +57,6 @@ namespace BusTracker.Core.Services
 
 				try
 				{
-					var result = default(HttpResponseMessage);
-
 					// The headers are reset on every call, so each request carries the AccessToken
 					// value current at the time of the call and only this call's own headers.
 					_httpClient.DefaultRequestHeaders.Clear();
@@ -75,7 +74,7 @@ namespace BusTracker.Core.Services
 
 					// .Result blocks the calling thread for up to the 30 s timeout, so this method
 					// should not be called on the UI thread.
-					result = _httpClient.GetAsync(url).Result;
+					var result = _httpClient.GetAsync(url).Result;
 					responseModel = GetContent<T>(result);
 				}
 				catch (Exception)
@@ -120,7 +119,7 @@ namespace BusTracker.Core.Services
 		#region Private Methods
 
 		/// <summary>
-		/// Only a success status has its body parsed. That JSON uses dates in dd-MM-yyyy HH:mm:ss
+		/// Only a success status or a 400 has its body parsed. That JSON uses dates in dd-MM-yyyy HH:mm:ss
 		/// format, and Success is then decided by Status.Id == 0 rather than by the HTTP status. A
 		/// Status.Id of -2 has its text replaced with the fixed Georgian message.
 		/// </summary>
@@ -129,7 +128,7 @@ namespace BusTracker.Core.Services
 			var response = new BaseApiResponse<T> { Success = result.IsSuccessStatusCode };
 
 
-			if (result.IsSuccessStatusCode || (int)result.StatusCode == 400)
+			if (result.IsSuccessStatusCode || result.StatusCode == HttpStatusCode.BadRequest)
 			{
 				var incorrectRequestMessage = $"Error {((int)result.StatusCode).ToString()} - მოთხოვნა არასწორია (RS მოხმარებელს არ აქვს აღნიშნული მოთხოვნის განხორციელების უფლება ან ობიექტს აკლია აუცილებელი პარამეტრები)";  
 
@@ -149,7 +148,7 @@ namespace BusTracker.Core.Services
 
 				return response;
 			}
-			else if ((int)result.StatusCode == 400)
+			else if (result.StatusCode == HttpStatusCode.BadRequest)
 			{
 				var errorMessage = $"Error {((int)result.StatusCode).ToString()} - მოთხოვნა არასწორია (RS მოხმარებელს არ აქვს აღნიშნული მოთხოვნის განხორციელების უფლება ან ობიექტს აკლია აუცილებელი პარამეტრები)";
 
@@ -159,7 +158,7 @@ namespace BusTracker.Core.Services
 
 				return response;
 			}
-			else if ((int)result.StatusCode == 401)
+			else if (result.StatusCode == HttpStatusCode.Unauthorized)
 			{
 				var errorMessage = $"{result.StatusCode} - მოთხოვნა არაავტორიზებულია";
 
@@ -171,7 +170,7 @@ namespace BusTracker.Core.Services
 
 				return response;
 			}
-			else if ((int)result.StatusCode == 403)
+			else if (result.StatusCode == HttpStatusCode.Forbidden)
 			{
 				var errorMessage = $"{result.StatusCode} - წვდომა აკრძალულია";
 
@@ -181,7 +180,7 @@ namespace BusTracker.Core.Services
 
 				return response;
 			}
-			else if ((int)result.StatusCode == 404)
+			else if (result.StatusCode == HttpStatusCode.NotFound)
 			{
 				var errorMessage = $"{result.StatusCode} - რესურსი არ მოიძებნა";
 
@@ -191,7 +190,7 @@ namespace BusTracker.Core.Services
 
 				return response;
 			}
-			else if ((int)result.StatusCode == 500 || (int)result.StatusCode == 503)
+			else if (result.StatusCode == HttpStatusCode.InternalServerError || result.StatusCode == HttpStatusCode.ServiceUnavailable)
 			{
 				var errorMessage = $"{result.StatusCode} - სერვერი დროებით მიუწვდომელია";
 
