@@ -120,7 +120,7 @@ namespace Ixvatec.Core.Db
         {
             // Every column must be listed here. A property left out ends up null or zero in the
             // stored record and raises no error.
-            GJ_Commodity item = new GJ_Commodity
+            return new GJ_Commodity
             {
                 Batch_Number = Batch_Number,
                 Closed = Closed,
@@ -169,8 +169,6 @@ namespace Ixvatec.Core.Db
                 Unit_weight = Unit_weight,
                 UShort_name = UShort_name
             };
-
-            return item;
         }
     }
 }

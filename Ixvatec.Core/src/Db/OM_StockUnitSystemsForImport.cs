@@ -22,7 +22,7 @@ namespace Ixvatec.Core.Db
         /// </summary>
         public OM_StockUnitSystems GetOMStockUnitSystems()
         {
-            OM_StockUnitSystems item = new OM_StockUnitSystems
+            return new OM_StockUnitSystems
             {
                 Comment = this.Comment,
                 Name = this.Name,
@@ -30,8 +30,6 @@ namespace Ixvatec.Core.Db
                 UComment = this.UComment,
                 UName = this.UName
             };
-
-            return item;
         }
     }
 }

@@ -22,15 +22,13 @@ namespace Ixvatec.Core.Db
         /// </summary>
         public OM_StockUnits GetOMStockUnits()
         {
-            OM_StockUnits item = new OM_StockUnits
+            return new OM_StockUnits
             {
                 Comment = Comment,
                 StockUnitsID = StockUnitsID,
                 UnitName = UnitName,
                 UUnitName = UUnitName
             };
-
-            return item;
         }
     }
 }
