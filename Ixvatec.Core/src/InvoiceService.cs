@@ -96,7 +96,7 @@ namespace Ixvatec.Core
             }
         }
 
-        public List<ProductListItemModel> GetProducts(ProductSelectorFilterModel filter, int invoiceId = 0, bool quantityMoreThenZero = true, int? priceTypeid = null)
+        public List<ProductListItemModel> GetProducts(ProductSelectorFilterModel filter, int invoiceId = 0, bool quantityMoreThanZero = true, int? priceTypeId = null)
         {
             var sortBy = !string.IsNullOrWhiteSpace(filter.SortBy) ? filter.SortBy : $"c.UCode";
 
@@ -129,7 +129,7 @@ namespace Ixvatec.Core
     			FROM GJ_Commodity c
     			LEFT JOIN SAP_SalePriceTypes spt on spt.SAP_SalePriceTypesID = spt.SAP_SalePriceTypesID
     			LEFT JOIN PPC_NonDynamicSalePrices d ON ('SalePrice_' || spt.[Sale_price_type]) = d.FieldName AND c.GJ_CommodityID = d.GJ_CommodityID
-    			WHERE spt.SAP_SalePriceTypesID = " + priceTypeid.GetValueOrDefault().ToString()+") as pr_det ON c.GJ_CommodityID = pr_det.GJ_CommodityID" +
+    			WHERE spt.SAP_SalePriceTypesID = " + priceTypeId.GetValueOrDefault().ToString()+") as pr_det ON c.GJ_CommodityID = pr_det.GJ_CommodityID" +
                     @"
                     WHERE c.UCode LIKE ?
                     And c.UShort_name LIKE ?
@@ -138,7 +138,7 @@ namespace Ixvatec.Core
                 query += $" ORDER BY {sortBy}";
 
                 List<ProductListItemModel> list = _db.Query<ProductListItemModel>(query, filter.Code.ToQueryParam(), filter.ShortName.ToQueryParam(), filter.Name.ToQueryParam());
-                SalePriceTypeModel priceType = GetSalePriceTypes(priceTypeid).FirstOrDefault();
+                SalePriceTypeModel priceType = GetSalePriceTypes(priceTypeId).FirstOrDefault();
                     foreach (var product in list)
                     {
                          product.ProductHasPriceType = ProductHasPriceType(product.ProductId, priceType?.FieldName);
@@ -210,40 +210,40 @@ namespace Ixvatec.Core
                 _db.BeginTransaction();
                 if (client.InvoiceOperationId != null && client.InvoiceOperationId > 0)
                 {
-                    var existingActiveWaybill = _db.Query<PPC_Operation>(
+                    var existingInvoice = _db.Query<PPC_Operation>(
                         $"select * from PPC_Operation where PPC_OperationID = {client.InvoiceOperationId}").FirstOrDefault();
-                    invoice.RS_ACTIVATE_DATE = existingActiveWaybill.RS_ACTIVATE_DATE;
-                    invoice.Trailer = existingActiveWaybill.Trailer;
-                    invoice.RS_BEGIN_DATE = existingActiveWaybill.RS_BEGIN_DATE;
-                    invoice.RS_CAR_NUMBER = existingActiveWaybill.RS_CAR_NUMBER;
-                    invoice.RS_CLOSE_DATE = existingActiveWaybill.RS_CLOSE_DATE;
-                    invoice.RS_COMMENT = existingActiveWaybill.RS_COMMENT;
-                    invoice.RS_CREATE_DATE = existingActiveWaybill.RS_CREATE_DATE;
-                    invoice.RS_DELIVERY_DATE = existingActiveWaybill.RS_DELIVERY_DATE;
-                    invoice.RS_DRIVER_ISRESIDENT = existingActiveWaybill.RS_DRIVER_ISRESIDENT;
-                    invoice.RS_DRIVER_NAME = existingActiveWaybill.RS_DRIVER_NAME;
-                    invoice.RS_DRIVER_PIN = existingActiveWaybill.RS_DRIVER_PIN;
-                    invoice.RS_END_ADDRESS = existingActiveWaybill.RS_END_ADDRESS;
-                    invoice.RS_OTHER_TRANSPORT = existingActiveWaybill.RS_OTHER_TRANSPORT;
-                    invoice.RS_PARENT_WAYBILL_ID = existingActiveWaybill.RS_PARENT_WAYBILL_ID;
-                    invoice.RS_PASSEDBY = existingActiveWaybill.RS_PASSEDBY;
-                    invoice.RS_RECEIVEDBY = existingActiveWaybill.RS_RECEIVEDBY;
-                    invoice.RS_SENDER = existingActiveWaybill.RS_SENDER;
-                    invoice.RS_SENDER_CODE = existingActiveWaybill.RS_SENDER_CODE;
-                    invoice.RS_START_ADDRESS = existingActiveWaybill.RS_START_ADDRESS;
-                    invoice.RS_STATUS_CODE = existingActiveWaybill.RS_STATUS_CODE;
-                    invoice.RS_STATUS_DESCRIPTION = existingActiveWaybill.RS_STATUS_DESCRIPTION;
-                    invoice.RS_TRANSPORT_COST = existingActiveWaybill.RS_TRANSPORT_COST;
-                    invoice.RS_TRANSPORT_MODE = existingActiveWaybill.RS_TRANSPORT_MODE;
-                    invoice.RS_TRANSPORT_PAYER = existingActiveWaybill.RS_TRANSPORT_PAYER;
-                    invoice.RS_VAT_ID = existingActiveWaybill.RS_VAT_ID;
-                    invoice.RS_VAT_NUMBER = existingActiveWaybill.RS_VAT_NUMBER;
-                    invoice.RS_VAT_REGDATE = existingActiveWaybill.RS_VAT_REGDATE;
-                    invoice.RS_VAT_SERIAL = existingActiveWaybill.RS_VAT_SERIAL;
-                    invoice.RS_VAT_Status = existingActiveWaybill.RS_VAT_Status;
-                    invoice.RS_WAYBILL_ID = existingActiveWaybill.RS_WAYBILL_ID;
-                    invoice.RS_WAYBILL_NUMBER = existingActiveWaybill.RS_WAYBILL_NUMBER;
-                    invoice.RS_WAYBILL_TYPE = existingActiveWaybill.RS_WAYBILL_TYPE;
+                    invoice.RS_ACTIVATE_DATE = existingInvoice.RS_ACTIVATE_DATE;
+                    invoice.Trailer = existingInvoice.Trailer;
+                    invoice.RS_BEGIN_DATE = existingInvoice.RS_BEGIN_DATE;
+                    invoice.RS_CAR_NUMBER = existingInvoice.RS_CAR_NUMBER;
+                    invoice.RS_CLOSE_DATE = existingInvoice.RS_CLOSE_DATE;
+                    invoice.RS_COMMENT = existingInvoice.RS_COMMENT;
+                    invoice.RS_CREATE_DATE = existingInvoice.RS_CREATE_DATE;
+                    invoice.RS_DELIVERY_DATE = existingInvoice.RS_DELIVERY_DATE;
+                    invoice.RS_DRIVER_ISRESIDENT = existingInvoice.RS_DRIVER_ISRESIDENT;
+                    invoice.RS_DRIVER_NAME = existingInvoice.RS_DRIVER_NAME;
+                    invoice.RS_DRIVER_PIN = existingInvoice.RS_DRIVER_PIN;
+                    invoice.RS_END_ADDRESS = existingInvoice.RS_END_ADDRESS;
+                    invoice.RS_OTHER_TRANSPORT = existingInvoice.RS_OTHER_TRANSPORT;
+                    invoice.RS_PARENT_WAYBILL_ID = existingInvoice.RS_PARENT_WAYBILL_ID;
+                    invoice.RS_PASSEDBY = existingInvoice.RS_PASSEDBY;
+                    invoice.RS_RECEIVEDBY = existingInvoice.RS_RECEIVEDBY;
+                    invoice.RS_SENDER = existingInvoice.RS_SENDER;
+                    invoice.RS_SENDER_CODE = existingInvoice.RS_SENDER_CODE;
+                    invoice.RS_START_ADDRESS = existingInvoice.RS_START_ADDRESS;
+                    invoice.RS_STATUS_CODE = existingInvoice.RS_STATUS_CODE;
+                    invoice.RS_STATUS_DESCRIPTION = existingInvoice.RS_STATUS_DESCRIPTION;
+                    invoice.RS_TRANSPORT_COST = existingInvoice.RS_TRANSPORT_COST;
+                    invoice.RS_TRANSPORT_MODE = existingInvoice.RS_TRANSPORT_MODE;
+                    invoice.RS_TRANSPORT_PAYER = existingInvoice.RS_TRANSPORT_PAYER;
+                    invoice.RS_VAT_ID = existingInvoice.RS_VAT_ID;
+                    invoice.RS_VAT_NUMBER = existingInvoice.RS_VAT_NUMBER;
+                    invoice.RS_VAT_REGDATE = existingInvoice.RS_VAT_REGDATE;
+                    invoice.RS_VAT_SERIAL = existingInvoice.RS_VAT_SERIAL;
+                    invoice.RS_VAT_Status = existingInvoice.RS_VAT_Status;
+                    invoice.RS_WAYBILL_ID = existingInvoice.RS_WAYBILL_ID;
+                    invoice.RS_WAYBILL_NUMBER = existingInvoice.RS_WAYBILL_NUMBER;
+                    invoice.RS_WAYBILL_TYPE = existingInvoice.RS_WAYBILL_TYPE;
                     
                     _db.Update(invoice);
 
@@ -320,8 +320,6 @@ namespace Ixvatec.Core
                     RiseDocumentNumberCounter();
                 }
                 _db.Commit();
-
-                invoiceId = invoice.PPC_OperationID;
 
                 return invoice.PPC_OperationID;
             }
@@ -501,7 +499,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
         public InvoiceClientModel GetInvoiceClient(int invoiceOperationId)
         {
-            var invoice = _db.Query<Ixvatec.Core.Models.DTOs.Invoice>(
+            var invoice = _db.Query<Invoice>(
                     $"select ID, INV_NUMBER from Invoice where PPC_OperationID = {invoiceOperationId}")
                 .FirstOrDefault();
             
@@ -640,7 +638,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                 }
             }
 
-            var goods = productList.Select(x => new Good()
+            return productList.Select(x => new Good()
             {
                 VAT_TYPE = CalculateVatType(client, seller, x).ToInt(),
                 ProductId = x.ProductId,
@@ -654,20 +652,18 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                 VAT_AMOUNT = CalculateVatAmount(client, seller, x),
                 INVOICE_ID = invoiceId,
                 INV_CATEGORY = invoiceCategory,
-                INV_TYPE = (byte)invoiceType,
+                INV_TYPE = (int)invoiceType,
                 EXCISE_AMOUNT = (decimal)(x.ExciseUnitPrice ?? 0) * x.SelectedQuantity,
                 EXCISE_ID = x.ExciseId??0,
                 EXCISE_UNIT_PRICE = x.ExciseUnitPrice ?? 0
             }).ToList();
-            
-            return goods;
         }
 
         public VatTypes CalculateVatType(InvoiceClientModel client, OMPClient seller, ProductListItemModel product)
         {
-            bool isZeroVatType = (client.VatType == 0 || client.VatType == VatTypes.None) &&
-                                 (product.VatType == 0 || product.VatType == VatTypes.None) &&
-                                 (seller.VatType == 0 || seller.VatType == VatTypes.None);
+            bool isZeroVatType = (client.VatType == VatTypes.Default || client.VatType == VatTypes.None) &&
+                                 (product.VatType == VatTypes.Default || product.VatType == VatTypes.None) &&
+                                 (seller.VatType == VatTypes.Default || seller.VatType == VatTypes.None);
 
             bool isUntaxed = client.VatType == VatTypes.Untaxed ||
                              product.VatType == VatTypes.Untaxed ||
@@ -686,15 +682,15 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
             return VatTypes.Zero;
         }
         
-        public Ixvatec.Core.Models.DTOs.Invoice GetInvoiceTemplate(int ppc_operationId)
+        public Invoice GetInvoiceTemplate(int ppc_operationId)
         {
             var op = _db.Query<PPC_Operation>($"select * from PPC_Operation where PPC_OperationID = {ppc_operationId}")
                 .FirstOrDefault();
                 
             var invoice =
-                _db.Query<Ixvatec.Core.Models.DTOs.Invoice>(
+                _db.Query<Invoice>(
                         $"select * from Invoice where PPC_OperationID = {ppc_operationId}")
-                    .FirstOrDefault() ?? new Ixvatec.Core.Models.DTOs.Invoice();
+                    .FirstOrDefault() ?? new Invoice();
 
             invoice.INVOICE_GOODS = GetGoodsForInvoice(ppc_operationId, invoice.ID, invoice.INV_CATEGORY,
                 invoice.InvoiceType);
@@ -711,7 +707,6 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
             var distributor = _db.Query<TMP_Distributors>("select * from TMP_Distributors")?.FirstOrDefault();
             var client = _db.Query<OMPClient>($"select * from OMPClient where OMPClientsID = {op.OMPClientsID}")?.FirstOrDefault();
-            var vehicle = _db.Query<TMP_Vehicles>("select * from TMP_Vehicles")?.FirstOrDefault();
 
             if (invoice.ID == 0)
             {
@@ -749,16 +744,13 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                     invoice.NAME_SELLER = config["SellerName"];
                     if (client != null) invoice.TIN_BUYER = client.Code ?? client.UCode;
 
-                    string waybillType = "", waybillStatus = "";
-                    string sInvoiceType = "";
-                    string sInvoiceStatus = "";
+                    string rmaInvoiceType = "";
+                    string supplyInvoiceType = "";
 
                     if (configs != null)
                     {
-                        waybillType = configs.FirstOrDefault(x => x.Code == "LastRMARSInvoiceType")?.Value;
-                        waybillStatus = configs.FirstOrDefault(x => x.Code == "LastRMARSInvoiceStatus")?.Value;
-                        sInvoiceType = configs.FirstOrDefault(x => x.Code == "LastInvoiceRSInvoiceType")?.Value;
-                        sInvoiceStatus = configs.FirstOrDefault(x => x.Code == "LastInvoiceRSInvoiceStatus")?.Value;
+                        rmaInvoiceType = configs.FirstOrDefault(x => x.Code == "LastRMARSInvoiceType")?.Value;
+                        supplyInvoiceType = configs.FirstOrDefault(x => x.Code == "LastInvoiceRSInvoiceType")?.Value;
 
                         invoice.InvoiceType =
                             (InvoiceType) (configs.FirstOrDefault(x => x.Code == "LastRSInvoiceType")
@@ -774,9 +766,9 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
                     if (op.Operation_type == (int) InvoiceOperation.RMA)
                     {
-                        if (!string.IsNullOrWhiteSpace(waybillType))
+                        if (!string.IsNullOrWhiteSpace(rmaInvoiceType))
                         {
-                            invoice.InvoiceType = (InvoiceType) (byte) int.Parse(waybillType);
+                            invoice.InvoiceType = (InvoiceType) int.Parse(rmaInvoiceType);
                         }
                         else
                         {
@@ -786,9 +778,9 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
                     if (op.Operation_type == (int) InvoiceOperation.Supply)
                     {
-                        if (!string.IsNullOrWhiteSpace(sInvoiceType))
+                        if (!string.IsNullOrWhiteSpace(supplyInvoiceType))
                         {
-                            invoice.InvoiceType = (InvoiceType) (byte) int.Parse(sInvoiceType);
+                            invoice.InvoiceType = (InvoiceType) int.Parse(supplyInvoiceType);
                         }
                         else
                         {
@@ -816,9 +808,9 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                 return 0;
             }
 
-            bool isZeroVatType = (client.VatType == 0 || client.VatType == VatTypes.None) &&
-                                 (product.VatType == 0 || product.VatType == VatTypes.None) &&
-                                 (seller.VatType == 0 || seller.VatType == VatTypes.None);
+            bool isZeroVatType = (client.VatType == VatTypes.Default || client.VatType == VatTypes.None) &&
+                                 (product.VatType == VatTypes.Default || product.VatType == VatTypes.None) &&
+                                 (seller.VatType == VatTypes.Default || seller.VatType == VatTypes.None);
 
             bool isUntaxed = client.VatType == VatTypes.Untaxed ||
                              product.VatType == VatTypes.Untaxed ||
@@ -842,9 +834,9 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
             var op = _db.Query<PPC_Operation>($"select * from PPC_Operation where PPC_OperationID = {invoiceId}")
                 .FirstOrDefault();
 
-            bool waybillAlreadyUploded = op.RS_WAYBILL_ID != null && op.RS_WAYBILL_ID > 0;
+            bool waybillAlreadyUploaded = op.RS_WAYBILL_ID != null && op.RS_WAYBILL_ID > 0;
 
-            if (!waybillAlreadyUploded)
+            if (!waybillAlreadyUploaded)
             {
                 retval.Address_Start = _db.Query<Config>("select * from Config where Code = 'SellerAddress'").FirstOrDefault().Value;
             }
@@ -855,9 +847,8 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
             
             var distributor = _db.Query<TMP_Distributors>("select * from TMP_Distributors")?.FirstOrDefault();
             var client = _db.Query<OMPClient>($"select * from OMPClient where OMPClientsID = {op.OMPClientsID}")?.FirstOrDefault();
-            var vehicle = _db.Query<TMP_Vehicles>("select * from TMP_Vehicles")?.FirstOrDefault();
 
-            if (!waybillAlreadyUploded)
+            if (!waybillAlreadyUploaded)
             {
                 try
                 {
@@ -897,14 +888,14 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                     retval.BeginDate = DateTime.Now;
                     retval.DeliveryDate = DateTime.Now;
 
-                    string waybillType = "", waybillStatus = "";
+                    string rmaWaybillType = "", rmaWaybillStatus = "";
                     string invoiceWaybillType = "";
                     string invoiceWaybillStatus = "";
                     
                     if (configs != null)
                     {
-                        waybillType = configs.FirstOrDefault(x => x.Code == "LastRMAWaybillType")?.Value;
-                        waybillStatus = configs.FirstOrDefault(x => x.Code == "LastRMAWaybillStatus")?.Value;
+                        rmaWaybillType = configs.FirstOrDefault(x => x.Code == "LastRMAWaybillType")?.Value;
+                        rmaWaybillStatus = configs.FirstOrDefault(x => x.Code == "LastRMAWaybillStatus")?.Value;
                         invoiceWaybillType = configs.FirstOrDefault(x => x.Code == "LastInvoiceWaybillType")?.Value;
                         invoiceWaybillStatus = configs.FirstOrDefault(x => x.Code == "LastInvoiceWaybillStatus")?.Value;
                         
@@ -922,18 +913,18 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
 
                     if (op.Operation_type == (int) InvoiceOperation.RMA)
                     {
-                        if (!string.IsNullOrWhiteSpace(waybillType))
+                        if (!string.IsNullOrWhiteSpace(rmaWaybillType))
                         {
-                            retval.WaybillType = (WayBillType) (byte) int.Parse(waybillType);
+                            retval.WaybillType = (WayBillType) int.Parse(rmaWaybillType);
                         }
                         else
                         {
                             retval.WaybillType = WayBillType.RMA;
                         }
                         
-                        if (!string.IsNullOrWhiteSpace(waybillStatus))
+                        if (!string.IsNullOrWhiteSpace(rmaWaybillStatus))
                         {
-                            retval.WaybillStatusId = waybillStatus;
+                            retval.WaybillStatusId = rmaWaybillStatus;
                         }
                         else
                         {
@@ -945,7 +936,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                     {
                         if (!string.IsNullOrWhiteSpace(invoiceWaybillType))
                         {
-                            retval.WaybillType = (WayBillType) (byte) int.Parse(invoiceWaybillType);
+                            retval.WaybillType = (WayBillType) int.Parse(invoiceWaybillType);
                         }
                         else
                         {
@@ -1003,7 +994,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
                 retval.WaybillNumber = op.RS_WAYBILL_NUMBER;
             }
 
-            retval.WaybillAlreadyUploaded = waybillAlreadyUploded;
+            retval.WaybillAlreadyUploaded = waybillAlreadyUploaded;
 
             return retval;
         }
@@ -1053,7 +1044,7 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
             op.Trailer = model.CarTrailerNumber;
             op.RS_TRANSPORT_MODE = (int) model.TransportationType;
             op.RS_END_ADDRESS = model.Address_End;
-            op.RS_WAYBILL_TYPE = (int) (byte) model.WaybillType;
+            op.RS_WAYBILL_TYPE = (int) model.WaybillType;
             op.RS_PARENT_WAYBILL_ID =
                 !string.IsNullOrWhiteSpace(model.ParentWaybillId) ? int.Parse(model.ParentWaybillId) : null;
             op.RS_RECEIVEDBY = model.ReceiverName;
@@ -1085,30 +1076,26 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
         {
             var op = _db.Query<PPC_Operation>($"select * from PPC_Operation where PPC_OperationID = {ppc_operationId}")
                 .FirstOrDefault();
-            var invoice =
-                _db.Query<Ixvatec.Core.Models.DTOs.Invoice>(
-                        $"select * from Invoice where PPC_OperationID = {ppc_operationId}")
-                    .FirstOrDefault();
 
             try
             {
-                _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = '{"LastWaybillStatus"}'");
-                _db.Execute($"Update Config set [Value] = '{op.RS_WAYBILL_TYPE}' where Code = '{"LastWaybillType"}'");
+                _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = 'LastWaybillStatus'");
+                _db.Execute($"Update Config set [Value] = '{op.RS_WAYBILL_TYPE}' where Code = 'LastWaybillType'");
                 _db.Execute(
-                    $"Update Config set [Value] = '{op.RS_TRANSPORT_MODE}' where Code = '{"LastWaybillTransportMode"}'");
+                    $"Update Config set [Value] = '{op.RS_TRANSPORT_MODE}' where Code = 'LastWaybillTransportMode'");
                 _db.Execute(
                     "Update Config set [Value] = ? where Code = 'LastWaybillOtherTransport'", op.RS_OTHER_TRANSPORT ?? "");
                 
                 if (op.Operation_type == (int) InvoiceOperation.Supply)
                 {
-                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = '{"LastInvoiceWaybillStatus"}'");
-                    _db.Execute($"Update Config set [Value] = '{op.RS_WAYBILL_TYPE}' where Code = '{"LastInvoiceWaybillType"}'");
+                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = 'LastInvoiceWaybillStatus'");
+                    _db.Execute($"Update Config set [Value] = '{op.RS_WAYBILL_TYPE}' where Code = 'LastInvoiceWaybillType'");
                 }
                 
                 if (op.Operation_type == (int) InvoiceOperation.RMA)
                 {
-                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = '{"LastRMAWaybillStatus"}'");
-                    _db.Execute($"Update Config set [Value] = '{op.RS_WAYBILL_TYPE}' where Code = '{"LastRMAWaybillType"}'");
+                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = 'LastRMAWaybillStatus'");
+                    _db.Execute($"Update Config set [Value] = '{op.RS_WAYBILL_TYPE}' where Code = 'LastRMAWaybillType'");
                 }
             }
             catch (Exception e)
@@ -1122,31 +1109,31 @@ Sale_price_type as FieldName from SAP_SalePriceTypes " + query);
             var op = _db.Query<PPC_Operation>($"select * from PPC_Operation where PPC_OperationID = {ppc_operationId}")
                 .FirstOrDefault();
             var invoice =
-                _db.Query<Ixvatec.Core.Models.DTOs.Invoice>(
+                _db.Query<Invoice>(
                         $"select * from Invoice where PPC_OperationID = {ppc_operationId}")
-                    .FirstOrDefault() ?? new Ixvatec.Core.Models.DTOs.Invoice();
+                    .FirstOrDefault() ?? new Invoice();
 
             try
             {
                 _db.Execute(
-                    $"Update Config set [Value] = '{(invoice?.SellerAction == SellerAction.Sent ? 1 : 0)}' where Code = '{"LastRSInvoiceStatus"}'");
+                    $"Update Config set [Value] = '{(invoice?.SellerAction == SellerAction.Sent ? 1 : 0)}' where Code = 'LastRSInvoiceStatus'");
                 _db.Execute(
-                    $"Update Config set [Value] = '{(invoice != null ? invoice.INV_TYPE : op.RS_WAYBILL_TYPE)}' where Code = '{"LastRSInvoiceType"}'");
+                    $"Update Config set [Value] = '{(invoice != null ? invoice.INV_TYPE : op.RS_WAYBILL_TYPE)}' where Code = 'LastRSInvoiceType'");
                 _db.Execute(
-                    $"Update Config set [Value] = '{(invoice?.TRANS_TYPE == null ? op.RS_TRANSPORT_MODE : invoice.TRANS_TYPE)}' where Code = '{"LastRSInvoiceTransportMode"}'");
+                    $"Update Config set [Value] = '{(invoice?.TRANS_TYPE == null ? op.RS_TRANSPORT_MODE : invoice.TRANS_TYPE)}' where Code = 'LastRSInvoiceTransportMode'");
                 _db.Execute(
                     "Update Config set [Value] = ? where Code = 'LastRSInvoiceOtherTransport'", invoice?.TRANS_TYPE_TXT ?? op.RS_OTHER_TRANSPORT ?? "");
                 
                 if (op.Operation_type == (int) InvoiceOperation.Supply)
                 {
-                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = '{"LastInvoiceRSInvoiceStatus"}'");
-                    _db.Execute($"Update Config set [Value] = '{(invoice != null ? invoice.INV_TYPE : op.RS_WAYBILL_TYPE)}' where Code = '{"LastInvoiceRSInvoiceType"}'");
+                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = 'LastInvoiceRSInvoiceStatus'");
+                    _db.Execute($"Update Config set [Value] = '{(invoice != null ? invoice.INV_TYPE : op.RS_WAYBILL_TYPE)}' where Code = 'LastInvoiceRSInvoiceType'");
                 }
                 
                 if (op.Operation_type == (int) InvoiceOperation.RMA)
                 {
-                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = '{"LastRMARSInvoiceStatus"}'");
-                    _db.Execute($"Update Config set [Value] = '{(invoice != null ? invoice.INV_TYPE : op.RS_WAYBILL_TYPE)}' where Code = '{"LastRMARSInvoiceType"}'");
+                    _db.Execute($"Update Config set [Value] = '{op.RS_STATUS_CODE}' where Code = 'LastRMARSInvoiceStatus'");
+                    _db.Execute($"Update Config set [Value] = '{(invoice != null ? invoice.INV_TYPE : op.RS_WAYBILL_TYPE)}' where Code = 'LastRMARSInvoiceType'");
                 }
             }
             catch (Exception e)

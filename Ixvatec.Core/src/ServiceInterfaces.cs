@@ -10,7 +10,7 @@ namespace Ixvatec.Core
         void Delete(int invoiceId);
         List<InvoiceListItemModel> GetAll(InvoiceListFilterModel filter);
         void UpdatePaymentIdOnInvoice(int invoiceId, int paymentId);
-        List<ProductListItemModel> GetProducts(ProductSelectorFilterModel filter, int invoiceId = 0, bool quantityMoreThenZero = true, int? priceTypeid = null);
+        List<ProductListItemModel> GetProducts(ProductSelectorFilterModel filter, int invoiceId = 0, bool quantityMoreThanZero = true, int? priceTypeId = null);
         bool ProductHasPriceType(int productId, string priceTypeName);
         bool AllowDisbalance();
         int SaveInvoice(InvoiceClientModel client, List<ProductListItemModel> products);
