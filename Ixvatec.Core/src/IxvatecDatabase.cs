@@ -35,9 +35,7 @@ namespace Ixvatec.Core
                     FixDirectory();
                 }
 
-                string path = Path.Combine(DirectoryPath, sqliteFilename);
-                
-                return path;
+                return Path.Combine(DirectoryPath, sqliteFilename);
             }
         }
 
@@ -59,13 +57,13 @@ namespace Ixvatec.Core
             CreateTables();
 
             // The LastInvoiceWaybillStatus row serves as a marker that seeding already ran. It is
-            // seeded after most other items, so a run interrupted before it will seed again on the
+            // seeded tenth, before most other items, so a run interrupted before it will seed again on the
             // next start. That is harmless because each item is inserted only when it is missing.
             if (CreateCommand("SELECT name FROM sqlite_master WHERE type='table' AND name='Config'").ExecuteScalar<string>() != null)
             {
-                var sql = string.Format("SELECT Code FROM Config WHERE Code = 'LastInvoiceWaybillStatus'");
+                var sql = "SELECT Code FROM Config WHERE Code = 'LastInvoiceWaybillStatus'";
 
-                if (System.Linq.Enumerable.FirstOrDefault<Ixvatec.Core.Db.Config>(this.Query<Ixvatec.Core.Db.Config>(sql)) != null)
+                if (Query<Config>(sql).FirstOrDefault() != null)
                 {
                     return;
                 }
@@ -82,7 +80,7 @@ namespace Ixvatec.Core
         /// </summary>
         private void InitializeData()
         {
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "SaveInvoiceJson",
@@ -92,7 +90,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "RSUploadType",
@@ -102,7 +100,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastWaybillStatus",
@@ -112,7 +110,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastWaybillType",
@@ -122,7 +120,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastWaybillTransportMode",
@@ -132,7 +130,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastWaybillOtherTransport",
@@ -142,7 +140,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRMAWaybillType",
@@ -152,7 +150,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastInvoiceWaybillType",
@@ -162,7 +160,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRMAWaybillStatus",
@@ -172,7 +170,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastInvoiceWaybillStatus",
@@ -182,7 +180,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRSInvoiceStatus",
@@ -192,7 +190,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRSInvoiceType",
@@ -202,7 +200,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRSInvoiceTransportMode",
@@ -212,7 +210,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRSInvoiceOtherTransport",
@@ -222,7 +220,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRMARSInvoiceType",
@@ -232,7 +230,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastInvoiceRSInvoiceType",
@@ -242,7 +240,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastRMARSInvoiceStatus",
@@ -252,7 +250,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "LastInvoiceRSInvoiceStatus",
@@ -262,7 +260,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ImportFilePath",
@@ -272,7 +270,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "SecondaryExportFilePath",
@@ -284,7 +282,7 @@ namespace Ixvatec.Core
 
             // The Boolean defaults use both "true" and "False". Readers must therefore parse them
             // case-insensitively.
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ShouldAddPayment",
@@ -294,7 +292,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ShouldUploadWaybill",
@@ -304,7 +302,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "AllowImportWithoutExport",
@@ -314,7 +312,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "CheckDocNoIsRequired",
@@ -324,7 +322,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "DefaultDriverName",
@@ -334,7 +332,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "DefaultDriverPersonalId",
@@ -344,7 +342,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "DefaultVehicleNumber",
@@ -354,7 +352,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "DefaultVehicleModel",
@@ -366,7 +364,7 @@ namespace Ixvatec.Core
 
             // Default address of the waybill service. It stays editable so it can be repointed
             // without a new build.
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "WaybillServiceEndPointAddress",
@@ -376,7 +374,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "WaybillServiceUser",
@@ -387,7 +385,7 @@ namespace Ixvatec.Core
             });
 
             // The waybill service credentials are stored as plain Config values.
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "WaybillServicePassword",
@@ -399,7 +397,7 @@ namespace Ixvatec.Core
 
             // Addresses of the e-invoice service and of Google's token and API hosts; runs against
             // the replacement servers point them at 127.0.0.1.
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "InvoiceServiceEndPointAddress",
@@ -409,7 +407,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "GoogleTokenEndPointAddress",
@@ -419,7 +417,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "GoogleApisEndPointAddress",
@@ -429,7 +427,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "SetSingleCommodityPriceMode",
@@ -439,7 +437,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "PriceRoundGrade",
@@ -449,7 +447,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "AmountRoundGrade",
@@ -460,7 +458,7 @@ namespace Ixvatec.Core
             });
 
             // A radius in meters, with a default of 50.
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ValidRadiusMeters",
@@ -472,7 +470,7 @@ namespace Ixvatec.Core
 
             // This is an SQL column expression with the alias c. Any query that uses it must alias
             // its table as c.
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ClientListSortField",
@@ -482,7 +480,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ClientSelectorSortField",
@@ -492,7 +490,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ProductListSortField",
@@ -502,7 +500,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "ProductSelectorSortField",
@@ -512,7 +510,7 @@ namespace Ixvatec.Core
                 IsUserEditable = false
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "SellerName",
@@ -522,7 +520,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "SellerCode",
@@ -532,7 +530,7 @@ namespace Ixvatec.Core
                 IsUserEditable = true
             });
 
-            InitializeConfigItem(new Ixvatec.Core.Db.Config
+            InitializeConfigItem(new Config
             {
                 ConfigId = 0,
                 Code = "SellerAddress",
@@ -547,7 +545,7 @@ namespace Ixvatec.Core
         /// Inserts the item only when no row with the same Code exists, compared without regard to
         /// case. That makes repeated seeding idempotent.
         /// </summary>
-        private void InitializeConfigItem(Ixvatec.Core.Db.Config config)
+        private void InitializeConfigItem(Config config)
         {
             var configInDb = GetConfig(config.Code);
 
@@ -564,70 +562,70 @@ namespace Ixvatec.Core
         private void CreateTables()
         {
             CreateTable<Ixvatec.Core.Models.DTOs.Invoice>();
-            CreateTable<Ixvatec.Core.Db.Config>();
-            CreateTable<Ixvatec.Core.Db.TMP_Distributors>();
+            CreateTable<Config>();
+            CreateTable<TMP_Distributors>();
             CreateTable<ClientVisit>();
-            CreateTable<Ixvatec.Core.Db.A_PPC_Operation>();
-            CreateTable<Ixvatec.Core.Db.A_PPC_OperationData>();
-            CreateTable<Ixvatec.Core.Db.A_PPC_Payments>();
-            CreateTable<Ixvatec.Core.Db.AnalyseGoodsTotal>();
-            CreateTable<Ixvatec.Core.Db.CheckGood>();
-            CreateTable<Ixvatec.Core.Db.DBInfo>();
-            CreateTable<Ixvatec.Core.Db.GJ_Classifier>();
-            CreateTable<Ixvatec.Core.Db.GJ_Commodity>();
-            CreateTable<Ixvatec.Core.Db.GJ_CommodityForImport>();
-            CreateTable<Ixvatec.Core.Db.GJ_CommodityTypes>();
-            CreateTable<Ixvatec.Core.Db.GJ_Groups>();
-            CreateTable<Ixvatec.Core.Db.GJ_Manufacturers>();
-            CreateTable<Ixvatec.Core.Db.GJ_PFParameters>();
-            CreateTable<Ixvatec.Core.Db.InputOrder>();
-            CreateTable<Ixvatec.Core.Db.L_Database>();
-            CreateTable<Ixvatec.Core.Db.Log>();
-            CreateTable<Ixvatec.Core.Db.OM_Parameters>();
-            CreateTable<Ixvatec.Core.Db.OM_StockRelations>();
-            CreateTable<Ixvatec.Core.Db.OM_StockUnits>();
-            CreateTable<Ixvatec.Core.Db.OM_StockUnitsForImport>();
-            CreateTable<Ixvatec.Core.Db.OM_StockUnitSystems>();
-            CreateTable<Ixvatec.Core.Db.OM_StockUnitSystemsForImport>();
-            CreateTable<Ixvatec.Core.Db.OM_Users>();
-            CreateTable<Ixvatec.Core.Db.OM_Versions>();
-            CreateTable<Ixvatec.Core.Db.OM_Warehouses>();
-            CreateTable<Ixvatec.Core.Db.OMPCity>();
-            CreateTable<Ixvatec.Core.Db.OMPClient>();
-            CreateTable<Ixvatec.Core.Db.OMPClientAccount>();
-            CreateTable<Ixvatec.Core.Db.OMPClientsForImport>();
-            CreateTable<Ixvatec.Core.Db.OMPClientsParameter>();
-            CreateTable<Ixvatec.Core.Db.OMPCountry>();
-            CreateTable<Ixvatec.Core.Db.OMPVatType>();
-            CreateTable<Ixvatec.Core.Db.PPC_Balances>();
-            CreateTable<Ixvatec.Core.Db.PPC_BalancesForImport>();
-            CreateTable<Ixvatec.Core.Db.PPC_Counters>();
-            CreateTable<Ixvatec.Core.Db.PPC_DistrClientDebt>();
-            CreateTable<Ixvatec.Core.Db.PPC_DistrClientDebtForImport>();
-            CreateTable<Ixvatec.Core.Db.PPC_NewOrgz>();
-            CreateTable<Ixvatec.Core.Db.PPC_NonDynamicSalePrices>();
-            CreateTable<Ixvatec.Core.Db.PPC_NonDynamicSalePricesForImport>();
-            CreateTable<Ixvatec.Core.Db.PPC_Operation>();
-            CreateTable<Ixvatec.Core.Db.PPC_OperationData>();
-            CreateTable<Ixvatec.Core.Db.PPC_Parameters>();
-            CreateTable<Ixvatec.Core.Db.PPC_Payments>();
-            CreateTable<Ixvatec.Core.Db.PPC_SynchronizationCheck>();
+            CreateTable<A_PPC_Operation>();
+            CreateTable<A_PPC_OperationData>();
+            CreateTable<A_PPC_Payments>();
+            CreateTable<AnalyseGoodsTotal>();
+            CreateTable<CheckGood>();
+            CreateTable<DBInfo>();
+            CreateTable<GJ_Classifier>();
+            CreateTable<GJ_Commodity>();
+            CreateTable<GJ_CommodityForImport>();
+            CreateTable<GJ_CommodityTypes>();
+            CreateTable<GJ_Groups>();
+            CreateTable<GJ_Manufacturers>();
+            CreateTable<GJ_PFParameters>();
+            CreateTable<InputOrder>();
+            CreateTable<L_Database>();
+            CreateTable<Log>();
+            CreateTable<OM_Parameters>();
+            CreateTable<OM_StockRelations>();
+            CreateTable<OM_StockUnits>();
+            CreateTable<OM_StockUnitsForImport>();
+            CreateTable<OM_StockUnitSystems>();
+            CreateTable<OM_StockUnitSystemsForImport>();
+            CreateTable<OM_Users>();
+            CreateTable<OM_Versions>();
+            CreateTable<OM_Warehouses>();
+            CreateTable<OMPCity>();
+            CreateTable<OMPClient>();
+            CreateTable<OMPClientAccount>();
+            CreateTable<OMPClientsForImport>();
+            CreateTable<OMPClientsParameter>();
+            CreateTable<OMPCountry>();
+            CreateTable<OMPVatType>();
+            CreateTable<PPC_Balances>();
+            CreateTable<PPC_BalancesForImport>();
+            CreateTable<PPC_Counters>();
+            CreateTable<PPC_DistrClientDebt>();
+            CreateTable<PPC_DistrClientDebtForImport>();
+            CreateTable<PPC_NewOrgz>();
+            CreateTable<PPC_NonDynamicSalePrices>();
+            CreateTable<PPC_NonDynamicSalePricesForImport>();
+            CreateTable<PPC_Operation>();
+            CreateTable<PPC_OperationData>();
+            CreateTable<PPC_Parameters>();
+            CreateTable<PPC_Payments>();
+            CreateTable<PPC_SynchronizationCheck>();
             CreateTable<SAP_CommodityAtProjects>();
-            CreateTable<Ixvatec.Core.Db.SAP_Parameters>();
-            CreateTable<Ixvatec.Core.Db.SAP_SalePriceTypes>();
-            CreateTable<Ixvatec.Core.Db.SentOperation>();
-            CreateTable<Ixvatec.Core.Db.SentOperationsLog>();
-            CreateTable<Ixvatec.Core.Db.SentPayment>();
-            CreateTable<Ixvatec.Core.Db.Setting>();
-            CreateTable<Ixvatec.Core.Db.TMP_DistributorsCommodity>();
-            CreateTable<Ixvatec.Core.Db.TMP_DistributorsCommodityGroups>();
-            CreateTable<Ixvatec.Core.Db.TMP_DistributorsOrganizations>();
-            CreateTable<Ixvatec.Core.Db.TMP_Forwarders>();
-            CreateTable<Ixvatec.Core.Db.TMP_Vehicles>();
-            CreateTable<Ixvatec.Core.Db.TransPayer>();
-            CreateTable<Ixvatec.Core.Db.TransType>();
-            CreateTable<Ixvatec.Core.Db.UsersOnline>();
-            CreateTable<Ixvatec.Core.Db.WaybillType>();
+            CreateTable<SAP_Parameters>();
+            CreateTable<SAP_SalePriceTypes>();
+            CreateTable<SentOperation>();
+            CreateTable<SentOperationsLog>();
+            CreateTable<SentPayment>();
+            CreateTable<Setting>();
+            CreateTable<TMP_DistributorsCommodity>();
+            CreateTable<TMP_DistributorsCommodityGroups>();
+            CreateTable<TMP_DistributorsOrganizations>();
+            CreateTable<TMP_Forwarders>();
+            CreateTable<TMP_Vehicles>();
+            CreateTable<TransPayer>();
+            CreateTable<TransType>();
+            CreateTable<UsersOnline>();
+            CreateTable<WaybillType>();
             
         }
 
@@ -636,9 +634,9 @@ namespace Ixvatec.Core
         /// <summary>
         /// Returns all Config rows in no defined order.
         /// </summary>
-        public IEnumerable<Ixvatec.Core.Db.Config> GetConfigs()
+        public IEnumerable<Config> GetConfigs()
         {
-            return Query<Ixvatec.Core.Db.Config>("select * from Config");
+            return Query<Config>("select * from Config");
         }
 
         /// <summary>
@@ -646,9 +644,9 @@ namespace Ixvatec.Core
         /// "importfilepath" match in any locale. Returns null when no row matches. A null code
         /// throws.
         /// </summary>
-        public Ixvatec.Core.Db.Config GetConfig(string code)
+        public Config GetConfig(string code)
         {
-            return System.Linq.Enumerable.FirstOrDefault<Ixvatec.Core.Db.Config>(Query<Ixvatec.Core.Db.Config>("select * from Config where lower(Code) = ?", code.ToLower(CultureInfo.InvariantCulture)));
+            return Query<Config>("select * from Config where lower(Code) = ?", code.ToLower(CultureInfo.InvariantCulture)).FirstOrDefault();
         }
 
         #endregion
