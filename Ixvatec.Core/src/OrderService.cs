@@ -10,7 +10,7 @@ namespace Ixvatec.Core
         private IxvatecDatabase _db;
         public OrderService()
         {
-            _db = (IxvatecDatabase)Injection.Database;
+            _db = Injection.Database;
         }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace Ixvatec.Core
 				opd_i.Quantity,
 				opd_i.GJ_CommodityID 
 				FROM 
-				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = @invoiceId
+				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = @orderId
 				) opdata on c.GJ_CommodityID = opdata.GJ_CommodityID
                 WHERE c.UCode LIKE ?
                 And c.UName LIKE ?";
@@ -116,7 +116,7 @@ namespace Ixvatec.Core
             var productList = new List<ProductListItemModel>();
             try
             {
-                // The first argument binds @invoiceId, the next two the two ? placeholders in
+                // The first argument binds @orderId, the next two the two ? placeholders in
                 // order; any error yields an empty list.
                 productList = _db.Query<ProductListItemModel>(query, orderId, filter.Code.ToQueryParam(), filter.Name.ToQueryParam());
             }
@@ -187,7 +187,6 @@ namespace Ixvatec.Core
 
                 foreach (var product in products)
                 {
-                    var productDb = _db.Query<GJ_Commodity>("select * from GJ_Commodity where GJ_CommodityID = ?", product.ProductId);
                     PPC_OperationData operationData = new PPC_OperationData();
 
                     // Must run after Insert/Update of the order so new orders supply their
@@ -292,7 +291,7 @@ cl.DiscountPercent as DiscountPercent,
 			FROM PPC_Operation op
 			INNER JOIN OMPClient cl ON op.OMPClientsID = cl.OMPClientsID
 			LEFT JOIN SAP_SalePriceTypes pr ON op.SalePriceTypesID = pr.SAP_SalePriceTypesID
-			WHERE op.PPC_OperationID = @invoiceId";
+			WHERE op.PPC_OperationID = @orderId";
             try
             {
                 client = _db.Query<OrderClientModel>(query, orderId).FirstOrDefault() ?? client;
@@ -371,25 +370,25 @@ cl.DiscountPercent as DiscountPercent,
         /// </summary>
         private void RiseDocumentNumberCounter()
         {
-            var online = _db.Query<PPC_Counters>("Select * from PPC_Counters").FirstOrDefault();
-            online.DocNoCounterForOrders += 1;
-            _db.Update(online);
+            var counter = _db.Query<PPC_Counters>("Select * from PPC_Counters").FirstOrDefault();
+            counter.DocNoCounterForOrders += 1;
+            _db.Update(counter);
         }
         private void ReduceDocumentNumberCounter(string documentNumber)
         {
-            var online = _db.Query<PPC_Counters>("Select * from PPC_Counters").FirstOrDefault();
+            var counter = _db.Query<PPC_Counters>("Select * from PPC_Counters").FirstOrDefault();
             // Only the last number issued goes back, so no later order's number is issued again.
-            if (documentNumber != $"{online.DocNoCounterForOrders}/P{_db.Table<TMP_Distributors>().FirstOrDefault()?.UCode}")
+            if (documentNumber != $"{counter.DocNoCounterForOrders}/P{_db.Table<TMP_Distributors>().FirstOrDefault()?.UCode}")
             {
                 return;
             }
-            online.DocNoCounterForOrders -= 1;
+            counter.DocNoCounterForOrders -= 1;
             // The counter never drops below 1.
-            if (online.DocNoCounterForOrders < 1)
+            if (counter.DocNoCounterForOrders < 1)
             {
-                online.DocNoCounterForOrders = 1;
+                counter.DocNoCounterForOrders = 1;
             }
-            _db.Update(online);
+            _db.Update(counter);
         }
     }
 }
