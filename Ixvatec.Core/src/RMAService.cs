@@ -45,23 +45,23 @@ namespace Ixvatec.Core
 		public List<RMAListItemModel> GetAll(RMAListFilterModel filter)
 		{
 			// Operation_type 2 marks a return. The filters below run in memory over every return.
-			List<PPC_Operation> rMAs = _db.Query<PPC_Operation>("select * from PPC_Operation where Operation_type = 2");
+			List<PPC_Operation> rmas = _db.Query<PPC_Operation>($"select * from PPC_Operation where Operation_type = {(int)InvoiceOperation.RMA}");
 
 			// The client filter is a case-insensitive substring match on the client name.
 			if (!string.IsNullOrWhiteSpace(filter.Client))
 			{
-				rMAs = rMAs.Where(o => o.ClientUName.ToLower().Contains(filter.Client.ToLower())).ToList();
+				rmas = rmas.Where(o => o.ClientUName.ToLower().Contains(filter.Client.ToLower())).ToList();
 			}
 
 			// The start and end dates compare calendar dates only, and both bounds are inclusive.
 			if (filter.StartDate.HasValue)
 			{
-				rMAs = rMAs.Where(x => x.Date.Value.Date >= filter.StartDate.Value.Date).ToList();
+				rmas = rmas.Where(x => x.Date.Value.Date >= filter.StartDate.Value.Date).ToList();
 			}
 
 			if (filter.EndDate.HasValue)
 			{
-				rMAs = rMAs.Where(x => x.Date.Value.Date <= filter.EndDate.Value.Date).ToList();
+				rmas = rmas.Where(x => x.Date.Value.Date <= filter.EndDate.Value.Date).ToList();
 			}
 
 			// All line items are loaded once and grouped per return in memory, rather than queried
@@ -70,7 +70,7 @@ namespace Ixvatec.Core
 
 			// SumAmount leaves out free-supply lines. When a return has no priced lines, the null
 			// sum becomes 0.
-			return rMAs.Select(op => new RMAListItemModel
+			return rmas.Select(op => new RMAListItemModel
 			{
 				DocumentNumber = op.DocumentNumber,
 				ContrcatorName = op.ClientUName,
@@ -85,7 +85,7 @@ namespace Ixvatec.Core
 		{
 			// Quantity is the stock balance plus whatever this return already holds. A product
 			// already on the return therefore stays selectable up to its original amount when it
-			// is edited. SQLite-net binds parameters by position, so @invoiceId takes rmaId and
+			// is edited. SQLite-net binds parameters by position, so @rmaId takes rmaId and
 			// the two LIKE placeholders take the code and name. With rmaId 0 no line matches, and
 			// Quantity is the plain balance.
 			string qr = @"
@@ -107,7 +107,7 @@ namespace Ixvatec.Core
 				opd_i.Quantity,
 				opd_i.GJ_CommodityID 
 				FROM 
-				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = @invoiceId
+				PPC_OperationData opd_i WHERE opd_i.PPC_OperationID = @rmaId
 				) opdata on c.GJ_CommodityID = opdata.GJ_CommodityID
 				
                 WHERE c.UCode LIKE ?
@@ -133,24 +133,24 @@ namespace Ixvatec.Core
 			try
 			{
 				TMP_Distributors distributor = _db.Query<TMP_Distributors>("select * from TMP_Distributors").FirstOrDefault();
-				OMPClient contcatr = _db.Query<OMPClient>("select * from OMPClient where OMPClientsID = ?", client.ClientId).FirstOrDefault();
+				OMPClient ompClient = _db.Query<OMPClient>("select * from OMPClient where OMPClientsID = ?", client.ClientId).FirstOrDefault();
 
 				// The header discount compares list prices with charged prices. For example, list
 				// prices summing to 200 and charged prices summing to 180 give (200 - 180) * 100 /
 				// 200 = 10%. When the list prices sum to 0, the discount is 0.
-				decimal totalDiscountPrecent = products.Sum(x => x.DefaultItemPrice) == 0 ? 0 : (products.Sum(x => x.DefaultItemPrice) - products.Sum(x => x.ItemPrice)) * 100 / products.Sum(x => x.DefaultItemPrice);
+				decimal discountPercent = products.Sum(x => x.DefaultItemPrice) == 0 ? 0 : (products.Sum(x => x.DefaultItemPrice) - products.Sum(x => x.ItemPrice)) * 100 / products.Sum(x => x.DefaultItemPrice);
 
 				PPC_Operation operation = new PPC_Operation
 				{
-					DiscountPercent = Math.Round((double)totalDiscountPrecent, Ixvatec.Core.ConfigValues.PriceRoundGrade),
-					Operation_type = 2,
+					DiscountPercent = Math.Round((double)discountPercent, ConfigValues.PriceRoundGrade),
+					Operation_type = (int)InvoiceOperation.RMA,
 					DocumentNumber = client.DocumentNumber,
 					ClientUName = client.ClientName,
 					OMPClientsID = client.ClientId,
-					ClientULegalAddress = contcatr.ULegalAddress,
-					ClientGUID = contcatr.GUID,
-					ClientURealAddress = contcatr.URealAddress,
-					ClientUShortName = contcatr.UShortName,
+					ClientULegalAddress = ompClient.ULegalAddress,
+					ClientGUID = ompClient.GUID,
+					ClientURealAddress = ompClient.URealAddress,
+					ClientUShortName = ompClient.UShortName,
 					Date = client.Date, // RMA Date
 					ClientUCode = client.IdentificationNumber,
 					SalePriceTypesID = client.SalesPriceTypeId,
@@ -169,55 +169,55 @@ namespace Ixvatec.Core
 				{
 					// Fields whose names start with RS_ are not in the client model. They are
 					// copied from the stored row so the update does not blank them.
-					PPC_Operation _oldOperation = _db.Query<PPC_Operation>("select * from PPC_Operation where PPC_OperationID = ?", client.RMAId).FirstOrDefault();
+					PPC_Operation oldOperation = _db.Query<PPC_Operation>("select * from PPC_Operation where PPC_OperationID = ?", client.RMAId).FirstOrDefault();
 
-					operation.RS_ACTIVATE_DATE = _oldOperation.RS_ACTIVATE_DATE;
-					operation.RS_BEGIN_DATE = _oldOperation.RS_BEGIN_DATE;
-					operation.RS_CAR_NUMBER = _oldOperation.RS_CAR_NUMBER;
-					operation.RS_CLOSE_DATE = _oldOperation.RS_CLOSE_DATE;
-					operation.RS_COMMENT = _oldOperation.RS_COMMENT;
-					operation.RS_CREATE_DATE = _oldOperation.RS_CREATE_DATE;
-					operation.RS_DELIVERY_DATE = _oldOperation.RS_DELIVERY_DATE;
-					operation.RS_DRIVER_ISRESIDENT = _oldOperation.RS_DRIVER_ISRESIDENT;
-					operation.RS_DRIVER_NAME = _oldOperation.RS_DRIVER_NAME;
-					operation.RS_DRIVER_PIN = _oldOperation.RS_DRIVER_PIN;
-					operation.RS_END_ADDRESS = _oldOperation.RS_END_ADDRESS;
-					operation.RS_OTHER_TRANSPORT = _oldOperation.RS_OTHER_TRANSPORT;
-					operation.RS_PARENT_WAYBILL_ID = _oldOperation.RS_PARENT_WAYBILL_ID;
-					operation.RS_PASSEDBY = _oldOperation.RS_PASSEDBY;
-					operation.RS_RECEIVEDBY = _oldOperation.RS_RECEIVEDBY;
-					operation.RS_SENDER = _oldOperation.RS_SENDER;
-					operation.RS_SENDER_CODE = _oldOperation.RS_SENDER_CODE;
-					operation.RS_START_ADDRESS = _oldOperation.RS_START_ADDRESS;
-					operation.RS_STATUS_CODE = _oldOperation.RS_STATUS_CODE;
-					operation.RS_STATUS_DESCRIPTION = _oldOperation.RS_STATUS_DESCRIPTION;
-					operation.RS_TRANSPORT_COST = _oldOperation.RS_TRANSPORT_COST;
-					operation.RS_TRANSPORT_MODE = _oldOperation.RS_TRANSPORT_MODE;
-					operation.RS_TRANSPORT_PAYER = _oldOperation.RS_TRANSPORT_PAYER;
-					operation.RS_VAT_ID = _oldOperation.RS_VAT_ID;
-					operation.RS_VAT_NUMBER = _oldOperation.RS_VAT_NUMBER;
-					operation.RS_VAT_REGDATE = _oldOperation.RS_VAT_REGDATE;
-					operation.RS_VAT_SERIAL = _oldOperation.RS_VAT_SERIAL;
-					operation.RS_VAT_Status = _oldOperation.RS_VAT_Status;
-					operation.RS_WAYBILL_ID = _oldOperation.RS_WAYBILL_ID;
-					operation.RS_WAYBILL_NUMBER = _oldOperation.RS_WAYBILL_NUMBER;
-					operation.RS_WAYBILL_TYPE = _oldOperation.RS_WAYBILL_TYPE;
+					operation.RS_ACTIVATE_DATE = oldOperation.RS_ACTIVATE_DATE;
+					operation.RS_BEGIN_DATE = oldOperation.RS_BEGIN_DATE;
+					operation.RS_CAR_NUMBER = oldOperation.RS_CAR_NUMBER;
+					operation.RS_CLOSE_DATE = oldOperation.RS_CLOSE_DATE;
+					operation.RS_COMMENT = oldOperation.RS_COMMENT;
+					operation.RS_CREATE_DATE = oldOperation.RS_CREATE_DATE;
+					operation.RS_DELIVERY_DATE = oldOperation.RS_DELIVERY_DATE;
+					operation.RS_DRIVER_ISRESIDENT = oldOperation.RS_DRIVER_ISRESIDENT;
+					operation.RS_DRIVER_NAME = oldOperation.RS_DRIVER_NAME;
+					operation.RS_DRIVER_PIN = oldOperation.RS_DRIVER_PIN;
+					operation.RS_END_ADDRESS = oldOperation.RS_END_ADDRESS;
+					operation.RS_OTHER_TRANSPORT = oldOperation.RS_OTHER_TRANSPORT;
+					operation.RS_PARENT_WAYBILL_ID = oldOperation.RS_PARENT_WAYBILL_ID;
+					operation.RS_PASSEDBY = oldOperation.RS_PASSEDBY;
+					operation.RS_RECEIVEDBY = oldOperation.RS_RECEIVEDBY;
+					operation.RS_SENDER = oldOperation.RS_SENDER;
+					operation.RS_SENDER_CODE = oldOperation.RS_SENDER_CODE;
+					operation.RS_START_ADDRESS = oldOperation.RS_START_ADDRESS;
+					operation.RS_STATUS_CODE = oldOperation.RS_STATUS_CODE;
+					operation.RS_STATUS_DESCRIPTION = oldOperation.RS_STATUS_DESCRIPTION;
+					operation.RS_TRANSPORT_COST = oldOperation.RS_TRANSPORT_COST;
+					operation.RS_TRANSPORT_MODE = oldOperation.RS_TRANSPORT_MODE;
+					operation.RS_TRANSPORT_PAYER = oldOperation.RS_TRANSPORT_PAYER;
+					operation.RS_VAT_ID = oldOperation.RS_VAT_ID;
+					operation.RS_VAT_NUMBER = oldOperation.RS_VAT_NUMBER;
+					operation.RS_VAT_REGDATE = oldOperation.RS_VAT_REGDATE;
+					operation.RS_VAT_SERIAL = oldOperation.RS_VAT_SERIAL;
+					operation.RS_VAT_Status = oldOperation.RS_VAT_Status;
+					operation.RS_WAYBILL_ID = oldOperation.RS_WAYBILL_ID;
+					operation.RS_WAYBILL_NUMBER = oldOperation.RS_WAYBILL_NUMBER;
+					operation.RS_WAYBILL_TYPE = oldOperation.RS_WAYBILL_TYPE;
 
 					_db.Update(operation);
 
 					// The old lines' quantities are removed from the balances before the new lines
 					// add theirs back, services aside as when saving. After this, the balances
 					// reflect only the newly saved lines.
-					foreach (PPC_OperationData _oldOpData in _db.Query<PPC_OperationData>("select * from PPC_OperationData where PPC_OperationID = ?", client.RMAId.Value))
+					foreach (PPC_OperationData oldOpData in _db.Query<PPC_OperationData>("select * from PPC_OperationData where PPC_OperationID = ?", client.RMAId.Value))
 					{
-						PPC_Balances _balance = _db.Query<PPC_Balances>("select * from PPC_Balances where GJ_CommodityID = ?", _oldOpData.GJ_CommodityID).FirstOrDefault();
-						if (_balance != null && _db.Find<GJ_Commodity>(_oldOpData.GJ_CommodityID)?.Service != true)
+						PPC_Balances balance = _db.Query<PPC_Balances>("select * from PPC_Balances where GJ_CommodityID = ?", oldOpData.GJ_CommodityID).FirstOrDefault();
+						if (balance != null && _db.Find<GJ_Commodity>(oldOpData.GJ_CommodityID)?.Service != true)
 						{
-							_balance.Balance = _balance.Balance - _oldOpData.QuantityInDefaultUnit;
-							_db.Update(_balance);
+							balance.Balance = balance.Balance - oldOpData.QuantityInDefaultUnit;
+							_db.Update(balance);
 						}
 
-						_db.Delete(_oldOpData);
+						_db.Delete(oldOpData);
 					}
 				}
 				else // Insert
@@ -229,7 +229,7 @@ namespace Ixvatec.Core
 				// any line.
 				foreach (ProductListItemModel product in products)
 				{
-					GJ_Commodity cmd = _db.Query<GJ_Commodity>("select * from GJ_Commodity where GJ_CommodityID = ?", product.ProductId).FirstOrDefault();
+					GJ_Commodity commodity = _db.Query<GJ_Commodity>("select * from GJ_Commodity where GJ_CommodityID = ?", product.ProductId).FirstOrDefault();
 
 					// QuantityInDefaultUnit converts the selected unit into the stock unit. For
 					// example, 3 units with a measure of 12 give 36. A measure of 0 or less counts
@@ -266,7 +266,7 @@ namespace Ixvatec.Core
 					// they never abort the save.
 					try
 					{
-						PPC_OperationData _checkOpData = _db.Query<PPC_OperationData>("select * from PPC_OperationData where PPC_OperationDataID = ?", opData.PPC_OperationDataID).FirstOrDefault();
+						PPC_OperationData checkOpData = _db.Query<PPC_OperationData>("select * from PPC_OperationData where PPC_OperationDataID = ?", opData.PPC_OperationDataID).FirstOrDefault();
 
 						if (opData.StockUnitsID == null || opData.StockUnitsID == 0)
 						{
@@ -282,7 +282,7 @@ Product Name: {product.Name}";
 								writer.WriteLine(log);
 							}
 						}
-						else if (_checkOpData.StockUnitsID == null || _checkOpData.StockUnitsID == 0)
+						else if (checkOpData.StockUnitsID == null || checkOpData.StockUnitsID == 0)
 						{
 							//LOG:
 							string log = $@"
@@ -317,7 +317,7 @@ Comment: StockUnitsId was damaged while saving.";
 							balanceId = list.Max(x => x.PPC_BalancesID) + 1;
 						}
 
-						PPC_Balances ballance = new PPC_Balances
+						PPC_Balances newBalance = new PPC_Balances
 						{
 							PPC_BalancesID = balanceId,
 							Balance = 0,
@@ -326,15 +326,15 @@ Comment: StockUnitsId was damaged while saving.";
 							TMP_DistributorsID = distributor.TMP_DistributorsID
 						};
 
-						_db.Insert(ballance);
-						balance = ballance;
+						_db.Insert(newBalance);
+						balance = newBalance;
 					}
 
 					if (balance != null)
 					{
 						// Service commodities get a balance row but their quantity is never added
 						// to it.
-						if (cmd.Service != null && (bool)cmd.Service)
+						if (commodity.Service != null && (bool)commodity.Service)
                         {
 							continue;
                         }
@@ -367,7 +367,7 @@ Comment: StockUnitsId was damaged while saving.";
 			Invoice invoice = _db.Query<Invoice>("select ID, INV_NUMBER from Invoice where PPC_OperationID = ?", rmaId).FirstOrDefault();
 
 			RMAClientModel client = new RMAClientModel();
-			// @invoiceId is bound to rmaId. The inner join means a return whose client row is
+			// @rmaId is bound to rmaId. The inner join means a return whose client row is
 			// missing yields no row.
 			string qr = $@"
 			SELECT 
@@ -385,7 +385,7 @@ Comment: StockUnitsId was damaged while saving.";
 			FROM PPC_Operation op
 			INNER JOIN OMPClient cl ON op.OMPClientsID = cl.OMPClientsID
 			LEFT JOIN SAP_SalePriceTypes pr ON op.SalePriceTypesID = pr.SAP_SalePriceTypesID
-			WHERE op.PPC_OperationID = @invoiceId";
+			WHERE op.PPC_OperationID = @rmaId";
 
 			try
 			{
@@ -451,9 +451,7 @@ Comment: StockUnitsId was damaged while saving.";
 				AND c.StockUnitsID != opdata.StockUnitsID
                 " + filter;
 
-				List<ProductListItemModel> products = _db.Query<ProductListItemModel>(qr, rmaId);
-
-				return products;
+				return _db.Query<ProductListItemModel>(qr, rmaId);
 			}
 			catch(Exception)
             {
