@@ -31,7 +31,7 @@ namespace Ixvatec.Core
             // Same ORDER BY whitelist as the product list, with a fallback to c.UCode.
             var sortBy = string.IsNullOrWhiteSpace(filter.SortBy) || !Regex.IsMatch(filter.SortBy, @"^[\w\.\[\] ,]+$") ? "c.UCode" : filter.SortBy;
 
-            List<ClientListItemModel> model = new List<ClientListItemModel>();
+            List<ClientListItemModel> clients = new List<ClientListItemModel>();
 
             string sql = $@"
 				SELECT
@@ -104,13 +104,13 @@ namespace Ixvatec.Core
 				string shortName = filter.ShortName.ToQueryParam();
 				string name = filter.Name.ToQueryParam();
 				
-                model = _db.Query<ClientListItemModel>(sql, code, shortName,name);
+                clients = _db.Query<ClientListItemModel>(sql, code, shortName,name);
             }
             catch (Exception e)
             {
             }
 
-            return model;
+            return clients;
         }
 
         public bool ClientWasAddedByDistributor(int clientId)
@@ -185,7 +185,7 @@ namespace Ixvatec.Core
                 newId = maxId.First().MAXID + 1;
             }
 
-            Guid g = Guid.NewGuid();
+            Guid guid = Guid.NewGuid();
             OMPVatType vatType = _db.Query<OMPVatType>($"select * from OMPVatType").FirstOrDefault();
             OMPClient client = new OMPClient();
             client.ClientIsAddedByDistributor = true;
@@ -206,7 +206,7 @@ namespace Ixvatec.Core
             client.ULegalAddress = model.LegalAddress;
             client.UShortName = model.ShortName.ReplaceIfNull(string.Empty);
             client.URealAddress = model.RealAddress;
-            client.GUID = g.ToString();
+            client.GUID = guid.ToString();
             client.UComment = model.Comment;
             // A failed insert returns -1, as the other services' saves do.
             try
@@ -260,9 +260,9 @@ namespace Ixvatec.Core
 		{
 			try
 			{
-				var visitprop = _db.GetConfig("ValidRadiusMeters").Value;
-				var isDbl = double.TryParse(visitprop, out var result);
-				return isDbl? result : 50;
+				var radiusText = _db.GetConfig("ValidRadiusMeters").Value;
+				var isNumber = double.TryParse(radiusText, out var result);
+				return isNumber? result : 50;
 			}
 			catch(Exception ex)
 			{

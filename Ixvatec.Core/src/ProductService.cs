@@ -110,18 +110,18 @@ namespace Ixvatec.Core
 			";
             try
             {
-                var filtered = _db.Query<SalesPriceTypeWithProductModel>(sql, productId).ToList();
+                var priceTypes = _db.Query<SalesPriceTypeWithProductModel>(sql, productId).ToList();
 
                 var invoiceSvc = Injection.GetInvoiceService();
 
                 // Each row is flagged by the invoice service on whether the product has its own
                 // value for that price type's field.
-                foreach (var item in filtered)
+                foreach (var item in priceTypes)
                 {
                     item.ProductHasNonDynamicPriceType = invoiceSvc.ProductHasPriceType(productId, item.FieldName);
                 }
 
-                return filtered;
+                return priceTypes;
             }
             catch (Exception e)
             {
@@ -154,8 +154,7 @@ namespace Ixvatec.Core
 
             try
             {
-                var filtered = _db.Query<SalesPriceTypeWithProductModel>(sql, productId).ToList();
-                return filtered.FirstOrDefault();
+                return _db.Query<SalesPriceTypeWithProductModel>(sql, productId).FirstOrDefault();
             }
             catch (Exception e)
             {
@@ -174,7 +173,7 @@ namespace Ixvatec.Core
             // spaces and commas are let through. Anything else falls back to c.UCode.
             var sortBy = string.IsNullOrWhiteSpace(filter.SortBy) || !Regex.IsMatch(filter.SortBy, @"^[\w\.\[\] ,]+$") ? "c.UCode" : filter.SortBy;
 
-            List <QuantityOnHandModel> model = new List<QuantityOnHandModel>();
+            List <QuantityOnHandModel> quantities = new List<QuantityOnHandModel>();
 
             string sql = $@"
 			SELECT
@@ -236,13 +235,13 @@ namespace Ixvatec.Core
 
             try
             {
-                model = _db.Query<QuantityOnHandModel>(sql, filter.Code.ToQueryParam(), filter.ShortName.ToQueryParam(),filter.ProductName.ToQueryParam());
+                quantities = _db.Query<QuantityOnHandModel>(sql, filter.Code.ToQueryParam(), filter.ShortName.ToQueryParam(),filter.ProductName.ToQueryParam());
             }
             catch (Exception e)
             {
             }
 
-            return model;
+            return quantities;
         }
 
         /// <summary>
