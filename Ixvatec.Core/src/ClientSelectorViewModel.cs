@@ -46,7 +46,7 @@ namespace Ixvatec.Core
         /// <summary>
         /// The client's own sale price type (GetClients does not list it), null when it has none.
         /// </summary>
-        public string SalePriceType(int clientId)
+        public string SalePriceTypeId(int clientId)
         {
             return Injection.Database.Find<OMPClient>(clientId)?.SAP_SalePriceTypesID?.ToString();
         }

@@ -177,7 +177,7 @@ namespace Ixvatec
             intent.PutExtra("client_legal_address", client.LegalAddress);
             intent.PutExtra("client_real_address", client.RealAddress);
             intent.PutExtra("client_discount_percent", client.DiscountPercent);
-            intent.PutExtra("client_salepricetype", _viewModel.SalePriceType(client.ClientId));
+            intent.PutExtra("client_salepricetype", _viewModel.SalePriceTypeId(client.ClientId));
             intent.PutExtra("client_guid", client.ClientGuid);
             intent.PutExtra("client_address", client.Address);
             intent.PutExtra("client_lat", client.Lat ?? 0);
