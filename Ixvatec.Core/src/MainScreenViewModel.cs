@@ -23,7 +23,7 @@ namespace Ixvatec.Core
         /// </summary>
         public void PopulateDistributorName()
         {
-            List<TMP_Distributors> distributors = _db.Query<TMP_Distributors>(string.Format("select * from TMP_Distributors"));
+            List<TMP_Distributors> distributors = _db.Query<TMP_Distributors>("select * from TMP_Distributors");
 			if (distributors != null && distributors.Count > 0)
 			{
                 DistributorName = distributors.FirstOrDefault().UName;

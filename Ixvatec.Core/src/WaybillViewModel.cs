@@ -442,7 +442,7 @@ namespace Ixvatec.Core
                         // The file name is fixed, so each successful upload overwrites the
                         // previous copy. If the directory does not exist, no file is written and
                         // WaybillFileName keeps its earlier value.
-                        this.WaybillFileName = String.Format("Waybill.XML");
+                        this.WaybillFileName = "Waybill.XML";
                         File.WriteAllText(Path.Combine(this._waybillDirectory, this.WaybillFileName), waybill_doc.OuterXml, Encoding.UTF8);
                     }
                     result_message = "";
@@ -462,7 +462,7 @@ namespace Ixvatec.Core
                     // For -100, a fixed local message replaces the text from the service.
                     if(error_code == "-100")
                     {
-                        error_message = string.Format("სერვისის მომხმარებელი ან პაროლი არასწორია");
+                        error_message = "სერვისის მომხმარებელი ან პაროლი არასწორია";
                     }
                     // The message combines code and text, for example "... -100 " followed by the
                     // login message.

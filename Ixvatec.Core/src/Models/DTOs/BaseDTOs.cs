@@ -552,7 +552,7 @@ namespace Ixvatec.Core.Models.DTOs
             set
             {
                 // Setting None (0) stores null, so the getter reads it back as None again.
-                TRANS_TYPE = (int?)value == 0 ? (int?)null : (int)value;
+                TRANS_TYPE = (int)value == 0 ? (int?)null : (int)value;
             }
         }
 
