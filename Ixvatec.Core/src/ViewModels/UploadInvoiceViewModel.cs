@@ -19,7 +19,7 @@ namespace Ixvatec.Core.ViewModels
         public string invoiceFilePath { get; set; }
         public string ExportDirectory { get; private set; }
         IConfigService config;
-        IInvoiceService InvoiceService;
+        IInvoiceService invoiceService;
         int invoiceOperationId;
         public Invoice Model { get; set; }
 
@@ -28,7 +28,7 @@ namespace Ixvatec.Core.ViewModels
             api = Injection.WebApiService;
             db = Injection.Database;
             config = Injection.GetConfigService();
-            InvoiceService = Injection.GetInvoiceService();
+            invoiceService = Injection.GetInvoiceService();
             this.invoiceOperationId = invoiceOperationId;
             this.ExportDirectory = exportPath;
 
@@ -36,7 +36,7 @@ namespace Ixvatec.Core.ViewModels
 
         public void GetInvoiceTemplate()
         {
-            this.Model = this.InvoiceService.GetInvoiceTemplate(this.invoiceOperationId);
+            this.Model = this.invoiceService.GetInvoiceTemplate(this.invoiceOperationId);
         }
 
         /// <summary>
@@ -199,16 +199,16 @@ namespace Ixvatec.Core.ViewModels
                         NullValueHandling = NullValueHandling.Ignore,
                         Formatting = Formatting.Indented
                     };
-                    string jsonInvice = JsonConvert.SerializeObject(invoice, settings);
+                    string invoiceJson = JsonConvert.SerializeObject(invoice, settings);
                     invoiceFilePath = System.IO.Path.Combine(ExportDirectory, $"საგადასახადო_დოკუმენტი_{invoice.ID}.txt");
-                    System.IO.File.WriteAllText(invoiceFilePath, jsonInvice);
+                    System.IO.File.WriteAllText(invoiceFilePath, invoiceJson);
                 }
             }
             catch (Exception)
             {
 
             }
-            this.InvoiceService.SaveLastInvoiceDetails(this.invoiceOperationId);
+            this.invoiceService.SaveLastInvoiceDetails(this.invoiceOperationId);
 
             return response.Status;
         }
