@@ -87,7 +87,7 @@ namespace Ixvatec.Core
 
             WayBills waybill_service = RS.GetWaybillService();
 
-            // RS_WAYBILL_ID.Value requires the waybill to have been uploaded already; SentToRs
+            // RS_WAYBILL_ID.Value requires the waybill to have been uploaded already; SendToRs
             // stores that id after a successful save.
             if (this.Model.WaybillStatusId == "1")
             {
@@ -216,7 +216,7 @@ namespace Ixvatec.Core
             {
                // Every exception from the upload, web-related or not, is turned into the same
                // connection message, and DataSaved is still raised.
-               error_message =  this.SentToRs();
+               error_message =  this.SendToRs();
             }
             catch(WebException e)
             {
@@ -273,8 +273,8 @@ namespace Ixvatec.Core
         {
             var config = ConfigAdapter.GetConfigAdapter().Config;
             var waybill_service = RS.GetWaybillService();
-            string username = (string)config["WaybillServiceUser"];
-            string password = (string)config["WaybillServicePassword"];
+            string username = config["WaybillServiceUser"];
+            string password = config["WaybillServicePassword"];
             if (username.IsNull() || password.IsNull())
             {
                 return false;
@@ -296,9 +296,9 @@ namespace Ixvatec.Core
                 string username = config["WaybillServiceUser"];
                 string password = config["WaybillServicePassword"];
                 var waybill_service = RS.GetWaybillService();
-                int status = 0;
-                int id = 0;
-                waybill_service.chek_service_user(username, password, out status, out id);
+                int unId = 0;
+                int userId = 0;
+                waybill_service.chek_service_user(username, password, out unId, out userId);
                 return true;
             }
             catch (WebException we)
@@ -328,9 +328,9 @@ namespace Ixvatec.Core
                 string username = config["WaybillServiceUser"];
                 string password = config["WaybillServicePassword"];
                 var waybill_service = RS.GetWaybillService();
-                int status = 0;
-                int id = 0;
-                return waybill_service.chek_service_user(username, password, out status, out id);
+                int unId = 0;
+                int userId = 0;
+                return waybill_service.chek_service_user(username, password, out unId, out userId);
             }
             catch (Exception e)
             {
@@ -339,7 +339,7 @@ namespace Ixvatec.Core
         }
 
 
-        public string SentToRs()
+        public string SendToRs()
         {
             var config = ConfigAdapter.GetConfigAdapter().Config;
             object endpoint = config["WaybillServiceEndPointAddress"];
@@ -359,18 +359,18 @@ namespace Ixvatec.Core
 
             dynamic username = config["WaybillServiceUser"];
             dynamic password = config["WaybillServicePassword"];
-            Android.Util.Log.Debug("Ixvatec SentToRs", username.ToString());
+            Android.Util.Log.Debug("Ixvatec SendToRs", username.ToString());
             // ToString is called on dynamic values, so a null setting would throw here, not return
             // the message.
             if (string.IsNullOrEmpty(username.ToString())) { return "დაფიქსირდა შეცდომა: აპლიკაციის პარამეტრებში მომხმარებლის სახელის ან პაროლის ველები ცარიელია"; }
             if (string.IsNullOrEmpty(password.ToString()))  {
                 return "დაფიქსირდა შეცდომა: აპლიკაციის პარამეტრებში მომხმარებლის სახელის ან პაროლის ველები ცარიელია";
 }
-            int status = 0, user_id = 0;
+            int sellerUnId = 0, user_id = 0;
 
-            // The status returned by this check is passed into the credentials used by the body
+            // The seller's un_id returned by this check is passed into the credentials used by the body
             // writer.
-            waybill_service.chek_service_user(username, password, out status, out user_id);
+            waybill_service.chek_service_user(username, password, out sellerUnId, out user_id);
 
 
             var units = new List<RSUnitTypeModel>();
@@ -385,7 +385,7 @@ namespace Ixvatec.Core
                     units.Add(new RSUnitTypeModel() { ID = id_node.InnerText, Name = name_node.InnerText });
                 }
             }
-            IxvatecWBSBodyWriter writer = new IxvatecWBSBodyWriter(new WBSCredentials(username, password, status.ToString()), id, units);
+            IxvatecWBSBodyWriter writer = new IxvatecWBSBodyWriter(new WBSCredentials(username, password, sellerUnId.ToString()), id, units);
             
             StringBuilder xmlString = new StringBuilder();
             string result_message = "";
