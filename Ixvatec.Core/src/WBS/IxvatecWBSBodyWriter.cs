@@ -45,7 +45,7 @@ namespace Ixvatec.Core.WBS
                 w.WriteStartElement("GOODS");
                 Write(w, "ID", 0);
                 Write(w, "W_NAME", line.Name);
-                Write(w, "UNIT_ID", unit?.ID ?? "99");
+                Write(w, "UNIT_ID", unit?.ID ?? ((int)RSUnitTypes.Other).ToString());
                 Write(w, "UNIT_TXT", line.SelectedUnitsName);
                 Write(w, "QUANTITY", line.SelectedQuantity);
                 Write(w, "PRICE", line.ItemPrice);
@@ -53,7 +53,7 @@ namespace Ixvatec.Core.WBS
                 Write(w, "AMOUNT", line.TotalPrice);
                 Write(w, "BAR_CODE", line.Code);
                 Write(w, "A_ID", line.ExciseId ?? 0);
-                Write(w, "VAT_TYPE", line.VatType == VatTypes.None ? 0 : (int)line.VatType);
+                Write(w, "VAT_TYPE", line.VatType == VatTypes.None ? (int)VatTypes.Default : (int)line.VatType);
                 w.WriteEndElement();
             }
             w.WriteEndElement();
