@@ -57,8 +57,8 @@ namespace Ixvatec.Core
             CreateTables();
 
             // The LastInvoiceWaybillStatus row serves as a marker that seeding already ran. It is
-            // seeded tenth, before most other items, so a run interrupted before it will seed again on the
-            // next start. That is harmless because each item is inserted only when it is missing.
+            // seeded tenth, before most other items, so a run interrupted before it will seed again
+            // on the next start. That is harmless because each item is inserted only when it is missing.
             if (CreateCommand("SELECT name FROM sqlite_master WHERE type='table' AND name='Config'").ExecuteScalar<string>() != null)
             {
                 var sql = "SELECT Code FROM Config WHERE Code = 'LastInvoiceWaybillStatus'";

@@ -368,8 +368,8 @@ namespace Ixvatec.Core
 }
             int sellerUnId = 0, user_id = 0;
 
-            // The seller's un_id returned by this check is passed into the credentials used by the body
-            // writer.
+            // The seller's un_id returned by this check is passed into the credentials used by the
+            // body writer.
             waybill_service.chek_service_user(username, password, out sellerUnId, out user_id);
 
 

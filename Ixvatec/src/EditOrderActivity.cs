@@ -366,7 +366,7 @@ namespace Ixvatec
             // product selector receives, so it opens with the current selection already checked.
             _selectedProducts?.Clear();
 
-            // this adds products which already exist in order (in order to create product list screen)
+            // this adds products which already exist in the order (to create the product list screen)
             foreach (var selectedProduct in ViewModel.SelectedProducts)
             {
                 if (_selectedProducts == null)
