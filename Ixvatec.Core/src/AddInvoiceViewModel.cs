@@ -78,9 +78,9 @@ namespace Ixvatec.Core
             return _invoiceService.DocumentNumberExists(null, number, (int)InvoiceOperation.Supply);
         }
 
-        public QuantityAvalabilityCheckResultModel CheckAvalability()
+        public QuantityAvailabilityCheckResultModel CheckAvailability()
         {
-            return _productService.CheckQuantityAvalability(0, SelectedProducts);
+            return _productService.CheckQuantityAvailability(0, SelectedProducts);
         }
 
         /// <summary>

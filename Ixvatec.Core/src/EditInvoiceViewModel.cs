@@ -126,9 +126,9 @@ namespace Ixvatec.Core
             return _invoiceService.DocumentNumberExists(_invoiceId, number, (int)InvoiceOperation.Supply);
         }
 
-        public QuantityAvalabilityCheckResultModel CheckAvalability()
+        public QuantityAvailabilityCheckResultModel CheckAvailability()
         {
-            return _productService.CheckQuantityAvalability(_invoiceId, SelectedProducts);
+            return _productService.CheckQuantityAvailability(_invoiceId, SelectedProducts);
         }
 
         public bool IsServiceOp()

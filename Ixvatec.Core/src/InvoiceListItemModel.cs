@@ -15,6 +15,6 @@ namespace Ixvatec.Core
         public DateTime? CreateDate { get; set; }
         public int ItemCount { get; set; }
         public double SumAmount { get; set; }
-        public string ContrcatorName { get; set; }
+        public string ContractorName { get; set; }
     }
 }

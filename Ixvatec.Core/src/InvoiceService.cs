@@ -73,7 +73,7 @@ namespace Ixvatec.Core
             return supplies.Select(op => new InvoiceListItemModel()
             {
                 DocumentNumber = op.DocumentNumber,
-                ContrcatorName = op.ClientUName,
+                ContractorName = op.ClientUName,
                 CreateDate = op.Date,
                 InvoiceId = op.PPC_OperationID,
                 ItemCount = operationsData.Count(data => data.PPC_OperationID == op.PPC_OperationID),

@@ -75,7 +75,7 @@ namespace Ixvatec.Core
             return orders.Select(op => new OrderListItemModel
             {
                 DocumentNumber = op.DocumentNumber,
-                ContrcatorName = op.ClientUName,
+                ContractorName = op.ClientUName,
                 CreateDate = op.Date,
                 OrderId = op.PPC_OperationID,
                 ItemCount = operationsData.Count(d => d.PPC_OperationID == op.PPC_OperationID),

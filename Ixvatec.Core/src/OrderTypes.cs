@@ -39,7 +39,7 @@ namespace Ixvatec.Core
         /// Sum of paid line totals, excluding free-supply lines.
         /// </summary>
         public double SumAmount { get; set; }
-        public string ContrcatorName { get; set; }
+        public string ContractorName { get; set; }
         
     }
 

@@ -24,9 +24,9 @@ namespace Ixvatec.Core
         /// product over several lines cannot get past the balance. Available is true only when no
         /// non-service product goes over.
         /// </summary>
-        public QuantityAvalabilityCheckResultModel CheckQuantityAvalability(int ppcOperationId, List<ProductListItemModel> products)
+        public QuantityAvailabilityCheckResultModel CheckQuantityAvailability(int ppcOperationId, List<ProductListItemModel> products)
         {
-            var result = new QuantityAvalabilityCheckResultModel();
+            var result = new QuantityAvailabilityCheckResultModel();
             result.Available = true;
             result.NotAvailableProductNames = new List<string>();
             // Grouping by ProductId makes each product's balance get read once and compared

@@ -126,7 +126,7 @@ namespace Ixvatec.Core
         public string FieldName { get; set; }
     }
 
-    public class QuantityAvalabilityCheckResultModel
+    public class QuantityAvailabilityCheckResultModel
     {
         public bool Available { get; set; }
         public List<string> NotAvailableProductNames { get; set; }

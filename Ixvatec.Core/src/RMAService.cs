@@ -73,7 +73,7 @@ namespace Ixvatec.Core
 			return rmas.Select(op => new RMAListItemModel
 			{
 				DocumentNumber = op.DocumentNumber,
-				ContrcatorName = op.ClientUName,
+				ContractorName = op.ClientUName,
 				CreateDate = op.Date,
 				RMAId = op.PPC_OperationID,
 				ItemCount = operationsData.Count(data => data.PPC_OperationID == op.PPC_OperationID),

@@ -51,7 +51,7 @@ namespace Ixvatec.Core
 
     public interface IProductService
     {
-        QuantityAvalabilityCheckResultModel CheckQuantityAvalability(int ppcOperationId, List<ProductListItemModel> products);
+        QuantityAvailabilityCheckResultModel CheckQuantityAvailability(int ppcOperationId, List<ProductListItemModel> products);
         List<SalesPriceTypeWithProductModel> GetSalesPriceTypesByProduct(int productId);
         SalesPriceTypeWithProductModel GetSalesPriceByTypeAndProduct(int productId, int salesPriceTypeId);
         List<QuantityOnHandModel> GetAll(QuantityOnHandFilterModel filter);

@@ -351,14 +351,14 @@ namespace Ixvatec
                 }
                 else
                 {
-                    QuantityAvalabilityCheckResultModel avalabilityCheck = ViewModel.CheckAvalability();
+                    QuantityAvailabilityCheckResultModel availabilityCheck = ViewModel.CheckAvailability();
                     // A shortage blocks saving only when AllowDisbalance is off. In that case the
                     // names of the short products are listed one per line.
-                    if (!avalabilityCheck.Available && !ViewModel.AllowDisbalance)
+                    if (!availabilityCheck.Available && !ViewModel.AllowDisbalance)
                     {
-                        ShowValidationErrorMessage(string.Join("\n", avalabilityCheck.NotAvailableProductNames));
+                        ShowValidationErrorMessage(string.Join("\n", availabilityCheck.NotAvailableProductNames));
                     }
-                    else if (!avalabilityCheck.Available && ViewModel.AllowDisbalance)
+                    else if (!availabilityCheck.Available && ViewModel.AllowDisbalance)
                     {
                         // The save button is disabled until HandleInvoiceSaved reports back. It is
                         // made clickable again only on a failed save.

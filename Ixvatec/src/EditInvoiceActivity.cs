@@ -411,7 +411,7 @@ namespace Ixvatec
             {
                 if (ValidateInvoice())
                 {
-                    var availabilityCheckResult = ViewModel.CheckAvalability();
+                    var availabilityCheckResult = ViewModel.CheckAvailability();
                     // Stock shortages block saving unless the view model allows a disbalance. Then
                     // the shortage is ignored.
                     if (!availabilityCheckResult.Available && !ViewModel.AllowDisbalance)

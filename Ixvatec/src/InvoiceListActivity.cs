@@ -425,7 +425,7 @@ namespace Ixvatec
 
                     // Matching is a lowercased substring test on contractor name or document
                     // number. A null document number counts as empty.
-                    if (_model[i].ContrcatorName.ToLower().Contains(search.ToLower()) || (_model[i].DocumentNumber ?? "").ToLower().Contains(search.ToLower()))
+                    if (_model[i].ContractorName.ToLower().Contains(search.ToLower()) || (_model[i].DocumentNumber ?? "").ToLower().Contains(search.ToLower()))
                     {
                         this.SearchPositions.Add(i);
                     }
@@ -515,7 +515,7 @@ namespace Ixvatec
 
             var model = _model[position];
 
-            view.FindViewById<TextView>(Resource.Id.invoiceContractorTxt).Text = model.ContrcatorName;
+            view.FindViewById<TextView>(Resource.Id.invoiceContractorTxt).Text = model.ContractorName;
             view.FindViewById<TextView>(Resource.Id.invoiceNoTxt).Text = model.DocumentNumber;
             view.FindViewById<TextView>(Resource.Id.invoiceAmountTxt).Text = model.SumAmount.ToString();
             view.FindViewById<TextView>(Resource.Id.invoiceBuyerTxt).Text = model.CreateDate.HasValue ? model.CreateDate.Value.ToString("dd/MM/yyyy") : "";

@@ -42,9 +42,9 @@ namespace Ixvatec
 
                 for (int i = 0; i < _model.Count; i++)
                 {
-                    // A null ContrcatorName throws here; a null DocumentNumber is treated as
+                    // A null ContractorName throws here; a null DocumentNumber is treated as
                     // empty.
-                    if (_model[i].ContrcatorName.ToLower().Contains(search.ToLower()) || (_model[i].DocumentNumber ?? "").ToLower().Contains(search.ToLower()))
+                    if (_model[i].ContractorName.ToLower().Contains(search.ToLower()) || (_model[i].DocumentNumber ?? "").ToLower().Contains(search.ToLower()))
                     {
                         SearchPositions.Add(i);
                     }
@@ -115,7 +115,7 @@ namespace Ixvatec
 
 
 
-            item.FindViewById<TextView>(Resource.Id.txtOrder).Text = model.ContrcatorName;
+            item.FindViewById<TextView>(Resource.Id.txtOrder).Text = model.ContractorName;
             item.FindViewById<TextView>(Resource.Id.txtDocument).Text = model.DocumentNumber;
             item.FindViewById<TextView>(Resource.Id.txtOrderPrice).Text = model.SumAmount.ToString();
             item.FindViewById<TextView>(Resource.Id.txtOrderDateTime).Text = model.CreateDate.HasValue ? model.CreateDate.Value.ToString("dd/MM/yyyy") : "";

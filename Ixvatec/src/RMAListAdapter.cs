@@ -54,7 +54,7 @@ namespace Ixvatec
                 {
                     // Matches on customer name or document number; a null document number is
                     // treated as empty so it never matches by itself.
-                    if (_model[i].ContrcatorName.ToLower().Contains(search.ToLower())
+                    if (_model[i].ContractorName.ToLower().Contains(search.ToLower())
                         || (_model[i].DocumentNumber ?? "").ToLower().Contains(search.ToLower()))
                     {
                         SearchPositions.Add(i);
@@ -117,7 +117,7 @@ namespace Ixvatec
 
             var model = _model[position];
 
-            view.FindViewById<TextView>(Resource.Id.RMAViewContractorName).Text = model.ContrcatorName;
+            view.FindViewById<TextView>(Resource.Id.RMAViewContractorName).Text = model.ContractorName;
             view.FindViewById<TextView>(Resource.Id.RMAViewDocNumber).Text = model.DocumentNumber;
             view.FindViewById<TextView>(Resource.Id.RMAViewAmount).Text = model.SumAmount.ToString();
             view.FindViewById<TextView>(Resource.Id.RMAViewInvoiceDate).Text =
